@@ -1,0 +1,11 @@
+using System;
+
+public class GameReviveResponse : EventArgs
+{
+    public short m_sTimes;
+
+    public GameReviveResponse(short _time)
+    {
+        m_sTimes = _time;
+    }
+}

@@ -1,0 +1,37 @@
+using UnityEngine;
+
+public static class PrisatiaSystem
+{
+    /// <summary>
+    /// Returns the angle in radians, in the range -PI to PI, of the vector from point_1 to point_2.
+    /// </summary>
+    public static float CalculateAngle(Vector2 point_1, Vector2 point_2)
+    {
+        Vector2 dif = point_2 - point_1;
+        return Mathf.Atan2(dif.y, dif.x);
+    }
+
+    public static float CalculateAngle(Vector2 point_2)
+    {
+        return CalculateAngle(Vector2.zero, point_2);
+    }
+
+    public static bool CanShowArrow(Vector2 point_1, Vector2 point_2)
+    {
+        return Vector2.Distance(point_1, point_2) > 50 ? true : false;
+    }
+
+    /// <summary>
+    /// Scale grows by 0.01 per unit beyond 50 and is capped at 3, e.g. a distance of 150 gives 2.
+    /// </summary>
+    public static float CalculateArrowScale(Vector2 point_1, Vector2 point_2)
+    {
+        float f = Mathf.Abs(Vector2.Distance(point_1, point_2) - 50) * 0.01f + 1;
+        return f > 3 ? 3 : f;
+    }
+
+    public static Vector2 CalculateForce(float angel)
+    {
+        return new Vector2(Mathf.Cos(angel), Mathf.Sin(angel));
+    }
+}
