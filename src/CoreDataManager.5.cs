@@ -1,4 +1,3 @@
-using Engine;
 using ICSharpCode.SharpZipLib.Zip;
 using ProtoBuf;
 using UnityEngine;

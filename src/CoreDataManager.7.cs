@@ -1,13 +1,9 @@
-using gartador.mog.socket;
 using LuaInterface;
 using UnityEngine;
 using System.Collections.Generic;
 using ICSharpCode.SharpZipLib.Zip;
-using ICSharpCode.SharpZipLib.Checksums;
-using ALVETRO.Tool;
-using ALVETRO.Game.Player;
+using ICSharpCode.SharpZipLib.Checksum;
 using UnityDebug = UnityEngine.Debug;
-using ALVETRO;
 
 public partial class CoreDataManager
 {

@@ -1,4 +1,3 @@
-using HLM;
 using System;
 using System.Collections.Generic;
 using UnityEngine;

@@ -2,7 +2,6 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Text;
 using UnityEngine;
-using GNET;
 
 /// <summary>
 /// Stage flow for a battle scene split into paragraphs (stage sections). Each pass of LoadSubScene

@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using ConnectData;
 
 public class PVPRankingUIManager : MainTypeUIViewBase
 {

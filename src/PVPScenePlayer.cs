@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using ConnectData;
 public  class PVPScenePlayer    
 {
     public PlayerSingleCard m_PvpPlayer;

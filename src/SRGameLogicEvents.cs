@@ -1,5 +1,4 @@
 using System;
-using SuperRank_MessageProtocol;
 using LitJson;
 
 /// <summary>

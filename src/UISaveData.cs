@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Runtime.InteropServices;
 using UnityEngine;
-using SuperRank_MessageProtocol;
 using ICSharpCode.SharpZipLib.Zip;
 /// <summary>
 /// 本地武将状态保存
