@@ -1,0 +1,4 @@
+public enum MainType : byte
+{
+    MT_PVP = 88,
+}

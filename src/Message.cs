@@ -1,0 +1,5 @@
+public enum Message : byte
+{
+    eBattle = 83,
+    eOther = 89,
+}

@@ -1,0 +1,4 @@
+public enum ResponseChannel : byte
+{
+    BATTLE = 83,
+}

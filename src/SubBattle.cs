@@ -1,0 +1,5 @@
+public enum SubBattle : byte
+{
+    eGameRevive = 23,
+    eUseKit = 25,
+}

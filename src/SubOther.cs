@@ -1,0 +1,4 @@
+public enum SubOther : byte
+{
+    eNoviceStep = 10,
+}

@@ -1,0 +1,4 @@
+public enum eAchievementSTC : byte
+{
+    eAchievementSTC_GetprizeRes = 6,
+}

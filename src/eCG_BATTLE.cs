@@ -1,0 +1,5 @@
+public enum eCG_BATTLE : byte
+{
+    CG_BATTLE_GAMEUSEKITS_ACK = 25,
+    CG_BATTLE_BATTLESWEEP_ACK = 29,
+}

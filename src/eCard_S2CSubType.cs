@@ -1,0 +1,4 @@
+public enum eCard_S2CSubType : byte
+{
+    ArmssymbolComposite = 21,
+}

@@ -1,0 +1,4 @@
+public enum eITEM : byte
+{
+    ITEM_CARDRANKUP_ACK = 10,
+}

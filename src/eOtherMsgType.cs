@@ -1,0 +1,4 @@
+public enum eOtherMsgType : byte
+{
+    MSG_CG_OTHER_RANKINGLIST_SYN = 5,
+}

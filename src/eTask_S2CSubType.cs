@@ -1,0 +1,4 @@
+public enum eTask_S2CSubType : byte
+{
+    GetPrice = 4,
+}

@@ -1,0 +1,4 @@
+public enum worldCommand : byte
+{
+    WORLD_TASK_CMD = 84,
+}
