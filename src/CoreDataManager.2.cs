@@ -132,7 +132,7 @@ public partial class CoreDataManager
     {
         for (int i = 0; i < m_dicActivityEndTime.Count; ++i)
         {
-            if (CoreStaticDataManager.instance.m_dicAllActivities[m_dicActivityEndTime.Keys.ElementAt(i)].m_byType == (byte)eActivityType.eActivityType_XianShiHaoKa)
+            if (CoreStaticDataManager.instance.m_dicAllActivities[m_dicActivityEndTime.Keys.ElementAt(i)].m_byType == (byte)eActivityType.eActivityType_XianShiZhaoMu)
             {
                 return CoreStaticDataManager.instance.m_dicAllActivities[m_dicActivityEndTime.Keys.ElementAt(i)].m_wID;
             }

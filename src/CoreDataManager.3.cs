@@ -159,14 +159,14 @@ public partial class CoreDataManager
                 {
                     // battles.First() assumes the chapter has at least one battle scene. An empty
                     // chapter throws here.
-                    levelList.Add(new BattleScheduleForPacket(battles.First().m_id, OverBattleType.FIRSTPASS));
+                    levelList.Add(new BattleScheduleForPacket(battles.First().m_id, OverBattleType.eOverBattleType_None));
                 }
                 else if (levelList.Count < battles.Count)
                 {
                     var battleScheduleForPacket = instance.PlayerBattleSceneList.Find(obj => obj.m_wBattleID == battles[levelList.Count].m_id);
                     if (battleScheduleForPacket == null)
                     {
-                        levelList.Add(new BattleScheduleForPacket(battles[levelList.Count].m_id, OverBattleType.FIRSTPASS));
+                        levelList.Add(new BattleScheduleForPacket(battles[levelList.Count].m_id, OverBattleType.eOverBattleType_None));
                     }
                 }
 
@@ -196,7 +196,7 @@ public partial class CoreDataManager
                     }
                     else
                     {
-                        levelList.Add(new BattleScheduleForPacket(battles2[i].m_id, OverBattleType.FIRSTPASS));
+                        levelList.Add(new BattleScheduleForPacket(battles2[i].m_id, OverBattleType.eOverBattleType_None));
                     } 
                 }
                 break;            

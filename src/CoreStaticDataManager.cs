@@ -780,7 +780,7 @@ public class CoreStaticDataManager
         for(int i=0;i<m_dicPrizes.Count;i++)
         {
             StaticPrizeInfo prize = m_dicPrizes.Values.ElementAt(i);
-            if(prize.m_byPrizeType == (byte)PrizeTypeEnum.ptVIP)
+            if(prize.m_byPrizeType == (byte)ePrizeType.ePrizeType_VIP)
             {
                 if (prize.m_wServerID == 0 || prize.m_wServerID == CoreDataManager.instance.ServerID)
                 {
@@ -815,7 +815,7 @@ public class CoreStaticDataManager
         for (int i = 0; i < m_dicPrizes.Count; i++)
         {
             StaticPrizeInfo prize = m_dicPrizes.Values.ElementAt(i);
-            if (prize.m_byPrizeType == (byte)PrizeTypeEnum.ptFirstPay)
+            if (prize.m_byPrizeType == (byte)ePrizeType.ePrizeType_FirstRecharge)
             {
                 if (prize.m_wServerID == 0 || prize.m_wServerID == CoreDataManager.instance.ServerID)
                 {

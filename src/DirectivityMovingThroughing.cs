@@ -114,7 +114,7 @@ public class DirectivityMovingThroughing : AttackTypeSkill {
     protected override bool CheckAndAttack(Vector3 centerPos) {
         List<BallBase> attacktarget = new List<BallBase>();
 
-        if (m_eType == SkillRealType.Normal) {
+        if (m_eType == SkillRealType.AssistSkill) {
             //攻击角色
             attacktarget = SkillMoveObjects.CheckCollideEnemy(m_arrPolys, centerPos);
         }

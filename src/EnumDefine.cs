@@ -153,7 +153,8 @@ public enum HudTextColor
 {
 	White,
 	Red,
-	Green
+	Green,
+	Black
 }
 
 public enum CollideDefine

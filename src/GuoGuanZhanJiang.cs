@@ -357,7 +357,7 @@ public class GuoGuanZhanJiangRaiseUIManager : MainTypeUIViewBase
         }
         m_arrObjHelps[arrIndex].SetActive(true);
 
-        Help help = CoreDataManager.instance.weiWangReinforcementList[realIndex];
+        SingleReinforcement help = CoreDataManager.instance.weiWangReinforcementList[realIndex];
         BattleUIManager.instance.SetHelp(help, m_arrHelpUIs[arrIndex]);
 
         m_arrHelpUIs[arrIndex]["label_FriendPoint"] = string.Empty;

@@ -100,7 +100,7 @@ public class IAPManager
             MessageManager.s_instance.HideFenghuolun();
             // On timeout, verfiyOrder is passed as the warning's callback so the player can resend
             // the verification. Failure and success pass no callback.
-            if (result == PayResultState.FAILED_TIMEOUT)
+            if (result == PayResultState.NETWORK_ERROR)
             {
                 //结算超时，需要重新发送请求
                 WarnManager.instance.ShowUp(Localization.Get("111102"), Localization.Get("10001"), verfiyOrder);

@@ -10,6 +10,9 @@ using UnityEngine;
 //通信消息头（5个字节）
 public class MessageHeader : MSG_BASE
 {
+    // 活动操作的主消息号
+    public const byte SMSG_ACTIVITY_OPERATE = 87;
+
     public ushort m_dwDataLen;
     public byte m_byMsgSettingFlag;
     public byte m_byCATEGORY;

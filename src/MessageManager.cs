@@ -295,7 +295,7 @@ public class MessageManager
 
     void OnOffLineWarnClick()
     {
-        if (UIManager.instance.m_eUIState == UIManager.E_UI_STATE.LOGIN)
+        if (UIManager.instance.m_eUIState == GameUIState.LoginScene)
         {
             UIManager.instance.InstanceLoginScene();
         }
@@ -332,7 +332,7 @@ public class MessageManager
     /// </summary>
     public void ReSentCachedMessage()
     { 
-        m_cCachedHeader.m_byMsgSettingFlag = (byte)(m_cCachedHeader.m_byMsgSettingFlag|(byte)MessageSettingFlag.SAMEPACKAGE);
+        m_cCachedHeader.m_byMsgSettingFlag = (byte)(m_cCachedHeader.m_byMsgSettingFlag|(byte)MessageSettingFlag.ISRESENTED);
         SendMessage(GetMessageBytes(m_cCachedHeader, m_arrCachedLastMsg));
         StartTimer();
     }

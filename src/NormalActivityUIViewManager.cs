@@ -249,7 +249,7 @@ public class NormalActivityUIViewManager:MainTypeUIViewBase
 		}
 		m_arrYueDuItemObjs[arrIndex].SetActive(true);
 		
-		GoodsInfo tTargetGoodInfo = CoreDataManager.instance.m_dicNoBattleActivity[YUEDUQIANDAO].m_arrGoodInfos[realIndex];
+		SingleStoreGood tTargetGoodInfo = CoreDataManager.instance.m_dicNoBattleActivity[YUEDUQIANDAO].m_arrGoodInfos[realIndex];
 		tTargetGoodInfo.SetIcon(m_arrYueDuItemIconUIs[arrIndex]);
 		if(CoreDataManager.instance.CheckSigninState(realIndex))
 		{

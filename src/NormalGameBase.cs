@@ -224,7 +224,7 @@ public abstract class NormalGameBase : GameManagerBase
                 }
             }
             else if((formation.m_singleFomations[i].m_gridType == SingleGridType.SmallBoss
-                || formation.m_singleFomations[i].m_gridType == SingleGridType.Boss))
+                || formation.m_singleFomations[i].m_gridType == SingleGridType.LargeBoss))
             {
                 openBossHpObj = true;
                 m_uiManager["BossHpPic"] = "img_top_blood_yellow";

@@ -34,4 +34,29 @@ public static class PrisatiaSystem
     {
         return new Vector2(Mathf.Cos(angel), Mathf.Sin(angel));
     }
+
+    /// <summary>
+    /// Crossing of segment a1-a2 with segment b1-b2: 1 with the point when they cross, 0 when they
+    /// do not, and 0 for parallel segments.
+    /// </summary>
+    public static int CalculateLineCrossPoint(Vector2 a1, Vector2 a2, Vector2 b1, Vector2 b2, out Vector2 point)
+    {
+        point = Vector2.zero;
+        Vector2 da = a2 - a1;
+        Vector2 db = b2 - b1;
+        float denom = da.x * db.y - da.y * db.x;
+        if (Mathf.Abs(denom) < 1e-6f)
+        {
+            return 0;
+        }
+        Vector2 d = b1 - a1;
+        float t = (d.x * db.y - d.y * db.x) / denom;
+        float u = (d.x * da.y - d.y * da.x) / denom;
+        if (t < 0 || t > 1 || u < 0 || u > 1)
+        {
+            return 0;
+        }
+        point = a1 + da * t;
+        return 1;
+    }
 }

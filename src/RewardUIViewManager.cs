@@ -305,6 +305,21 @@ public class RewardUIViewManager : PopUpTypeUIViewBase
         InitPostion();
     }
 
+    /// <summary>
+    /// For a response passed as object: shows it through its typed overload.
+    /// </summary>
+    public void ShowUp(object prize)
+    {
+        if (prize is TaskGetPriceResponse)
+        {
+            ShowUp((TaskGetPriceResponse)prize);
+        }
+        else if (prize is BlackMarketGetPriceResponse)
+        {
+            ShowUp((BlackMarketGetPriceResponse)prize);
+        }
+    }
+
     void OnCloseBtn()
     {
         this.Hide();

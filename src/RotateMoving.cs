@@ -120,7 +120,7 @@ public class RotateMoving : AttackTypeSkill {
     protected void CheckAndAttack(Vector3 centerPos, Polygon2[] polys, List<BallBase> m_lstAttacking) {
         List<BallBase> attacktarget = new List<BallBase>();
         
-        if (m_eType == SkillRealType.Normal) {
+        if (m_eType == SkillRealType.AssistSkill) {
             //攻击角色
             attacktarget = SkillMoveObjects.CheckCollideEnemy(polys, centerPos);
         }

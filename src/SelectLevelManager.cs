@@ -246,7 +246,7 @@ public class SelectLevelManager : MainTypeUIViewBase
                 m_arrLevelUIs[arrIndex]["active_IsNew"] = false;
                 m_arrLevelUIs[arrIndex]["active_IsComplete"] = true;
             }
-            else if ((byte)m_lstLevels[realIndex].m_bState == (byte)OverBattleType.eOverBattleType_NONE)
+            else if ((byte)m_lstLevels[realIndex].m_bState == (byte)OverBattleType.eOverBattleType_None)
             {
                 (m_arrLevelUIs[arrIndex]["obj_BattleSweep"] as GameObject).SetActive(false);
 

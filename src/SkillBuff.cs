@@ -107,13 +107,13 @@ public class SkillBuff {
                     buff.m_eType = BUFFTYEP.ATTACK;
                     // Attack and speed buffs add an extra effect, offset from the target and
                     // parented to it so it follows.
-                    buff.m_objEffect = Object.Instantiate(Resources.Load<GameObject>("Effect/Skills/eff_act_049")
+                    buff.m_objEffect = UnityEngine.Object.Instantiate(Resources.Load<GameObject>("Effect/Skills/eff_act_049")
                         , tTargets[i].m_Trans.position + new Vector3(-0.35f, -0.35f), Quaternion.identity) as GameObject;
                     buff.m_objEffect.transform.parent = tTargets[i].m_Trans;
                     break;
                 case SkillType.UniqueSkillSpeedBuff:
                     buff.m_eType = BUFFTYEP.SPEED;
-                    buff.m_objEffect = Object.Instantiate(Resources.Load<GameObject>("Effect/Skills/eff_act_050")
+                    buff.m_objEffect = UnityEngine.Object.Instantiate(Resources.Load<GameObject>("Effect/Skills/eff_act_050")
                         , tTargets[i].m_Trans.position + new Vector3(-0.3f, -0.35f), Quaternion.identity) as GameObject;
                     buff.m_objEffect.transform.parent = tTargets[i].m_Trans;
                     break;

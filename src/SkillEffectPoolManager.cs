@@ -12,6 +12,7 @@ public class SkillEffectPoolManager
         eff_act_003 = 0, eff_act_004 = 1, eff_act_005 = 2, eff_act_006 = 3, eff_act_014 = 4, eff_act_015 = 5, eff_act_020 = 6, 
         eff_act_030 = 7, eff_act_031 = 8,  eff_act_032 = 9,  eff_act_034 = 10, eff_act_035 = 11, eff_act_041 = 12,  eff_sk_131 = 13, 
         eff_sk_134 = 14, eff_sk_140 = 15,  eff_sk_152 = 16, eff_sk_153 = 17, eff_sk_154 = 18, eff_sk_155 = 19, 
+        JinengYinDao_Zhandou_L = 20, JinengYinDao_Zhandou_S = 21,
     }
 
     /// <summary>

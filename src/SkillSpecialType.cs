@@ -22,7 +22,7 @@ public static class SkillSpecialType
         CaptainSkillAttributeType cType = (CaptainSkillAttributeType)System.Enum.Parse(typeof(CaptainSkillAttributeType), info.arg3);
         
         // 阵营不是all，判断是否不满足
-        if (limitedCamp != Camp.ALL)
+        if (limitedCamp != Camp.eCAMP_ALL)
         {
             // A camp of ALL matches every card; any other camp must match exactly or the card
             // keeps its stats.

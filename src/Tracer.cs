@@ -43,7 +43,7 @@ public class Tracer : AttackTypeSkill
 		{
             Transform target = null;
             List<BallBase> targets = null;
-            if (m_eType == SkillRealType.Player || m_eType == SkillRealType.UniqueSkill)
+            if (m_eType == SkillRealType.AssistSkill || m_eType == SkillRealType.UniqueSkill)
             {
                 // Each shot picks the enemy with the lowest HP at firing time; NPC skills target
                 // the lowest-HP player instead.

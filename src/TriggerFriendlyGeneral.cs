@@ -54,7 +54,7 @@ public class TriggerFriendlyGeneral : AttackTypeSkill
         List<BallBase> tBalls;
         // Only the Player skill type triggers allies; other types, including UniqueSkill, trigger
         // none.
-        if (m_eType == SkillRealType.Player)
+        if (m_eType == SkillRealType.AssistSkill)
         {
             tBalls = SkillMoveObjects.CheckCollidePlayer(m_arrPolys, centerPos);
         }

@@ -112,6 +112,22 @@ public class WarnManager : PopUpTypeUIViewBase
     }
 
     /// <summary>
+    /// 1 个按钮，点击只关闭
+    /// </summary>
+    public void ShowUp(string content, string btnLabel_1)
+    {
+        this.ShowUp(content, btnLabel_1, null);
+    }
+
+    /// <summary>
+    /// 2 个按钮，第二个点击只关闭
+    /// </summary>
+    public void ShowUp(string content, string btnLabel_1, System.Action event_1, string btnLabel_2)
+    {
+        this.ShowUp(content, btnLabel_1, event_1, btnLabel_2, null);
+    }
+
+    /// <summary>
     /// 2 个按钮
     /// </summary>
     public void ShowUp(string content, string btnLabel_1, System.Action event_1, string btnLabel_2, System.Action event_2)

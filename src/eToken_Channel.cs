@@ -19,4 +19,5 @@ public enum eToken_Channel : byte
     eToken_Channel_HT = 13,
     eToken_Channel_PJ = 14,
     eToken_Channel_Max = 15,
+    eToken_Channel_SRP = 16,
 }

@@ -7,10 +7,16 @@ public class UIEventTrigger : MonoBehaviour
     public List<EventDelegate> onClick = new List<EventDelegate>();
     public List<EventDelegate> onPress = new List<EventDelegate>();
     public List<EventDelegate> onRelease = new List<EventDelegate>();
+    public List<EventDelegate> onDragEnd = new List<EventDelegate>();
 
     void OnClick()
     {
         EventDelegate.Execute(onClick);
+    }
+
+    void OnDragEnd()
+    {
+        EventDelegate.Execute(onDragEnd);
     }
 
     void OnPress(bool pressed)
@@ -43,6 +49,26 @@ public class UIButtonScale : MonoBehaviour
 public class UIToggle : MonoBehaviour
 {
     public bool value;
+}
+
+public class UISlider : MonoBehaviour
+{
+    private float m_fValue;
+
+    public List<EventDelegate> onChange = new List<EventDelegate>();
+
+    public float value
+    {
+        get { return m_fValue; }
+        set
+        {
+            if (m_fValue != value)
+            {
+                m_fValue = value;
+                EventDelegate.Execute(onChange);
+            }
+        }
+    }
 }
 
 public class UIInput : MonoBehaviour

@@ -3,8 +3,20 @@
 using System.Collections.Generic;
 using UnityEngine;
 
+/// <summary>
+/// The top of a UI tree; UICamera looks for touch targets under the enabled roots.
+/// </summary>
 public class UIRoot : MonoBehaviour
 {
+    void OnEnable()
+    {
+        UICamera.s_lstRoots.Add(this);
+    }
+
+    void OnDisable()
+    {
+        UICamera.s_lstRoots.Remove(this);
+    }
 }
 
 public class UIGrid : MonoBehaviour

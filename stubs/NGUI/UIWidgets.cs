@@ -33,6 +33,7 @@ public class UILabel : UIWidget
 public class UISprite : UIWidget
 {
     public string spriteName;
+    public float fillAmount = 1f;
 }
 
 public class UI2DSprite : UIWidget

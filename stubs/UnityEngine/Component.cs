@@ -70,7 +70,6 @@ namespace UnityEngine
             set { m_v3LocalPosition = m_parent == null ? value : m_parent.InverseTransformPoint(value); }
         }
         public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value); } }
-        public Vector3 localEulerAngles { get { return m_qLocalRotation.eulerAngles; } set { m_qLocalRotation = Quaternion.Euler(value); } }
         public Vector3 right { get { return rotation * Vector3.right; } }
 
         public Vector3 TransformPoint(Vector3 p) { return position + rotation * Vector3.Scale(lossyScale, p); }
@@ -81,7 +80,6 @@ namespace UnityEngine
         }
 
         public Transform parent { get { return m_parent; } set { SetParent(value, true); } }
-        public Transform root { get { return m_parent == null ? this : m_parent.root; } }
         public void SetParent(Transform p) { SetParent(p, true); }
         public void SetParent(Transform p, bool worldPositionStays)
         {
@@ -107,7 +105,6 @@ namespace UnityEngine
         public int childCount { get { return m_lstChildren.Count; } }
         public Transform GetChild(int index) { return m_lstChildren[index]; }
         public IEnumerator GetEnumerator() { return m_lstChildren.ToArray().GetEnumerator(); }
-        public int GetSiblingIndex() { return m_parent == null ? 0 : m_parent.m_lstChildren.IndexOf(this); }
         public void SetSiblingIndex(int index)
         {
             if (m_parent == null) return;
@@ -115,8 +112,6 @@ namespace UnityEngine
             lst.Remove(this);
             lst.Insert(Math.Max(0, Math.Min(index, lst.Count)), this);
         }
-        public void SetAsLastSibling() { SetSiblingIndex(int.MaxValue); }
-        public void SetAsFirstSibling() { SetSiblingIndex(0); }
 
         // Path of child names separated by '/'; inactive children are found too.
         public Transform Find(string name)
@@ -132,6 +127,5 @@ namespace UnityEngine
             return t;
         }
         public Transform FindChild(string name) { return Find(name); }
-        public bool IsChildOf(Transform p) { return this == p || (m_parent != null && m_parent.IsChildOf(p)); }
     }
 }

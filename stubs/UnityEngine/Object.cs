@@ -101,11 +101,23 @@ namespace UnityEngine
             {
                 foreach (FieldInfo f in type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                 {
-                    if (f.IsInitOnly || f.FieldType.IsPrimitive || f.FieldType.IsEnum) continue;
+                    if (f.FieldType.IsPrimitive || f.FieldType.IsEnum) continue;
                     object v = f.GetValue(target);
                     if (v != null) f.SetValue(target, Remap(v, map));
                 }
             }
+        }
+
+        // A plain game object (e.g. a key/value entry) that points straight into the source tree.
+        static bool RefersInto(object v, Dictionary<object, object> map)
+        {
+            for (Type t = v.GetType(); t != null && t != typeof(object); t = t.BaseType)
+                foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                {
+                    object o = f.FieldType.IsValueType ? null : f.GetValue(v);
+                    if (o != null && map.ContainsKey(o)) return true;
+                }
+            return false;
         }
 
         static object Remap(object v, Dictionary<object, object> map)
@@ -137,7 +149,7 @@ namespace UnityEngine
                 foreach (DictionaryEntry e in (IDictionary)v) dic[Remap(e.Key, map)] = Remap(e.Value, map);
                 return dic;
             }
-            if (type.IsSerializable && type.Assembly == typeof(Object).Assembly)
+            if (type.Assembly == typeof(Object).Assembly && (type.IsSerializable || RefersInto(v, map)))
             {
                 object copy = Shallow(v);
                 map[v] = copy;

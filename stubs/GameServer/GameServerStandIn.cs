@@ -1,0 +1,138 @@
+// Stand-in for the game server (stubs/GameServer), usable in-process by tests: listens on 127.0.0.1
+// only. The first hop pushes (30,0) with the gate's address on every connection; the gate answers the
+// client (GateConnection); the HTTP side serves the update list, the package and the notice
+// (GameServerHttp). Keeps one player's state (PlayerState) and the reconnect sessions in memory.
+using System;
+using System.Collections.Concurrent;
+using System.Collections.Generic;
+using System.Net;
+using System.Net.Sockets;
+using System.Threading;
+using System.Threading.Tasks;
+
+namespace GameServer
+{
+    public class GameServerStandIn
+    {
+        public PlayerState m_player = new PlayerState();
+        public string[] m_arrServerNames = { "Server 1", "Server 2" };
+        public int m_iKeepAliveSeconds = 30;
+        public string m_szNotice = "Welcome! The servers are open.";
+        public uint m_dwPackageVer = 1;
+        public string m_szPackageName = "Package1";
+        public string m_szPackageTable = "Tips";
+        public string m_szPackageTableText = "GAME_TIP_LOADING\ttips_update_1\n";
+        /// <summary>Receives one line per frame and HTTP request; null = quiet.</summary>
+        public Action<string> m_onLog;
+
+        /// <summary>Reconnect sessions: hex of the 20-byte key → { session key, token }.</summary>
+        public ConcurrentDictionary<string, string[]> m_dicSessions = new ConcurrentDictionary<string, string[]>();
+        public List<GateConnection> m_lstConnections = new List<GateConnection>();
+
+        private TcpListener m_listenerFirstHop;
+        private TcpListener m_listenerGate;
+        private GameServerHttp m_http;
+        private int m_iGatePort;
+
+        public void Start(int iFirstHopPort, int iGatePort, int iHttpPort)
+        {
+            m_iGatePort = iGatePort;
+            m_listenerFirstHop = new TcpListener(IPAddress.Loopback, iFirstHopPort);
+            m_listenerGate = new TcpListener(IPAddress.Loopback, iGatePort);
+            m_listenerFirstHop.Start();
+            m_listenerGate.Start();
+            m_http = new GameServerHttp(this);
+            m_http.Start(iHttpPort);
+            Task.Run(() => Accept(m_listenerFirstHop, OnFirstHop));
+            Task.Run(() => Accept(m_listenerGate, OnGate));
+        }
+
+        public void Stop()
+        {
+            m_listenerFirstHop.Stop();
+            m_listenerGate.Stop();
+            m_http.Stop();
+            DropConnections();
+        }
+
+        /// <summary>Closes every gate connection (the client goes offline); the sessions stay for a reconnect.</summary>
+        public void DropConnections()
+        {
+            foreach (GateConnection connection in m_lstConnections.ToArray())
+            {
+                connection.Close();
+            }
+        }
+
+        public void Log(string szLine)
+        {
+            if (m_onLog != null)
+            {
+                m_onLog(szLine);
+            }
+        }
+
+        public void Remove(GateConnection connection)
+        {
+            lock (m_lstConnections)
+            {
+                m_lstConnections.Remove(connection);
+            }
+        }
+
+        private async Task Accept(TcpListener listener, Action<TcpClient> onClient)
+        {
+            while (true)
+            {
+                TcpClient client;
+                try
+                {
+                    client = await listener.AcceptTcpClientAsync();
+                }
+                catch (Exception e) when (e is SocketException || e is ObjectDisposedException || e is InvalidOperationException)
+                {
+                    return;
+                }
+                new Thread(() => onClient(client)) { IsBackground = true }.Start();
+            }
+        }
+
+        /// <summary>
+        /// First hop: pushes (30,0) MSG_CB_GATE_MINLOAD_CMD (no serial) with the gate's address,
+        /// 127.0.0.1 space-padded to 32 bytes, then waits until the client closes.
+        /// </summary>
+        private void OnFirstHop(TcpClient client)
+        {
+            Log("first hop: client connected");
+            using (client)
+            {
+                MSG_CB_GATE_MINLOAD_CMD msg = PlayerState.Blank<MSG_CB_GATE_MINLOAD_CMD>();
+                msg.m_szIP = PlayerState.Pad("127.0.0.1", 32);
+                msg.m_szProt = m_iGatePort;
+                try
+                {
+                    NetworkStream stream = client.GetStream();
+                    byte[] arrFrame = GateConnection.Frame(30, 0, msg.GetBytes());
+                    stream.Write(arrFrame, 0, arrFrame.Length);
+                    while (stream.Read(new byte[256], 0, 256) > 0)
+                    {
+                    }
+                }
+                catch (Exception e) when (e is System.IO.IOException || e is ObjectDisposedException)
+                {
+                }
+            }
+        }
+
+        private void OnGate(TcpClient client)
+        {
+            Log("gate: client connected");
+            GateConnection connection = new GateConnection(this, client);
+            lock (m_lstConnections)
+            {
+                m_lstConnections.Add(connection);
+            }
+            connection.Run();
+        }
+    }
+}
