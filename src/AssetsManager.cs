@@ -48,7 +48,8 @@ public class AssetsManager
 
     private readonly string m_szLocalPackagePath = Application.persistentDataPath;
     
-    private readonly string m_szUpdateURL = "http://cdn.example/Official/update.txt";   //更新目录;
+    private static readonly string m_szUpdateFolder = Environment.GetEnvironmentVariable("GAMECLIENT_UPDATE_URL") ?? "http://cdn.example/Official/";
+    private readonly string m_szUpdateURL = m_szUpdateFolder + "update.txt";   //更新目录;
 
     private List<SingleUpdatePackage> m_lstUpdate = new List<SingleUpdatePackage>();
     
@@ -318,7 +319,7 @@ public class AssetsManager
         {
             if ( m_lstUpdate[0].m_eState == PackageUpdateState.ADD || m_lstUpdate[0].m_eState == PackageUpdateState.UPDATE )
             {
-                using ( WWW www = new WWW( string.Format("http://cdn.example/Official/{0}.zip", m_lstUpdate[0].m_szPackageName) ) )
+                using ( WWW www = new WWW( string.Format("{0}{1}.zip", m_szUpdateFolder, m_lstUpdate[0].m_szPackageName) ) )
                 {
                     while ( !www.isDone )
                     {

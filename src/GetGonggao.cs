@@ -7,7 +7,7 @@ using System.Collections;
 /// </summary>
 public class GetGonggao
 {
-    readonly string m_szUpdateURL = "http://notice.example/Official/notice.txt";
+    readonly string m_szUpdateURL = System.Environment.GetEnvironmentVariable("GAMECLIENT_NOTICE_URL") ?? "http://notice.example/Official/notice.txt";
 
     public GetGonggao() { }
 

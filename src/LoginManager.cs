@@ -19,8 +19,8 @@ public class LoginManager {
         }
     }
 
-    public const string m_szIP = "game-server.example";
-    public const int m_iPort = 5555;
+    public static readonly string m_szIP = System.Environment.GetEnvironmentVariable("GAMECLIENT_LOGIN_HOST") ?? "game-server.example";
+    public static readonly int m_iPort = int.Parse(System.Environment.GetEnvironmentVariable("GAMECLIENT_LOGIN_PORT") ?? "5555");
 
     public string m_szLastLoginName = string.Empty;
 
