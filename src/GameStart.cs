@@ -49,7 +49,7 @@ public class GameStart : MonoBehaviour
 
     private void StartGame()
     {
-        CoreStaticDataManager _staticData = CoreStaticDataManager.instance;
+        CoreStaticDataManager.instance.SetLocalization();
         CoreDataManager _data = CoreDataManager.instance;
         MyTimerControl _timer = MyTimerControl.instance;
         UIManager.instance.InstanceLoginScene();

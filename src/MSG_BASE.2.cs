@@ -5,6 +5,8 @@ using System.Collections.Generic;
 /**************************************************
  * C# 消息的基类，用于派生具体的消息类
  */
+// Sequential like the packed messages that derive from it: .NET loads no sequential class on an auto-layout base.
+[System.Runtime.InteropServices.StructLayout(System.Runtime.InteropServices.LayoutKind.Sequential)]
 public abstract class MSG_BASE
 {
     public MSG_BASE() { }

@@ -88,11 +88,17 @@ namespace GameServer
                     arrBody = Encoding.UTF8.GetBytes(m_server.m_szNotice);
                 }
                 m_server.Log(string.Format("http {0} -> {1}", context.Request.Url.AbsolutePath, arrBody == null ? "404" : arrBody.Length + " bytes"));
-                context.Response.StatusCode = arrBody == null ? 404 : 200;
-                arrBody = arrBody ?? new byte[0];
-                context.Response.ContentLength64 = arrBody.Length;
-                context.Response.OutputStream.Write(arrBody, 0, arrBody.Length);
-                context.Response.Close();
+                try
+                {
+                    context.Response.StatusCode = arrBody == null ? 404 : 200;
+                    arrBody = arrBody ?? new byte[0];
+                    context.Response.ContentLength64 = arrBody.Length;
+                    context.Response.OutputStream.Write(arrBody, 0, arrBody.Length);
+                    context.Response.Close();
+                }
+                catch (Exception e) when (e is HttpListenerException || e is IOException || e is ObjectDisposedException)
+                {
+                }
             }
         }
     }

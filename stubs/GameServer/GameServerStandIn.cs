@@ -21,7 +21,8 @@ namespace GameServer
         public uint m_dwPackageVer = 1;
         public string m_szPackageName = "Package1";
         public string m_szPackageTable = "Tips";
-        public string m_szPackageTableText = "GAME_TIP_LOADING\ttips_update_1\n";
+        /// <summary>The package's table: the Tips table with one loading tip more than the shipped one.</summary>
+        public string m_szPackageTableText = "GAME_TIP_LOADING\ttip_loading_1\nGAME_TIP_LOADING\ttip_loading_2\nGAME_TIP_LOADING\ttip_loading_3\nGAME_TIP_WIN\ttip_win_1\nGAME_TIP_FAILED\ttip_failed_1\n";
         /// <summary>Receives one line per frame and HTTP request; null = quiet.</summary>
         public Action<string> m_onLog;
 
@@ -58,7 +59,12 @@ namespace GameServer
         /// <summary>Closes every gate connection (the client goes offline); the sessions stay for a reconnect.</summary>
         public void DropConnections()
         {
-            foreach (GateConnection connection in m_lstConnections.ToArray())
+            GateConnection[] arrConnections;
+            lock (m_lstConnections)
+            {
+                arrConnections = m_lstConnections.ToArray();
+            }
+            foreach (GateConnection connection in arrConnections)
             {
                 connection.Close();
             }
@@ -118,7 +124,7 @@ namespace GameServer
                     {
                     }
                 }
-                catch (Exception e) when (e is System.IO.IOException || e is ObjectDisposedException)
+                catch (Exception e) when (e is System.IO.IOException || e is ObjectDisposedException || e is InvalidOperationException)
                 {
                 }
             }

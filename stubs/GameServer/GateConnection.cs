@@ -79,8 +79,14 @@ namespace GameServer
                     Handle(arrFrame[1], arrFrame[2], new List<byte>(arrPayload.Skip(4)));
                 }
             }
-            catch (Exception e) when (e is IOException || e is ObjectDisposedException || e is EndOfStreamException)
+            catch (Exception e)
             {
+                // A closed connection ends the loop quietly; anything else is logged, and the
+                // connection is dropped.
+                if (!(e is IOException || e is ObjectDisposedException))
+                {
+                    m_server.Log("gate: " + e);
+                }
             }
             finally
             {
@@ -297,14 +303,21 @@ namespace GameServer
                     break;
                 case (100 << 8) | 2:
                     {
+                        // An empty name, or too few diamonds for the price, is refused with the
+                        // client's failure code; a good one is charged and taken.
                         MSG_CW_CONNECTION_CHANGE_NICK_NAME_SYN msg = new MSG_CW_CONNECTION_CHANGE_NICK_NAME_SYN(lstBody);
                         string szName = msg.m_szNickName.TrimEnd('\0').Trim();
+                        bool bOk = szName.Length > 0 && player.m_dwDiamond >= PlayerState.c_dwNickNamePrice;
                         MSG_CW_CONNECTION_CHANGE_NICK_NAME_ACK ack = PlayerState.Blank<MSG_CW_CONNECTION_CHANGE_NICK_NAME_ACK>();
-                        ack.m_iResultCode = (int)(szName.Length == 0 ? eCLIENT_CHANGE_NICK_NAME.RC_CLIENT_CHANGE_NICK_NAME_FAILED : eCLIENT_CHANGE_NICK_NAME.RC_CLIENT_CHANGE_NICK_NAME_SUCCESS);
+                        ack.m_iResultCode = (int)(bOk ? eCLIENT_CHANGE_NICK_NAME.RC_CLIENT_CHANGE_NICK_NAME_SUCCESS : eCLIENT_CHANGE_NICK_NAME.RC_CLIENT_CHANGE_NICK_NAME_FAILED);
                         Send(100, 3, ack.GetBytes());
-                        if (szName.Length > 0)
+                        if (bOk)
                         {
                             player.m_szNickName = szName;
+                            player.m_dwDiamond -= PlayerState.c_dwNickNamePrice;
+                            MSG_CG_CHARINFO_CHANGEDIAMOND_CMD diamond = PlayerState.Blank<MSG_CG_CHARINFO_CHANGEDIAMOND_CMD>();
+                            diamond.m_dwDiamond = PlayerState.c_dwNickNamePrice;
+                            Send(80, 9, diamond.GetBytes());
                             MSG_CW_CONNECTION_CHANGE_NICK_NAME_CMD cmd = PlayerState.Blank<MSG_CW_CONNECTION_CHANGE_NICK_NAME_CMD>();
                             cmd.m_szNickName = PlayerState.Pad(szName, 19);
                             Send(100, 4, cmd.GetBytes());

@@ -10,9 +10,11 @@ namespace GameServer
     public class PlayerState
     {
         /// <summary>Card ids (CardInfo) the account owns, one card a bag position.</summary>
-        public static readonly uint[] s_arrStartCards = { 10001, 10002, 10003 };
+        public static readonly uint[] s_arrStartCards = { 1001, 1002, 1003 };
         /// <summary>Item ids (ItemInfo) and counts the account owns, one stack a bag position.</summary>
-        public static readonly uint[,] s_arrStartItems = { { 20001, 5 }, { 20002, 3 } };
+        public static readonly uint[,] s_arrStartItems = { { 300001, 5 }, { 500001, 3 } };
+        /// <summary>Diamonds a nickname change costs (the server's price; Formula.ChangeNickNameDiamond on the client).</summary>
+        public const uint c_dwNickNamePrice = 100;
 
         /// <summary>The switch for server select: false = existing account (char info pushes), true = new account (result 1).</summary>
         public bool m_bNewAccount = false;
@@ -22,7 +24,7 @@ namespace GameServer
         public uint m_dwUserNumber = 200001;
         public string m_szNickName = "Player1";
         public byte m_byLevel = 10;
-        public uint m_dwExp = 0;
+        public uint m_dwExp = 4500;
         public ushort m_wMaxStrategy = 30;
         public uint m_dwDiamond = 1000;
         public uint m_dwMoney = 50000;
