@@ -109,6 +109,11 @@ public static class TouchScreen
         {
             sb.Append("  [button]");
         }
+        UISlider slider = go.GetComponent<UISlider>();
+        if (slider != null)
+        {
+            sb.Append("  [slider ").Append(slider.value.ToString(CultureInfo.InvariantCulture)).Append(']');
+        }
         UIInput input = go.GetComponent<UIInput>();
         if (input != null)
         {

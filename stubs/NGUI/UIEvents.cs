@@ -57,6 +57,14 @@ public class UISlider : MonoBehaviour
 
     public List<EventDelegate> onChange = new List<EventDelegate>();
 
+    /// <summary>
+    /// The game's sliders are on/off switches: a tap moves the thumb to the other end.
+    /// </summary>
+    void OnClick()
+    {
+        value = value > 0.5f ? 0f : 1f;
+    }
+
     public float value
     {
         get { return m_fValue; }

@@ -34,12 +34,14 @@ namespace UnityEngine
 
         public static AsyncOperation UnloadUnusedAssets() { return new AsyncOperation(); }
 
-        // One object a line, two spaces of indent per level, then "name: Component, Component".
+        // One object a line, two spaces of indent per level, then "name: Component, Component";
+        // "name, key: …" gives the object more item keys than its name (one widget under two keys).
         // The whole hierarchy is built first, then the components are added (no lifecycle: a template).
         static GameObject BuildPrefab(string path, string[] lines)
         {
             var stack = new List<GameObject>();
             var comps = new List<KeyValuePair<GameObject, string>>();
+            var keys = new Dictionary<GameObject, string[]>();
             foreach (string raw in lines)
             {
                 string line = raw.Trim();
@@ -47,7 +49,9 @@ namespace UnityEngine
                 int depth = Math.Min((raw.Length - raw.TrimStart(' ').Length) / 2, stack.Count);
                 if (depth == 0 && stack.Count > 0) throw new FormatException(path + ".prefab: more than one root object");
                 int colon = line.IndexOf(':');
-                var go = new GameObject(colon < 0 ? line : line.Substring(0, colon).Trim(), true);
+                string[] names = (colon < 0 ? line : line.Substring(0, colon)).Split(',');
+                var go = new GameObject(names[0].Trim(), true);
+                keys[go] = Array.ConvertAll(names, n => n.Trim());
                 if (depth > 0) go.transform.SetParentRaw(stack[depth - 1].transform);
                 stack.RemoveRange(depth, stack.Count - depth);
                 stack.Add(go);
@@ -67,22 +71,22 @@ namespace UnityEngine
             foreach (var kv in comps)
             {
                 Component mgr = kv.Key.GetComponent("UIItemManager");
-                if (mgr != null) FillItems(mgr, kv.Key.transform);
+                if (mgr != null) FillItems(mgr, kv.Key.transform, keys);
             }
             return stack.Count > 0 ? stack[0] : null;
         }
 
         // The entries a UIItemManager would have been given in the editor: every object below it,
         // keyed by its name, down to (and including) an object with its own UIItemManager.
-        static void FillItems(Component mgr, Transform t)
+        static void FillItems(Component mgr, Transform t, Dictionary<GameObject, string[]> keys)
         {
             System.Reflection.FieldInfo f = mgr.GetType().GetField("onSceneItems");
             var items = (System.Collections.IList)(f != null ? f.GetValue(mgr) : mgr.GetType().GetProperty("onSceneItems").GetValue(mgr));
             Type entry = mgr.GetType().GetNestedType("MyDictionay");
             foreach (Transform child in t.m_lstChildren)
             {
-                items.Add(Activator.CreateInstance(entry, child.name, child.gameObject));
-                if (child.gameObject.GetComponent("UIItemManager") == null) FillItems(mgr, child);
+                foreach (string key in keys[child.gameObject]) items.Add(Activator.CreateInstance(entry, key, child.gameObject));
+                if (child.gameObject.GetComponent("UIItemManager") == null) FillItems(mgr, child, keys);
             }
         }
 
