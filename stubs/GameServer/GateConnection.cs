@@ -15,7 +15,7 @@ using mClient.Crypt;
 
 namespace GameServer
 {
-    public class GateConnection
+    public partial class GateConnection
     {
         // N: the usual SRP-6 32-byte prime (both end bytes >= 0x80), given big-endian and turned into
         // the client's little-endian order.
@@ -137,9 +137,27 @@ namespace GameServer
             return BitConverter.GetBytes(iResult).Concat(arrKey ?? new byte[0]).ToArray();
         }
 
+        // The answers of each group of jobs, in their own files (GateConnection.<Jobs>.cs); one that
+        // answers sets bHandled.
+        partial void HandleCards(int iKey, List<byte> lstBody, ref bool bHandled);
+        partial void HandleItems(int iKey, List<byte> lstBody, ref bool bHandled);
+        partial void HandleSocial(int iKey, List<byte> lstBody, ref bool bHandled);
+        partial void HandleBattle(int iKey, List<byte> lstBody, ref bool bHandled);
+        partial void HandleArena(int iKey, List<byte> lstBody, ref bool bHandled);
+
         private void Handle(byte byMain, byte bySub, List<byte> lstBody)
         {
             PlayerState player = m_server.m_player;
+            bool bHandled = false;
+            HandleCards((byMain << 8) | bySub, lstBody, ref bHandled);
+            HandleItems((byMain << 8) | bySub, lstBody, ref bHandled);
+            HandleSocial((byMain << 8) | bySub, lstBody, ref bHandled);
+            HandleBattle((byMain << 8) | bySub, lstBody, ref bHandled);
+            HandleArena((byMain << 8) | bySub, lstBody, ref bHandled);
+            if (bHandled)
+            {
+                return;
+            }
             switch ((byMain << 8) | bySub)
             {
                 case (10 << 8) | 0:
@@ -272,7 +290,7 @@ namespace GameServer
                         Send(80, 3, player.ItemInfo());
                         Send(80, 4, player.BattleStates());
                         Send(80, 1, PlayerState.Blank<MSG_CG_CHARINFO_PRIZE_PACKET_CMD>().GetBytes());
-                        Send(87, 4, PlayerState.Blank<MSG_CG_ACTIVITY_INIT_ACTIVITY_NOBATTLE_CMD>().GetBytes());
+                        Send(87, 4, player.NoBattleActivities());
                         Send(87, 5, PlayerState.Blank<MSG_CG_ACTIVITY_INIT_ACTIVITY_BATTLE_CMD>().GetBytes());
                         Send(89, 14, PlayerState.Blank<MSG_CG_OTHER_PLAYERINITOVER_CMD>().GetBytes());
                         break;

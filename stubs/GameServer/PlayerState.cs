@@ -7,7 +7,7 @@ using System.Text;
 
 namespace GameServer
 {
-    public class PlayerState
+    public partial class PlayerState
     {
         /// <summary>Card ids (CardInfo) the account owns, one card a bag position.</summary>
         public static readonly uint[] s_arrStartCards = { 1001, 1002, 1003 };
@@ -117,6 +117,34 @@ namespace GameServer
         }
 
         /// <summary>(80,2) CARDINFO.</summary>
+        /// <summary>
+        /// The daily activities (87,4): every activity of the client's Activity script that has no
+        /// chapter, on its first day, its goods not yet taken.
+        /// </summary>
+        public byte[] NoBattleActivities()
+        {
+            List<sActivityNoBattle_ForClient> lstActivities = new List<sActivityNoBattle_ForClient>();
+            foreach (GameActivity activity in LuaFormulae.instance.GetAllActivitiesData().Values)
+            {
+                if (activity.m_wChapter != 0)
+                {
+                    continue;
+                }
+                sActivityNoBattle_ForClient one = Blank<sActivityNoBattle_ForClient>();
+                one.m_wActivityID = activity.m_wID;
+                one.m_iParam = 1;
+                for (int i = 0; i < activity.activityGoodsID.Count; i++)
+                {
+                    one.m_arrActivityRewards[i].m_wGoodsID = activity.activityGoodsID[i][0];
+                }
+                lstActivities.Add(one);
+            }
+            MSG_CG_ACTIVITY_INIT_ACTIVITY_NOBATTLE_CMD cmd = Blank<MSG_CG_ACTIVITY_INIT_ACTIVITY_NOBATTLE_CMD>();
+            cmd.m_byCount = (byte)lstActivities.Count;
+            cmd.m_arrActivityDatas = lstActivities.ToArray();
+            return cmd.GetBytes();
+        }
+
         public byte[] CardInfo()
         {
             MSG_CG_CHARINFO_CARDINFO_CMD msg = Blank<MSG_CG_CHARINFO_CARDINFO_CMD>();
