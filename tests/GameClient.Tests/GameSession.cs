@@ -1,0 +1,138 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using System.Text;
+using System.Threading;
+using GameServer;
+using Xunit;
+
+/// <summary>
+/// The game as a person plays it: the player program (its first scene, the start component)
+/// started in a process of its own, pointed by its settings at a game-server stand-in in this
+/// process, and driven with the typed touch commands.
+/// </summary>
+public sealed class GameSession : IDisposable
+{
+    public readonly GameServerStandIn m_server = new GameServerStandIn();
+    public readonly string m_szDataFolder = Path.Combine(Path.GetTempPath(), "gameclient-" + Guid.NewGuid().ToString("N"));
+    private readonly Process m_process;
+    private readonly StringBuilder m_sbOutput = new StringBuilder();
+
+    public GameSession(Action<GameServerStandIn> setUp = null)
+    {
+        if (setUp != null)
+        {
+            setUp(m_server);
+        }
+        int iFirstHop = FreePort(), iGate = FreePort(), iHttp = FreePort();
+        m_server.Start(iFirstHop, iGate, iHttp);
+
+        ProcessStartInfo info = new ProcessStartInfo("dotnet", "\"" + typeof(GameStart).Assembly.Location + "\"");
+        info.RedirectStandardInput = true;
+        info.RedirectStandardOutput = true;
+        info.RedirectStandardError = true;
+        info.UseShellExecute = false;
+        info.Environment["GAMECLIENT_LOGIN_HOST"] = "127.0.0.1";
+        info.Environment["GAMECLIENT_LOGIN_PORT"] = iFirstHop.ToString();
+        info.Environment["GAMECLIENT_UPDATE_URL"] = "http://127.0.0.1:" + iHttp + "/Official/";
+        info.Environment["GAMECLIENT_NOTICE_URL"] = "http://127.0.0.1:" + iHttp + "/Official/notice.txt";
+        info.Environment["GAMECLIENT_DATA"] = m_szDataFolder;
+        info.Environment["GAMECLIENT_TOUCH_PAUSE"] = "0.2";
+        m_process = Process.Start(info);
+        m_process.OutputDataReceived += (sender, e) => { lock (m_sbOutput) { m_sbOutput.Append(e.Data).Append('\n'); } };
+        m_process.ErrorDataReceived += (sender, e) => { lock (m_sbOutput) { m_sbOutput.Append(e.Data).Append('\n'); } };
+        m_process.BeginOutputReadLine();
+        m_process.BeginErrorReadLine();
+    }
+
+    private static int FreePort()
+    {
+        TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
+        listener.Start();
+        int iPort = ((IPEndPoint)listener.LocalEndpoint).Port;
+        listener.Stop();
+        return iPort;
+    }
+
+    /// <summary>All that the program has printed so far.</summary>
+    public string Output
+    {
+        get { lock (m_sbOutput) { return m_sbOutput.ToString(); } }
+    }
+
+    public void Touch(string szCommand)
+    {
+        m_process.StandardInput.WriteLine(szCommand);
+        m_process.StandardInput.Flush();
+    }
+
+    /// <summary>The active views as `screen` prints them.</summary>
+    public string Screen()
+    {
+        int iStart = Output.Length;
+        Touch("screen");
+        Stopwatch watch = Stopwatch.StartNew();
+        while (watch.Elapsed.TotalSeconds < 10)
+        {
+            string szNew = Output.Substring(iStart);
+            int iRoot = szNew.IndexOf("UI Root\n");
+            int iEnd = iRoot < 0 ? -1 : szNew.IndexOf("\n\n", iRoot);
+            if (iEnd >= 0)
+            {
+                return szNew.Substring(iRoot, iEnd - iRoot + 1);
+            }
+            Thread.Sleep(50);
+        }
+        return "";
+    }
+
+    /// <summary>Looks at the screen until it shows the text; fails the test after the timeout.</summary>
+    public string WaitFor(string szText, float fSeconds = 20)
+    {
+        Stopwatch watch = Stopwatch.StartNew();
+        string szScreen = "";
+        while (watch.Elapsed.TotalSeconds < fSeconds)
+        {
+            szScreen = Screen();
+            if (szScreen.Contains(szText))
+            {
+                return szScreen;
+            }
+            Thread.Sleep(200);
+        }
+        Assert.Fail("the screen never showed " + szText + "\n--- last screen:\n" + szScreen + "\n--- output:\n" + Output);
+        return null;
+    }
+
+    /// <summary>Start, sign in and choose the first server: the main menu shows.</summary>
+    public string SignIn()
+    {
+        WaitFor("onclick_Start");
+        Touch("click onclick_Start");
+        WaitFor("SingleServer(Clone)");
+        Touch("click SingleServer(Clone)");
+        return WaitFor("MainPageButtom(Clone)");
+    }
+
+    public void Dispose()
+    {
+        try
+        {
+            Touch("quit");
+            if (!m_process.WaitForExit(5000))
+            {
+                m_process.Kill(true);
+            }
+        }
+        catch (Exception)
+        {
+        }
+        m_server.Stop();
+        if (Directory.Exists(m_szDataFolder))
+        {
+            Directory.Delete(m_szDataFolder, true);
+        }
+    }
+}
