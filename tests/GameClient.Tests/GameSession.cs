@@ -47,7 +47,7 @@ public sealed class GameSession : IDisposable
         m_process.BeginErrorReadLine();
     }
 
-    private static int FreePort()
+    internal static int FreePort()
     {
         TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
         listener.Start();
