@@ -42,10 +42,15 @@ public class UIGrid : MonoBehaviour
     /// </summary>
     public List<Transform> GetChildList()
     {
+        return ActiveChildren(transform);
+    }
+
+    internal static List<Transform> ActiveChildren(Transform parent)
+    {
         List<Transform> lst = new List<Transform>();
-        for (int i = 0; i < transform.childCount; ++i)
+        for (int i = 0; i < parent.childCount; ++i)
         {
-            Transform t = transform.GetChild(i);
+            Transform t = parent.GetChild(i);
             if (t.gameObject.activeSelf)
             {
                 lst.Add(t);
@@ -85,16 +90,7 @@ public class UITable : MonoBehaviour
 
     public List<Transform> GetChildList()
     {
-        List<Transform> lst = new List<Transform>();
-        for (int i = 0; i < transform.childCount; ++i)
-        {
-            Transform t = transform.GetChild(i);
-            if (t.gameObject.activeSelf)
-            {
-                lst.Add(t);
-            }
-        }
-        return lst;
+        return UIGrid.ActiveChildren(transform);
     }
 
     /// <summary>
