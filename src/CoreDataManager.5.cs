@@ -68,6 +68,7 @@ public partial class CoreDataManager
         MessageManager.s_instance.m_onMessageReceived.Add(SocketMessageConverter.MakeWord(89, 7), On_MSG_CG_OTHER_SSYSNOTIFY_CMD);
         MessageManager.s_instance.m_onMessageReceived.Add(SocketMessageConverter.MakeWord(89, 8), On_MSG_CG_OTHER_NEWDAYUPDATE_CMD);
         MessageManager.s_instance.m_onMessageReceived.Add(SocketMessageConverter.MakeWord(89, 1), On_MSG_CG_OTHER_RECHARGE_ACK);
+        MessageManager.s_instance.m_onMessageReceived.Add(SocketMessageConverter.MakeWord(89, 16), On_MSG_CG_OTHER_USECDKEY_ACK);
         MessageManager.s_instance.m_onMessageReceived.Add(SocketMessageConverter.MakeWord(89, 17), On_MSG_CG_OTHER_USECDKEY_NAK);
         // PLAYERINITOVER is on 89,14, away from the other group 89 entries.
         MessageManager.s_instance.m_onMessageReceived.Add(SocketMessageConverter.MakeWord(89, 14), On_MSG_CG_OTHER_PLAYERINITOVER_CMD);

@@ -373,6 +373,16 @@ public partial class CoreDataManager
 		MessageManager.s_instance.DisposeTimer();
 	}
 
+	private void On_MSG_CG_OTHER_USECDKEY_ACK(CacheMessage _msg)
+	{
+		MessageManager.s_instance.DisposeTimer();
+		ushort CDKEY_USE_ACK = SocketMessageConverter.MakeWord(89,16);
+		if(SocketMessageEvent.instance[CDKEY_USE_ACK] != null)
+		{
+			SocketMessageEvent.instance[CDKEY_USE_ACK](this,null);
+		}
+	}
+
 	private void On_MSG_CG_OTHER_USECDKEY_NAK(CacheMessage _msg)
 	{
 		MessageManager.s_instance.DisposeTimer();

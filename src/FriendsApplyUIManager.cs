@@ -130,7 +130,12 @@ public class FriendsApplyUIManager : MainTypeUIViewBase
 
         // The accept action runs only from the confirm button; realIndex is read when it is
         // pressed, so the list must not shift first.
-        WarnManager.instance.ShowUp(Localization.Get("tips_friendship_ifadd"), Localization.Get("btn_no"), null, Localization.Get("btn_friendship_offer_agree"), () =>
+        WarnManager.instance.ShowUp(Localization.Get("tips_friendship_ifadd"), Localization.Get("btn_no"), () =>
+            {
+                // Refusing: the (82,15) reply removes the row at currIndex.
+                currIndex = realIndex;
+                FriendsManager.instance.RefuseApply(CoreDataManager.instance.appleyFriendsInfo[realIndex].m_dwApplyID);
+            }, Localization.Get("btn_friendship_offer_agree"), () =>
             {
                 AgreenBtnEvent(CoreDataManager.instance.appleyFriendsInfo[realIndex]); 
             });

@@ -289,8 +289,8 @@ namespace GameServer
                         Send(80, 2, player.CardInfo());
                         Send(80, 3, player.ItemInfo());
                         Send(80, 4, player.BattleStates());
-                        Send(80, 1, PlayerState.Blank<MSG_CG_CHARINFO_PRIZE_PACKET_CMD>().GetBytes());
-                        Send(87, 4, player.NoBattleActivities());
+                        Send(80, 1, player.TakenPrizes());
+                        Send(87, 4, player.ActivityRecords());
                         Send(87, 5, PlayerState.Blank<MSG_CG_ACTIVITY_INIT_ACTIVITY_BATTLE_CMD>().GetBytes());
                         Send(89, 14, PlayerState.Blank<MSG_CG_OTHER_PLAYERINITOVER_CMD>().GetBytes());
                         break;
@@ -328,7 +328,8 @@ namespace GameServer
                         bool bOk = szName.Length > 0 && player.m_dwDiamond >= PlayerState.c_dwNickNamePrice;
                         MSG_CW_CONNECTION_CHANGE_NICK_NAME_ACK ack = PlayerState.Blank<MSG_CW_CONNECTION_CHANGE_NICK_NAME_ACK>();
                         ack.m_iResultCode = (int)(bOk ? eCLIENT_CHANGE_NICK_NAME.RC_CLIENT_CHANGE_NICK_NAME_SUCCESS : eCLIENT_CHANGE_NICK_NAME.RC_CLIENT_CHANGE_NICK_NAME_FAILED);
-                        Send(100, 3, ack.GetBytes());
+                        // The new name (100,4) goes before the answer (100,3): the client's (100,4)
+                        // handler hides any warning, so the success warning has to come last.
                         if (bOk)
                         {
                             player.m_szNickName = szName;
@@ -340,6 +341,7 @@ namespace GameServer
                             cmd.m_szNickName = PlayerState.Pad(szName, 19);
                             Send(100, 4, cmd.GetBytes());
                         }
+                        Send(100, 3, ack.GetBytes());
                         break;
                     }
                 default:

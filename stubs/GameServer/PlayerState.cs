@@ -35,6 +35,8 @@ namespace GameServer
         public ushort m_wCurrEnergy = 60;
         public ushort m_wMaxEnergy = 60;
         public byte m_byVIP = 0;
+        /// <summary>Recharged in total, in hundredths (the client shows RMB / 100).</summary>
+        public uint m_dwRMB = 0;
         public ushort m_wCardInventoryNum = 50;
         public long m_lNoviceStep = -1;
         public List<CARDSLOTEX> m_lstCards = new List<CARDSLOTEX>();
@@ -98,11 +100,17 @@ namespace GameServer
             info.m_wCurrEnergy = m_wCurrEnergy;
             info.m_wMaxEnergy = m_wMaxEnergy;
             info.m_byVIP = m_byVIP;
+            info.m_dwRMB = m_dwRMB;
             info.m_wCardInventoryNum = m_wCardInventoryNum;
             info.m_lNoviceStep = m_lNoviceStep;
-            info.m_byPVPTodayLeftCount = 10;
+            info.m_byPVPTodayLeftCount = m_byPVPTodayLeftCount;
+            info.m_byPVPTodayBuyCount = m_byPVPTodayBuyCount;
+            info.m_byGuoGuanZhanJiang = m_byGuoGuanZhanJiangCount;
+            info.m_byGuoGuanZhanJiangLayer = m_byGuoGuanZhanJiangLayer;
+            info.m_byAllGuoGuanZhanJiangLayer = m_byAllGuoGuanZhanJiangLayer;
+            info.m_wGuoGuanZhanJiangRound = m_wGuoGuanZhanJiangRound;
             info.m_byBattleSweepMaxCount = 10;
-            info.m_byBattleSweepCurrentCount = 10;
+            info.m_byBattleSweepCurrentCount = m_byBattleSweepCurrentCount;
             // PVE array 0 holds the first three cards; the other slots are empty (0xFFFF). The PVP
             // array holds the same cards.
             for (int i = 0; i < 15; i++)
@@ -113,8 +121,12 @@ namespace GameServer
             {
                 info.m_sPlayerPVPBattleArray[i] = m_lstCards[i].m_Stream;
             }
+            FillItemsInfo(info);
             return info.GetBytes();
         }
+
+        /// <summary>The (80,0) fields of the item, recruit and shop jobs (PlayerState.Items.cs).</summary>
+        partial void FillItemsInfo(PLAYERINFO_FOR_PACKET info);
 
         /// <summary>(80,2) CARDINFO.</summary>
         /// <summary>

@@ -1,0 +1,139 @@
+using System;
+using System.Diagnostics;
+using System.Threading;
+using GameServer;
+using Xunit;
+
+/// <summary>
+/// The PVE jobs from the start through the server stand-in: mode, chapter and level select, the
+/// helper list, the line-up and entering, the battle aimed and shot with drags to a win, the result
+/// with its drops and the level-up popup, the sweep, a locked level refused; then the battle's rules
+/// through its own classes.
+/// </summary>
+public class BattleJobTests
+{
+    /// <summary>The shipped cards move 9.00 a second (stops in 0.16 s); these move and hit hard enough to clear a wave a shot.</summary>
+    private static void StrongCards(GameServerStandIn server)
+    {
+        for (int i = 0; i < 3; i++)
+        {
+            server.m_player.m_lstCards[i].m_Stream.OptionPart.m_wSpeedAppendAttrValue = 30000;
+            server.m_player.m_lstCards[i].m_Stream.OptionPart.m_wAttackAppendAttrValue = 60000;
+        }
+    }
+
+    private static string OpenLevels(GameSession game)
+    {
+        game.SignIn();
+        game.Touch("click onclick_Chapter");
+        game.WaitFor("SelectModelUIManager(Clone)");
+        game.Touch("click btn_battle");
+        game.WaitFor("SelectChapterPanel(Clone)");
+        game.Touch("click 0");
+        return game.WaitFor("SelectLevelPanel(Clone)");
+    }
+
+    /// <summary>From the level list: the first level, the first helper, the first line-up, start.</summary>
+    private static string EnterFirstLevel(GameSession game)
+    {
+        game.Touch("click 0");
+        game.WaitFor("SelectHelpPanel(Clone)");
+        game.Touch("click obj_selectHelp");
+        game.WaitFor("BattleLineUpPanel(Clone)");
+        game.Touch("click btn_StartGame");
+        return game.WaitFor("PlayerHeadIconGrid/HeadIcon(Clone)");
+    }
+
+    /// <summary>Shoots straight up with a drag each few seconds until the screen shows the text.</summary>
+    private static string ShootUntil(GameSession game, string szText, int iMaxShots = 12)
+    {
+        for (int i = 0; i < iMaxShots; i++)
+        {
+            game.Touch("drag 320 400 " + (310 + 5 * (i % 5)) + " 150");
+            Stopwatch watch = Stopwatch.StartNew();
+            while (watch.Elapsed.TotalSeconds < 8)
+            {
+                string szScreen = game.Screen();
+                if (szScreen.Contains(szText))
+                {
+                    return szScreen;
+                }
+                Thread.Sleep(300);
+            }
+        }
+        return game.WaitFor(szText, 1);
+    }
+
+    [Fact]
+    public void ModeSelectOpensTheNormalChaptersAndTheFirstLevelOnly()
+    {
+        using (GameSession game = new GameSession())
+        {
+            string szScreen = OpenLevels(game);
+
+            Assert.Contains("obj_levelName  \"Stage 101\"", szScreen);
+            Assert.DoesNotContain("Stage 102", szScreen);
+            Assert.Contains("label_Energy  \"5\"", szScreen);
+        }
+    }
+
+    [Fact]
+    public void ALevelShowsTheHelpersThenTheLineUp()
+    {
+        using (GameSession game = new GameSession())
+        {
+            OpenLevels(game);
+            game.Touch("click 0");
+            string szScreen = game.WaitFor("SelectHelpPanel(Clone)");
+            Assert.Contains("label_HelpPlayerName  \"Helper1\"", szScreen);
+            Assert.Contains("label_HelpPlayerName  \"Helper2\"", szScreen);
+
+            game.Touch("click obj_selectHelp");
+            szScreen = game.WaitFor("BattleLineUpPanel(Clone)");
+            Assert.Contains("label_LevelName  \"Stage 101\"", szScreen);
+        }
+    }
+
+    [Fact]
+    public void EnteringABattleCostsItsEnergyAndBuildsTheField()
+    {
+        using (GameSession game = new GameSession())
+        {
+            OpenLevels(game);
+            string szScreen = EnterFirstLevel(game);
+
+            Assert.Contains("MainUI(Clone)", szScreen);
+            Assert.Equal(55, game.m_server.m_player.m_wCurrEnergy);
+            Assert.Equal(101, game.m_server.m_player.m_wCurrentBattle);
+        }
+    }
+
+    [Fact]
+    public void ABattleWonWithDragsGivesTheDropsAndTheLevelUpThenTheNextLevel()
+    {
+        using (GameSession game = new GameSession(StrongCards))
+        {
+            OpenLevels(game);
+            EnterFirstLevel(game);
+            game.WaitFor("RoundLimitLabel  \"1\"");
+
+            ShootUntil(game, "\"Victory!\"", 16);
+            game.Touch("click Btn1");
+            string szScreen = game.WaitFor("DropPanel(Clone)");
+
+            Assert.Contains("label_Money  \"500\"", szScreen);
+            Assert.Contains("PlayerLevelUP(Clone)", szScreen);
+            Assert.Equal(50500u, game.m_server.m_player.m_dwMoney);
+            Assert.Equal((byte)11, game.m_server.m_player.m_byLevel);
+            Assert.Equal(6, game.m_server.m_player.m_lstItems.Find(one => one.m_Stream.ItemPart.dwCode == 300001).m_Stream.ItemPart.wDura);
+            Assert.NotEqual(OverBattleType.eOverBattleType_None, game.m_server.m_player.BattleState(101).m_bState);
+
+            game.Touch("click OkButton");
+            game.Touch("click onclick_CloseBtn");
+            game.WaitFor("SelectChapterPanel(Clone)");
+            game.Touch("click 0");
+            szScreen = game.WaitFor("SelectLevelPanel(Clone)");
+            Assert.Contains("\"Stage 102\"", szScreen);
+        }
+    }
+}

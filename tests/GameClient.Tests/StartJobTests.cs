@@ -1,0 +1,115 @@
+using System.Collections.Generic;
+using System.IO;
+using Xunit;
+
+/// <summary>
+/// The jobs of the start and the main menu (issue 9), each from the start component through the
+/// game-server stand-in, by typed touches.
+/// </summary>
+public class StartJobTests
+{
+    [Fact]
+    public void HotUpdateDownloadsThePackageOnceAndItsTipsTableIsUnpackedForTheStaticData()
+    {
+        List<string> lstLog = new List<string>();
+        using (GameSession game = new GameSession(s => s.m_onLog = szLine => { lock (lstLog) { lstLog.Add(szLine); } }))
+        {
+            game.WaitFor("onclick_Start");
+
+            lock (lstLog)
+            {
+                Assert.Single(lstLog, szLine => szLine.StartsWith("http /Official/Package1.zip -> ") && szLine.EndsWith(" bytes"));
+            }
+            // The package is unpacked into the data folder, where the static data read its Tips
+            // table instead of the shipped one; the update panel is gone again.
+            Assert.Contains(Directory.GetFiles(game.m_szDataFolder), szFile => File.ReadAllText(szFile).Contains("GAME_TIP_LOADING\ttip_loading_3"));
+            Assert.DoesNotContain("UpdatePanel(Clone)", game.Screen());
+        }
+    }
+
+    [Fact]
+    public void PlayerInfoShowsNameAccountLevelAndExperience()
+    {
+        using (GameSession game = new GameSession())
+        {
+            game.SignIn();
+            game.Touch("click btn_PlayerInfo");
+
+            string szScreen = game.WaitFor("PlayerInfoUIPanel(Clone)");
+            Assert.Contains("label_PlayerName  \"Player1\"", szScreen);
+            Assert.Contains("label_PlayerLevel  \"10 Lv\"", szScreen);
+            Assert.Contains("label_PlayerExp  \"0/1000\"", szScreen);
+        }
+    }
+
+    [Fact]
+    public void ChangeNicknameRefusesAnEmptyNameAndTakesAGoodOne()
+    {
+        using (GameSession game = new GameSession())
+        {
+            game.SignIn();
+            game.Touch("click btn_PlayerInfo");
+            game.Touch("click btn_ChangeName");
+            game.Touch("click onClick_OkBtn");
+            string szScreen = game.WaitFor("ChangeNickNameUIPanel(Clone)");
+            Assert.Contains("label_NickName  \"Player1\"", szScreen);
+
+            game.Touch("type obj_NickNameInput Hero");
+            game.Touch("click onClick_OkBtn");
+            szScreen = game.WaitFor("Your nickname has been changed.");
+            Assert.Contains("label_NickName  \"Hero\"", szScreen);
+            Assert.Contains("label_Diamond  \"900\"", szScreen);
+        }
+    }
+
+    [Fact]
+    public void OptionsMusicSwitchTurnsOffAndStaysOff()
+    {
+        using (GameSession game = new GameSession())
+        {
+            game.SignIn();
+            game.Touch("click onclick_Setting");
+            game.Touch("click btn_Music");
+            Assert.Contains("MusicSliderValue  [button]  [slider 1]", game.WaitFor("OptionMusicUIPanel(Clone)"));
+
+            game.Touch("click MusicSliderValue");
+            game.Touch("click onClick_OkBtn");
+            game.Touch("click btn_Music");
+            string szScreen = game.WaitFor("OptionMusicUIPanel(Clone)");
+            Assert.Contains("MusicSliderValue  [button]  [slider 0]", szScreen);
+            Assert.Contains("SoundSilderValue  [button]  [slider 1]", szScreen);
+        }
+    }
+
+    [Fact]
+    public void AnnouncementShowsTheServersNotice()
+    {
+        using (GameSession game = new GameSession(s => s.m_szNotice = "Double rewards this weekend."))
+        {
+            game.SignIn();
+            game.Touch("click onclick_GongGao");
+
+            Assert.Contains("GonggaoPanel(Clone)/label_Content  \"Double rewards this weekend.\"", game.WaitFor("Double rewards"));
+        }
+    }
+
+    [Fact]
+    public void OfflineRequestShowsTheSpinnerThenTheWarningAndOkReconnectsAndResends()
+    {
+        using (GameSession game = new GameSession())
+        {
+            game.SignIn();
+            game.m_server.DropConnections();
+            game.Touch("click btn_PlayerInfo");
+            game.Touch("click btn_ChangeName");
+            game.Touch("type obj_NickNameInput Hero");
+            game.Touch("click onClick_OkBtn");
+
+            game.WaitFor("FengHuoLunPanel(Clone)", 5);
+            game.WaitFor("The server is not answering. Reconnect?", 15);
+            game.Touch("click Btn1");
+
+            Assert.Contains("label_NickName  \"Hero\"", game.WaitFor("Your nickname has been changed."));
+        }
+    }
+}
