@@ -127,8 +127,8 @@ namespace GameServer
         /// <summary>
         /// The daily and limited-time activity records, built at first use from the login push
         /// (every activity of the Activity script, goods not yet taken) and set to the account's
-        /// progress: sign-in on its third day with two days signed, two days of the seven-day login
-        /// and of the limited-time logins and recharges reached.
+        /// progress: sign-in on its first day, two days of the seven-day login and of the
+        /// limited-time logins and recharges reached.
         /// </summary>
         public Dictionary<ushort, sActivityNoBattle_ForClient> Activities()
         {
@@ -140,11 +140,6 @@ namespace GameServer
                 {
                     switch ((eActivityType)dicStatic[one.m_wActivityID].m_byType)
                     {
-                        case eActivityType.eActivityType_Singnin:
-                            one.m_iParam = 3;
-                            one.m_arrActivityRewards[0].m_byBuyCount = 1;
-                            one.m_arrActivityRewards[1].m_byBuyCount = 1;
-                            break;
                         case eActivityType.eActivityType_QiTianDengLu:
                         case eActivityType.eActivityType_LianDengSongLi:
                         case eActivityType.eActivityType_LeiJiChongZhi:

@@ -1,6 +1,7 @@
 // Stand-in for the phone's touch screen (headless player): the typed commands, one a line.
 //   screen                 the active UI objects: path, label text, [button], input value
-//   click NAME             taps the active object of that name (through UICamera's click path)
+//   click NAME             taps the active object of that name (through UICamera's click path);
+//                          NAME#N taps the N-th (from 1, in screen order) of the rows of that name
 //   type NAME TEXT         sets the value of the input on (or under) the active object NAME
 //   drag X1 Y1 X2 Y2       presses the mouse at X1 Y1 (screen pixels from the bottom-left), moves
 //                          it to X2 Y2 over frames and releases it
@@ -32,7 +33,7 @@ public static class TouchScreen
         if (cmd == "click" && arrWords.Length >= 2)
         {
             string name = line.Trim().Substring(5).Trim();
-            GameObject go = GameObject.Find(name);
+            GameObject go = name.Contains("#") ? Nth(name) : GameObject.Find(name);
             if (go == null)
             {
                 return "no active object " + name;
@@ -77,6 +78,27 @@ public static class TouchScreen
     /// The mouse goes down at from, moves there in DRAG_STEPS frames and is released, a frame for
     /// each change (the engine's Input takes one change a frame).
     /// </summary>
+    private static GameObject Nth(string name)
+    {
+        int iHash = name.LastIndexOf('#');
+        int n;
+        if (!int.TryParse(name.Substring(iHash + 1), out n))
+        {
+            return null;
+        }
+        foreach (Transform top in UICamera.UITops())
+        {
+            foreach (Transform t in top.GetComponentsInChildren<Transform>())
+            {
+                if (t.name == name.Substring(0, iHash) && t.gameObject.activeInHierarchy && --n == 0)
+                {
+                    return t.gameObject;
+                }
+            }
+        }
+        return null;
+    }
+
     private static void Drag(Vector3 from, Vector3 to)
     {
         Input.SetMouse(from, true);

@@ -15,7 +15,7 @@ public class ArenaJobTests
     {
         for (int i = 0; i < 3; i++)
         {
-            server.m_player.m_lstCards[i].m_Stream.OptionPart.m_wSpeedAppendAttrValue = 30000;
+            server.m_player.m_lstCards[i].m_Stream.OptionPart.m_wSpeedAppendAttrValue = (ushort)(30000 - 1000 * i);
             server.m_player.m_lstCards[i].m_Stream.OptionPart.m_wAttackAppendAttrValue = 60000;
         }
     }
@@ -119,5 +119,123 @@ public class ArenaJobTests
             Assert.Equal(5u, player.m_dwPVPPoint);
             Assert.Equal(4, player.m_byPVPTodayLeftCount);
         }
+    }
+
+    private static string OpenGuoGuanZhanJiang(GameSession game)
+    {
+        game.SignIn();
+        game.Touch("click onclick_ZhanJiang");
+        return game.WaitFor("GuoGuanZhanJiangPanel(Clone)");
+    }
+
+    [Fact]
+    public void GuoGuanZhanJiangHubShowsTheDaysAttempts()
+    {
+        using (GameSession game = new GameSession(server => server.m_player.m_byGuoGuanZhanJiangCount = 1))
+        {
+            string szScreen = OpenGuoGuanZhanJiang(game);
+
+            Assert.Contains("label_BattleNum  \"Challenges left: 2\"", szScreen);
+            Assert.Contains("label_KillNum  \"Best layer: 0\"", szScreen);
+        }
+    }
+
+    [Fact]
+    public void GuoGuanZhanJiangRankingListsTheBestLayers()
+    {
+        using (GameSession game = new GameSession())
+        {
+            OpenGuoGuanZhanJiang(game);
+            game.Touch("click btn_Sort");
+            string szScreen = game.WaitFor("GuoGuanZhanJiangRankingPanel(Clone)");
+
+            Assert.Contains("label_Name  \"Robot 1\"", szScreen);
+            Assert.Contains("label_Layer  \"10\"", szScreen);
+        }
+    }
+
+    [Fact]
+    public void GuoGuanZhanJiangThreeHelpersMakeTheLineUp()
+    {
+        using (GameSession game = new GameSession())
+        {
+            OpenGuoGuanZhanJiang(game);
+            game.Touch("click btn_Raise");
+            string szScreen = game.WaitFor("GuoGuanZhanJiangRaisePanel(Clone)");
+            Assert.Contains("label_HelpPlayerName  \"Robot 1999\"", szScreen);
+            game.Touch("click HelpUIManager(Clone)#1");
+            game.Touch("click HelpUIManager(Clone)#2");
+            game.Touch("click HelpUIManager(Clone)#3");
+            szScreen = game.WaitFor("GuoGuanZhanJiangLineUpPanel(Clone)");
+            Assert.Contains("label_HelpName3  \"Robot 1997\"", szScreen);
+
+
+        }
+    }
+
+}
+
+/// <summary>The playback rules RecordPVPManager decides a PVP fight by.</summary>
+public class RecordPVPRuleTests
+{
+    private static PVPScenePlayer Unit(uint dwCode, ushort wSpeed, ushort wAttack)
+    {
+        CARDSTREAMEX card = PlayerState.RobotCard(dwCode, 0, 0);
+        card.OptionPart.m_wSpeedAppendAttrValue = wSpeed;
+        card.OptionPart.m_wAttackAppendAttrValue = wAttack;
+        return new PVPScenePlayer(new PlayerSingleCard(card));
+    }
+
+    private static bool Fight(PVPScenePlayer[] arrPlayers, PVPScenePlayer[] arrEnemies)
+    {
+        RecordPVPManager rec = RecordPVPManager.instance;
+        rec.m_lstPVPPlayers.Clear();
+        rec.m_lstPVPEnemys.Clear();
+        rec.m_lstPVPPlayers.AddRange(arrPlayers);
+        rec.m_lstPVPEnemys.AddRange(arrEnemies);
+        rec.items.Clear();
+        rec.items.AddRange(new byte[] { 3, 3, 3, 3, 3, 3, 3 });
+        rec.itemsIndex = 0;
+        rec.m_dwPlayerPower = 0;
+        rec.m_dwEnemyPower = 0;
+        return rec.SkipAlgorithm();
+    }
+
+    [Fact]
+    public void CriticalAndBlockValuesAreClamped()
+    {
+        RecordPVPManager rec = RecordPVPManager.instance;
+        Assert.Equal(1.5f, rec.CriticalValue(10000));
+        Assert.Equal(2.5f, rec.CriticalValue(25000), 3);
+        Assert.Equal(4.0f, rec.CriticalValue(50000));
+        Assert.Equal(0.15f, rec.BlockValue(1000), 3);
+        Assert.Equal(0.3f, rec.BlockValue(3000), 3);
+        Assert.Equal(0.8f, rec.BlockValue(9000), 3);
+    }
+
+    [Fact]
+    public void NobodyActingWithinNinetyNineSecondsIsALoss()
+    {
+        // Base speed 900: a turn every 222 s, past the 99 s limit, on both sides.
+        Assert.False(Fight(new[] { Unit(1001, 0, 0) }, new[] { Unit(1002, 0, 0) }));
+    }
+
+    [Fact]
+    public void AQuickStrongLineUpWinsAndTheBeatenSideIsEmptied()
+    {
+        Assert.True(Fight(new[] { Unit(1001, 30000, 60000), Unit(1002, 29000, 60000), Unit(1003, 28000, 60000) },
+                          new[] { Unit(1001, 0, 0), Unit(1002, 0, 0), Unit(1003, 0, 0) }));
+        Assert.Empty(RecordPVPManager.instance.m_lstPVPEnemys);
+        Assert.Equal(3, RecordPVPManager.instance.m_lstPVPPlayers.Count);
+    }
+
+    [Fact]
+    public void OfUnitsDueAtTheSameMomentOnlyTheFirstActs()
+    {
+        // Three equally quick units: only the first keeps the turn, the others never hit, so the
+        // two enemies facing them outlast the 99 s.
+        Assert.False(Fight(new[] { Unit(1001, 30000, 60000), Unit(1002, 30000, 60000), Unit(1003, 30000, 60000) },
+                           new[] { Unit(1001, 0, 0), Unit(1002, 0, 0), Unit(1003, 0, 0) }));
+        Assert.Equal(3, RecordPVPManager.instance.m_lstPVPEnemys.Count);
     }
 }

@@ -1,5 +1,6 @@
 using System;
 using System.Diagnostics;
+using System.Text.RegularExpressions;
 using System.Threading;
 using GameServer;
 using Xunit;
@@ -44,7 +45,7 @@ public class BattleJobTests
         return game.WaitFor("PlayerHeadIconGrid/HeadIcon(Clone)");
     }
 
-    /// <summary>Shoots straight up with a drag each few seconds until the screen shows the text.</summary>
+    /// <summary>Shoots straight up with a drag each few seconds until the screen shows the text; taps through the talks.</summary>
     private static string ShootUntil(GameSession game, string szText, int iMaxShots = 12)
     {
         for (int i = 0; i < iMaxShots; i++)
@@ -57,6 +58,11 @@ public class BattleJobTests
                 if (szScreen.Contains(szText))
                 {
                     return szScreen;
+                }
+                if (Regex.IsMatch(szScreen, "TalkObj/(Player|Enemy)Label  \"[^\"]"))
+                {
+                    game.Touch("click TalkingBtn");
+                    watch.Restart();
                 }
                 Thread.Sleep(300);
             }
@@ -122,7 +128,8 @@ public class BattleJobTests
             string szScreen = game.WaitFor("DropPanel(Clone)");
 
             Assert.Contains("label_Money  \"500\"", szScreen);
-            Assert.Contains("PlayerLevelUP(Clone)", szScreen);
+            szScreen = game.WaitFor("PlayerLevelUP(Clone)");
+            Assert.Contains("NextLevel  \"11\"", szScreen);
             Assert.Equal(50500u, game.m_server.m_player.m_dwMoney);
             Assert.Equal((byte)11, game.m_server.m_player.m_byLevel);
             Assert.Equal(6, game.m_server.m_player.m_lstItems.Find(one => one.m_Stream.ItemPart.dwCode == 300001).m_Stream.ItemPart.wDura);

@@ -1,3 +1,4 @@
+using System.Linq;
 using Xunit;
 
 /// <summary>
@@ -62,7 +63,7 @@ public class ItemJobTests
     [Fact]
     public void MarketBuysEnergyTwiceForDiamondsThenTheDaysLimitIsRefused()
     {
-        using (GameSession game = new GameSession(server => server.m_onLog = l => System.IO.File.AppendAllText("/tmp/itemlog.txt", l + "\n")))
+        using (GameSession game = new GameSession())
         {
             game.SignIn();
             game.Touch("click onclick_Market");
@@ -72,14 +73,137 @@ public class ItemJobTests
                 game.Touch("click onclick_BuyEnergy");
                 game.WaitFor("label_Content  \"Buy energy?\"");
                 game.Touch("click WarnPage/BtnGridObj/Btn2");
-                game.WaitFor("label_Content  \"Energy bought.\"");
+                // The reply's "Energy bought." tip is hidden again at once by the reply's own
+                // DisposeTimer (MessageManager.DisposeTimer hides the warning): only the totals show.
+                game.WaitFor("label_Energy  \"" + (60 + 60 * i) + "/60\"");
                 game.WaitFor("label_Diamond  \"" + (1000 - 50 * i) + "\"");
-                game.Touch("click WarnPage/BtnGridObj/Btn1");
             }
             game.Touch("click onclick_BuyEnergy");
             game.WaitFor("label_Content  \"No energy purchases left today.\"");
             Assert.Equal(180, game.m_server.m_player.m_wCurrEnergy);
             Assert.Equal(900u, game.m_server.m_player.m_dwDiamond);
+        }
+    }
+
+    [Fact]
+    public void RecruitTenForFriendPointsGivesTenCardsFromTheCardTableAfterTooFewDiamondsAreRefused()
+    {
+        using (GameSession game = new GameSession(server => server.m_player.m_dwFriendPoint = 2000))
+        {
+            game.SignIn();
+            game.Touch("click onclick_Recruit");
+            game.WaitFor("label_FPointNum  \"2000\"");
+
+            game.Touch("click onclick_DiamondTen");
+            game.WaitFor("label_Content  \"Not enough diamonds.\"");
+            game.Touch("click WarnPage/BtnGridObj/Btn1");
+
+            game.Touch("click onclick_FriendlyTen");
+            game.WaitFor("RecruitEffect(Clone)/ondrag_Start");
+            game.Touch("drag 540 960 540 1300");
+            string szScreen = game.WaitFor("WuJiang(Clone)/label_CardName  \"General ");
+            Assert.Contains("RecruitResultPanel(Clone)", szScreen);
+            Assert.Equal(13, game.m_server.m_player.m_lstCards.Count);
+            Assert.All(game.m_server.m_player.m_lstCards, card => Assert.True(CoreStaticDataManager.instance.m_dicCards.ContainsKey(card.m_Stream.ItemPart.dwCode)));
+            Assert.Equal(200u, game.m_server.m_player.m_dwFriendPoint);
+            Assert.Equal(1000u, game.m_server.m_player.m_dwDiamond);
+        }
+    }
+
+    [Fact]
+    public void BlackMarketBuysBothGoodsRefreshesAndRefusesGoodsThePlayerCannotPay()
+    {
+        using (GameSession game = new GameSession(server =>
+        {
+            server.m_player.m_dwMoney = 3000;
+            server.m_player.m_byVIP = 2;
+            server.m_player.m_byBlackMarketCount = 1;
+            server.m_player.AddItem(100004, 1);
+        }))
+        {
+            game.SignIn();
+            game.Touch("click onclick_BlackMarket");
+            game.WaitFor("label_RewardName  \"Advance token\"");
+            game.WaitFor("label_left  \"Refreshes left: 1\"");
+
+            game.Touch("click 0/obj_GetBtn");
+            game.WaitFor("RewardPanel(Clone)");
+            game.WaitFor("label_Money  \"1000\"");
+            game.Touch("click onclick_CloseBtn");
+            game.Touch("click 1/obj_GetBtn");
+            game.WaitFor("label_Soul  \"400\"");
+            Assert.Equal(0, game.m_server.m_player.ItemCount(100004));
+            Assert.Equal(1, game.m_server.m_player.ItemCount(300003));
+            Assert.Equal(6, game.m_server.m_player.ItemCount(300001));
+            game.Touch("click onclick_CloseBtn");
+
+            game.Touch("click onclick_RefreshBtn");
+            game.WaitFor("label_Content  \"Refresh the black market?\"");
+            game.Touch("click WarnPage/BtnGridObj/Btn2");
+            game.WaitFor("label_left  \"Refreshes left: 0\"");
+            game.WaitFor("label_Diamond  \"980\"");
+
+            // Goods 21 is on offer again, but 1000 silver is too little for its 2000.
+            game.Touch("click 0/obj_GetBtn");
+            game.WaitFor("label_Content  \"Not enough silver\"");
+            Assert.Equal(1000u, game.m_server.m_player.m_dwMoney);
+        }
+    }
+
+    [Fact]
+    public void GiftCodesTheServerKnowsGiveTheirPrizeOnceAndAnUnknownCodeIsRefused()
+    {
+        using (GameSession game = new GameSession())
+        {
+            game.SignIn();
+            game.Touch("click onclick_Setting");
+            game.Touch("click onclick_cdkBtn");
+            game.WaitFor("CDKPanel(Clone)");
+
+            game.Touch("type obj_CDKInput 1234567890123456789");
+            game.Touch("click onClick_OkBtn");
+            game.WaitFor("label_Content  \"The code is not valid\"");
+            game.Touch("click WarnPage/BtnGridObj/Btn1");
+
+            // The warning took the popup's place: the code view is opened again.
+            game.Touch("click onclick_cdkBtn");
+            game.Touch("type obj_CDKInput 1000000000000000101");
+            game.Touch("click onClick_OkBtn");
+            game.WaitFor("label_Diamond  \"1050\"");
+            game.Touch("type obj_CDKInput 1000000000000000102");
+            game.Touch("click onClick_OkBtn");
+            game.WaitFor("label_Money  \"55000\"");
+
+            game.Touch("type obj_CDKInput 1000000000000000101");
+            game.Touch("click onClick_OkBtn");
+            game.WaitFor("label_Content  \"This code has already been used\"");
+            Assert.Equal(1050u, game.m_server.m_player.m_dwDiamond);
+        }
+    }
+
+    [Fact]
+    public void DiamondShopOrdersBothPayGoodsThroughThePlatformWhichLeavesThemUnpaidAndShowsTheVipLevels()
+    {
+        using (GameSession game = new GameSession())
+        {
+            game.SignIn();
+            game.Touch("click onclick_Market");
+            game.Touch("click onclick_BuyDiamond");
+            game.WaitFor("label_ItemName  \"60 diamonds\"");
+            game.WaitFor("label_NeedMoney  \"Recharge 100 more to reach VIP 1\"");
+
+            game.Touch("click 0/obj_GetBtn");
+            game.Touch("click 1/obj_GetBtn");
+            string szScreen = game.WaitFor("MarketUIPanel(Clone)");
+            Assert.Equal(new ushort[] { 11, 12 }, game.m_server.m_player.m_dicUnpaidOrders.Values.OrderBy(t => t).ToArray());
+            // Unpaid: no goods are delivered and the diamonds stay as they were.
+            Assert.Contains("label_Diamond  \"1000\"", szScreen);
+            Assert.DoesNotContain("RewardPanel(Clone)", szScreen);
+            Assert.Equal(1000u, game.m_server.m_player.m_dwDiamond);
+
+            game.Touch("click btn_VIP");
+            szScreen = game.WaitFor("label_RootVIP  \"VIP15\"");
+            Assert.DoesNotContain("label_ItemName", szScreen);
         }
     }
 }
