@@ -52,6 +52,10 @@ namespace GameServer
                 card.m_ItemPos = (ushort)i;
                 card.m_Stream.ItemPart.ui64Serial = m_lNextSerial++;
                 card.m_Stream.ItemPart.dwCode = s_arrStartCards[i];
+                for (int j = 0; j < s_arrStartEquips.Length; j++)
+                {
+                    card.m_Stream.EquipStream[j].EquipPart.dwCode = s_arrStartEquips[j];
+                }
                 m_lstCards.Add(card);
             }
             for (int i = 0; i < s_arrStartItems.GetLength(0); i++)
@@ -115,7 +119,7 @@ namespace GameServer
             // array holds the same cards.
             for (int i = 0; i < 15; i++)
             {
-                info.m_sPlayerBattleArray[i] = i < 3 && i < m_lstCards.Count ? m_lstCards[i].m_ItemPos : (ushort)0xFFFF;
+                info.m_sPlayerBattleArray[i] = m_arrPVEBattleArray[i];
             }
             for (int i = 0; i < 3 && i < m_lstCards.Count; i++)
             {

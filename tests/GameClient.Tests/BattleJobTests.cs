@@ -1,8 +1,11 @@
 using System;
 using System.Diagnostics;
+using System.Reflection;
+using System.Runtime.CompilerServices;
 using System.Text.RegularExpressions;
 using System.Threading;
 using GameServer;
+using UnityEngine;
 using Xunit;
 
 /// <summary>
@@ -128,8 +131,7 @@ public class BattleJobTests
             string szScreen = game.WaitFor("DropPanel(Clone)");
 
             Assert.Contains("label_Money  \"500\"", szScreen);
-            szScreen = game.WaitFor("PlayerLevelUP(Clone)");
-            Assert.Contains("NextLevel  \"11\"", szScreen);
+            game.WaitFor("PlayerLevelUP(Clone)/LevelObj/NextLevel  \"11\"");
             Assert.Equal(50500u, game.m_server.m_player.m_dwMoney);
             Assert.Equal((byte)11, game.m_server.m_player.m_byLevel);
             Assert.Equal(6, game.m_server.m_player.m_lstItems.Find(one => one.m_Stream.ItemPart.dwCode == 300001).m_Stream.ItemPart.wDura);
@@ -142,5 +144,128 @@ public class BattleJobTests
             szScreen = game.WaitFor("SelectLevelPanel(Clone)");
             Assert.Contains("\"Stage 102\"", szScreen);
         }
+    }
+
+    [Fact]
+    public void AnAllStarLevelIsSweptForItsEnergyAndDrops()
+    {
+        using (GameSession game = new GameSession(server => server.m_player.m_lstBattleStates.Add(new BattleScheduleForPacket(101, OverBattleType.eOverBattleType_AllStar))))
+        {
+            string szScreen = OpenLevels(game);
+            Assert.Contains("\"Stage 102\"", szScreen);
+
+            game.Touch("click obj_BattleSweep");
+            szScreen = game.WaitFor("ChapterBattleSweepPanel(Clone)");
+            Assert.Contains("label_BattleSweepNum  \"10/10\"", szScreen);
+            game.Touch("click btn_BattleSweep");
+            szScreen = game.WaitFor("label_Money  \"500\"");
+
+            Assert.Contains("label_BattleSweepNum  \"9/10\"", szScreen);
+            Assert.Equal(55, game.m_server.m_player.m_wCurrEnergy);
+            Assert.Equal(50500u, game.m_server.m_player.m_dwMoney);
+        }
+    }
+    [Fact]
+    public void ANewAccountPlaysTheGuideThenNamesItsCharacterAndReachesTheMainMenu()
+    {
+        using (GameSession game = new GameSession(server => server.m_player.m_bNewAccount = true))
+        {
+            game.WaitFor("onclick_Start");
+            game.Touch("click onclick_Start");
+            game.WaitFor("SingleServer(Clone)");
+            game.Touch("click SingleServer(Clone)");
+            game.WaitFor("label_talk  \"");
+            game.Touch("click onclick_CloseBtn");
+            game.Touch("click onclick_CloseBtn");
+            game.WaitFor("CreateNickNamePanel(Clone)");
+
+            // Nothing typed: nothing is sent. Blanks only: the server refuses the empty name and
+            // the dialog comes back.
+            game.Touch("click onClick_OkBtn");
+            game.Touch("type obj_NickNameInput \u00A0\u00A0");
+            game.Touch("click onClick_OkBtn");
+            game.WaitFor("\"Names are 2 to 12 characters.\"");
+            Assert.True(game.m_server.m_player.m_bNewAccount);
+            game.Touch("click Btn1");
+            game.WaitFor("CreateNickNamePanel(Clone)");
+            game.Touch("type obj_NickNameInput Hero");
+            game.Touch("click onClick_OkBtn");
+            string szScreen = game.WaitFor("MainPageButtom(Clone)");
+
+            Assert.Contains("label_NickName  \"Hero\"", szScreen);
+            Assert.False(game.m_server.m_player.m_bNewAccount);
+        }
+    }
+}
+
+/// <summary>The battle's rules the jobs rest on, through the battle's own classes.</summary>
+public class BattleRuleTests
+{
+    private static Vector2 Offset(float fX, float fY)
+    {
+        return new Vector2(fX, fY);
+    }
+
+    [Fact]
+    public void ABallMovingAtAnotherHitsItWithinTheStepAndBouncesBack()
+    {
+        Polygon2 ball = new Polygon2(65);
+        Polygon2 enemy = new Polygon2(90);
+        Vector2 N;
+        float t = 1f;
+
+        // The enemy is 3 units above the ball, which moves up at 9 units a second.
+        bool bHit = MyCollision.instance.Collide(ball, enemy, Offset(0, -3f), new Vector2(0, 9f), out N, ref t);
+
+        Assert.True(bHit);
+        Assert.InRange(t, 0f, 1f);
+        Assert.True(N.y < 0);
+    }
+
+    [Fact]
+    public void ABallMovingAwayOrTooSlowlyMissesWithinTheStep()
+    {
+        Polygon2 ball = new Polygon2(65);
+        Polygon2 enemy = new Polygon2(90);
+        Vector2 N;
+        float t = 1f;
+        Assert.False(MyCollision.instance.Collide(ball, enemy, Offset(0, -3f), new Vector2(0, -9f), out N, ref t));
+        t = 0.05f;
+        Assert.False(MyCollision.instance.Collide(ball, enemy, Offset(0, -3f), new Vector2(0, 9f), out N, ref t));
+        t = 1f;
+        Assert.False(MyCollision.instance.Collide(ball, enemy, Offset(3f, -3f), new Vector2(0, 9f), out N, ref t));
+    }
+
+    private static T Ball<T>(ArmType eArm) where T : BallBase
+    {
+        T ball = (T)RuntimeHelpers.GetUninitializedObject(typeof(T));
+        ball.m_eArmyType = eArm;
+        return ball;
+    }
+
+    [Theory]
+    [InlineData(ArmType.eArmyType_Cavalry, ArmType.eArmyType_Infantry, true)]
+    [InlineData(ArmType.eArmyType_Infantry, ArmType.eArmType_Arrow, true)]
+    [InlineData(ArmType.eArmType_Arrow, ArmType.eArmyType_Cavalry, true)]
+    [InlineData(ArmType.eArmyType_Plan, ArmType.eArmyType_Schemer, true)]
+    [InlineData(ArmType.eArmyType_Schemer, ArmType.eArmyType_Plan, true)]
+    [InlineData(ArmType.eArmyType_Infantry, ArmType.eArmyType_Cavalry, false)]
+    [InlineData(ArmType.eArmType_Arrow, ArmType.eArmType_Arrow, false)]
+    public void EachArmBeatsOneOtherArm(ArmType eSource, ArmType eTarget, bool bCounters)
+    {
+        Assert.Equal(bCounters, BallBase.CheckArmyRestrain(Ball<Player>(eSource), Ball<Enemy>(eTarget)));
+    }
+
+    [Theory]
+    [InlineData(20000u, 35000)]
+    [InlineData(40000u, 70000)]
+    [InlineData(900u, 1575)]
+    public void AShotLastsThreeAndAHalfSecondsPerTwoHundredSpeed(uint dwSpeed, int iMoveTime)
+    {
+        Player player = Ball<Player>(ArmType.eArmyType_Cavalry);
+        typeof(BallBase).GetField("m_dwSpeed", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(player, dwSpeed);
+        typeof(BallBase).GetField("m_lstBuff", BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.Public).SetValue(player, new System.Collections.Generic.List<Buff>());
+
+        Assert.Equal(iMoveTime, player.PlayerMoveFullTime);
     }
 }

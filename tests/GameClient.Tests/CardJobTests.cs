@@ -1,0 +1,164 @@
+using System.Linq;
+using GameServer;
+using Xunit;
+
+/// <summary>
+/// The card jobs from the start component through the game-server stand-in: the card bag, the
+/// card book, selling, the card detail with its intensify and star-up panels, level up, the
+/// star-up effect, the equipment upgrade and the line-up editing.
+/// </summary>
+public class CardJobTests
+{
+    /// <summary>Two more cards beside the three start cards (line-up 0): bag positions 3 and 4.</summary>
+    private static void TwoMoreCards(GameServerStandIn server)
+    {
+        server.m_player.AddCard(1004);
+        server.m_player.AddCard(1005);
+    }
+
+    /// <summary>Signs in and opens the card bag.</summary>
+    private static string OpenBag(GameSession game)
+    {
+        game.SignIn();
+        game.Touch("click onclick_Card");
+        return game.WaitFor("CardBagPanel(Clone)/label_NowSort");
+    }
+
+    /// <summary>From the bag, opens the card detail of a cell.</summary>
+    private static string OpenDetail(GameSession game, int iCell, string szName)
+    {
+        game.Touch("click Grid/" + iCell);
+        return game.WaitFor("CardDetail(Clone)/label_CardName  \"" + szName + "\"");
+    }
+
+    [Fact]
+    public void CardBagSortsAndInSellModeKeepsLineUpCardsBack()
+    {
+        using (GameSession game = new GameSession(TwoMoreCards))
+        {
+            string szScreen = OpenBag(game);
+            Assert.Contains("Grid/0/label_CardName  \"General 1001\"", szScreen);
+            Assert.Contains("Grid/4/label_CardName  \"General 1005\"", szScreen);
+
+            // Line-up cards first, then by level: the four-star cards sort first by rarity.
+            game.Touch("click onclick_Sortxiyoudu");
+            szScreen = game.WaitFor("label_NowSort  \"Rarity\"");
+            Assert.Contains("Grid/3/label_CardName  \"General 1004\"", szScreen);
+            game.Touch("click onclick_SortLV");
+            game.WaitFor("label_NowSort  \"Level\"");
+
+            // Sell mode: a card in the line-up is not offered for sale.
+            game.Touch("click onclick_SellBtn");
+            game.WaitFor("obj_SellButtomBtns");
+            game.Touch("click Grid/0");
+            Assert.DoesNotContain("SellConfirm(Clone)", game.Screen());
+            game.Touch("click onclick_BackBtn");
+            game.WaitFor("obj_NormalButtomBtns/onclick_SellBtn");
+        }
+    }
+
+    [Fact]
+    public void CardDetailIntensifiesTwoCards()
+    {
+        using (GameSession game = new GameSession(server => { server.m_player.m_dwSoulPoint = 5000; server.m_player.AddItem(300003, 5); }))
+        {
+            OpenBag(game);
+            OpenDetail(game, 0, "General 1001");
+            game.Touch("click onclick_intensifyBtn");
+            game.WaitFor("label_MaxIntensify  \"0/3\"");
+            game.Touch("click obj_CardIntensifyBtn");
+            game.WaitFor("label_CardIntensify  \"+1\"");
+            game.WaitFor("label_MaxIntensify  \"1/3\"");
+            game.Touch("click onclick_backBtn");
+            game.Touch("click onclick_backBtn");
+            game.WaitFor("CardBagPanel(Clone)/label_NowSort");
+
+            OpenDetail(game, 1, "General 1002");
+            game.Touch("click onclick_intensifyBtn");
+            game.Touch("click obj_CardIntensifyBtn");
+            game.WaitFor("label_MaxIntensify  \"1/3\"");
+
+            PlayerState player = game.m_server.m_player;
+            Assert.Equal(3000u, player.m_dwSoulPoint);
+            Assert.Equal(3, player.ItemCount(300003));
+            Assert.Equal(1, player.m_lstCards[1].m_Stream.OptionPart.m_byIntensify);
+        }
+    }
+
+    [Fact]
+    public void SellTwoCardsForMoneyAndSoulItems()
+    {
+        using (GameSession game = new GameSession(TwoMoreCards))
+        {
+            OpenBag(game);
+            game.Touch("click onclick_SellBtn");
+            game.Touch("click Grid/3");
+            // Four stars, level 1: 400 + 10 money, 40 soul points.
+            game.WaitFor("label_MoneyPoint  \"410\"");
+            game.Touch("click onclick_SellBtn");
+            game.WaitFor("Grid/3/label_CardName  \"General 1005\"");
+            game.Touch("click Grid/3");
+            game.WaitFor("SellConfirm(Clone)/label_MoneyPoint");
+            game.Touch("click onclick_SellBtn");
+            string szScreen = game.WaitFor("label_Money  \"50820\"");
+            Assert.DoesNotContain("General 1005", szScreen);
+
+            PlayerState player = game.m_server.m_player;
+            Assert.Equal(3, player.m_lstCards.Count);
+            Assert.Equal(580u, player.m_dwSoulPoint);
+            Assert.Equal(40, player.ItemCount(200001));
+        }
+    }
+
+    [Fact]
+    public void LevelUpFeedsExpAndAttributeItemsToTwoCards()
+    {
+        using (GameSession game = new GameSession(server => server.m_player.AddItem(500002, 3)))
+        {
+            OpenBag(game);
+            OpenDetail(game, 0, "General 1001");
+            game.Touch("click onclick_levelupBtn");
+            game.WaitFor("label_NeedMoney  \"320\"");
+            // 500 exp: three stars reach level 5; the next feed costs more.
+            game.Touch("click LevelUpItemIcon(Clone)#1");
+            game.WaitFor("label_CardLevel  \"5\"");
+            game.WaitFor("label_NeedMoney  \"400\"");
+            game.Touch("click LevelUpItemIcon(Clone)#2");
+            game.WaitFor("label_attack  \"480\"");
+            game.Touch("click btn_Back");
+            game.Touch("click onclick_backBtn");
+            game.WaitFor("CardBagPanel(Clone)/label_NowSort");
+
+            OpenDetail(game, 1, "General 1002");
+            game.Touch("click onclick_levelupBtn");
+            game.WaitFor("label_CardLevel  \"1\"");
+            game.Touch("click LevelUpItemIcon(Clone)#1");
+            game.WaitFor("label_CardLevel  \"5\"");
+
+            PlayerState player = game.m_server.m_player;
+            Assert.Equal(50000u - 320 - 400 - 320, player.m_dwMoney);
+            Assert.Equal(1, player.ItemCount(500001));
+            Assert.Equal(2, player.ItemCount(500002));
+            Assert.Equal(20, player.m_lstCards[0].m_Stream.OptionPart.m_wAttackAppendAttrValue);
+        }
+    }
+
+    [Fact]
+    public void LevelUpWithTheServersMoneyGoneIsRefusedWithAWarning()
+    {
+        using (GameSession game = new GameSession(server => server.m_onLog = szLine => System.Console.WriteLine("SRV " + szLine)))
+        {
+            OpenBag(game);
+            OpenDetail(game, 0, "General 1001");
+            game.Touch("click onclick_levelupBtn");
+            game.WaitFor("label_NeedMoney  \"320\"");
+            // Spent elsewhere: the server's count is the one that holds.
+            game.m_server.m_player.m_dwMoney = 100;
+            game.Touch("click LevelUpItemIcon(Clone)#1");
+            game.WaitFor("label_Content  \"Not enough silver\"");
+            Assert.Contains("label_CardLevel  \"1\"", game.Screen());
+            Assert.Equal(0u, game.m_server.m_player.m_lstCards[0].m_Stream.OptionPart.m_dwCardExp);
+            Assert.Equal(3, game.m_server.m_player.ItemCount(500001));
+        }
+    }
+}
