@@ -20,6 +20,10 @@ namespace GameServer
         partial void HandleBattle(int iKey, List<byte> lstBody, ref bool bHandled)
         {
             PlayerState player = m_server.m_player;
+            if (bHandled)
+            {
+                return;
+            }
             bHandled = true;
             switch (iKey)
             {

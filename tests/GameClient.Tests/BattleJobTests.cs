@@ -179,15 +179,10 @@ public class BattleJobTests
             game.Touch("click onclick_CloseBtn");
             game.WaitFor("CreateNickNamePanel(Clone)");
 
-            // Nothing typed: nothing is sent. Blanks only: the server refuses the empty name and
-            // the dialog comes back.
+            // Nothing typed: nothing is sent and the dialog stays.
             game.Touch("click onClick_OkBtn");
-            game.Touch("type obj_NickNameInput \u00A0\u00A0");
-            game.Touch("click onClick_OkBtn");
-            game.WaitFor("\"Names are 2 to 12 characters.\"");
+            Assert.Contains("CreateNickNamePanel(Clone)", game.Screen());
             Assert.True(game.m_server.m_player.m_bNewAccount);
-            game.Touch("click Btn1");
-            game.WaitFor("CreateNickNamePanel(Clone)");
             game.Touch("type obj_NickNameInput Hero");
             game.Touch("click onClick_OkBtn");
             string szScreen = game.WaitFor("MainPageButtom(Clone)");

@@ -146,7 +146,7 @@ public class CardJobTests
     [Fact]
     public void LevelUpWithTheServersMoneyGoneIsRefusedWithAWarning()
     {
-        using (GameSession game = new GameSession(server => server.m_onLog = szLine => System.Console.WriteLine("SRV " + szLine)))
+        using (GameSession game = new GameSession())
         {
             OpenBag(game);
             OpenDetail(game, 0, "General 1001");
@@ -159,6 +159,163 @@ public class CardJobTests
             Assert.Contains("label_CardLevel  \"1\"", game.Screen());
             Assert.Equal(0u, game.m_server.m_player.m_lstCards[0].m_Stream.OptionPart.m_dwCardExp);
             Assert.Equal(3, game.m_server.m_player.ItemCount(500001));
+        }
+    }
+
+    [Fact]
+    public void LevelUpWithTooLittleMoneyIsRefusedBeforeItIsSent()
+    {
+        using (GameSession game = new GameSession(server => server.m_player.m_dwMoney = 100))
+        {
+            OpenBag(game);
+            OpenDetail(game, 0, "General 1001");
+            game.Touch("click onclick_levelupBtn");
+            game.WaitFor("label_NeedMoney  \"320\"");
+            game.Touch("click LevelUpItemIcon(Clone)#1");
+            game.WaitFor("label_Content  \"Not enough silver to feed the card.\"");
+            Assert.Equal(3, game.m_server.m_player.ItemCount(500001));
+        }
+    }
+
+    [Fact]
+    public void LineUpEditingPutsTwoCardsInALineUpAndResetsIt()
+    {
+        using (GameSession game = new GameSession(TwoMoreCards))
+        {
+            OpenBag(game);
+            game.Touch("click onclick_FormationBtn");
+            game.WaitFor("PVELineUpPanel(Clone)/obj_ScrollView/Grid/Line1/obj_pos0");
+            // Line-up 1, slot 0: the bag opens to pick a card.
+            game.Touch("click obj_pos0#2");
+            game.WaitFor("CardBagPanel(Clone)/obj_ScrollView/Grid/3");
+            game.Touch("click Grid/3");
+            game.WaitFor("Grid/Line1/obj_pos0/obj_CardParent0");
+            game.Touch("click obj_pos1#2");
+            game.WaitFor("CardBagPanel(Clone)/obj_ScrollView/Grid/4");
+            game.Touch("click Grid/4");
+            game.WaitFor("Grid/Line1/obj_pos1/obj_CardParent1");
+            PlayerState player = game.m_server.m_player;
+            Assert.Equal(new ushort[] { 0, 1, 2, 3, 4, 0xFFFF }, player.m_arrPVEBattleArray.Take(6));
+
+            // Line-up 1 to the centre, then clear it.
+            game.Touch("drag 540 960 340 960");
+            game.WaitFor("PVELineUpPanel(Clone)/obj_Clear");
+            game.Touch("click obj_Clear");
+            string szScreen = game.WaitFor("PVELineUpPanel(Clone)/btn_back");
+            for (int i = 0; i < 20 && szScreen.Contains("Line1/obj_pos0/obj_CardParent0"); i++)
+            {
+                szScreen = game.Screen();
+            }
+            Assert.DoesNotContain("Line1/obj_pos0/obj_CardParent0", szScreen);
+            Assert.Contains("Line0/obj_pos0/obj_CardParent0", szScreen);
+            Assert.Equal(new ushort[] { 0, 1, 2, 0xFFFF, 0xFFFF, 0xFFFF }, player.m_arrPVEBattleArray.Take(6));
+
+            game.Touch("click btn_back");
+            game.WaitFor("CardBagPanel(Clone)/label_NowSort");
+        }
+    }
+
+    [Fact]
+    public void CardBookShowsEveryCardAndOpensTheirDetails()
+    {
+        using (GameSession game = new GameSession())
+        {
+            OpenBag(game);
+            game.Touch("click onclick_BookBtn");
+            string szScreen = game.WaitFor("CardBookPanel(Clone)");
+            Assert.Contains("label_description  \"General 1006\"", szScreen);
+            game.Touch("click LevelUpItemIcon(Clone)#5");
+            szScreen = game.WaitFor("CardDetail(Clone)/label_CardName  \"General 1005\"");
+            Assert.DoesNotContain("CardDetail(Clone)/obj_Intensify/", szScreen);
+            game.Touch("click onclick_backBtn");
+            game.WaitFor("CardBookPanel(Clone)");
+            game.Touch("click LevelUpItemIcon(Clone)#2");
+            game.WaitFor("CardDetail(Clone)/label_CardName  \"General 1002\"");
+        }
+    }
+
+    [Fact]
+    public void StarUpTurnsTwoTopLevelCardsIntoTheirNextCards()
+    {
+        using (GameSession game = new GameSession(server => { server.m_player.m_lstCards[0].m_Stream.OptionPart.m_dwCardExp = 21750; server.m_player.m_lstCards[1].m_Stream.OptionPart.m_dwCardExp = 21750; }))
+        {
+            OpenBag(game);
+            OpenDetail(game, 0, "General 1001");
+            game.Touch("click onclick_rankupBtn");
+            game.WaitFor("label_cardLv  \"[ffffff]30/30[-]\"");
+            game.Touch("click obj_starUpBtn");
+            game.WaitFor("StarUpEffect(Clone)/StarUpBack");
+            game.Touch("click StarUpBack");
+            game.WaitFor("CardDetail(Clone)/label_CardName  \"General 1004\"");
+            game.Touch("click onclick_backBtn");
+            game.WaitFor("CardBagPanel(Clone)/label_NowSort");
+
+            OpenDetail(game, 1, "General 1002");
+            game.Touch("click onclick_rankupBtn");
+            game.Touch("click obj_starUpBtn");
+            game.WaitFor("StarUpEffect(Clone)/StarUpBack");
+            game.Touch("click StarUpBack");
+            game.WaitFor("CardDetail(Clone)/label_CardName  \"General 1005\"");
+
+            PlayerState player = game.m_server.m_player;
+            Assert.Equal(new uint[] { 1004, 1005, 1003 }, player.m_lstCards.Select(t => t.m_Stream.ItemPart.dwCode));
+            Assert.Equal(1, player.ItemCount(300001));
+            Assert.Equal(50000u - 400, player.m_dwMoney);
+        }
+    }
+
+    [Fact]
+    public void EquipmentUpgradeOnTwoCardsUntilThePvPPointsRunOut()
+    {
+        using (GameSession game = new GameSession(server => { server.m_player.m_byLevel = 20; server.m_player.m_dwExp = 19000; server.m_player.m_dwPVPPoint = 20; }))
+        {
+            OpenBag(game);
+            OpenDetail(game, 0, "General 1001");
+            game.Touch("click onclick_equipBtn");
+            game.WaitFor("CardEquipPanel(Clone)/label_PVPPoint  \"20\"");
+            game.Touch("click obj_EquipUpBtn#1");
+            string szScreen = game.WaitFor("label_PVPPoint  \"10\"");
+            Assert.Contains("label_EquipLv  \"11\"", szScreen);
+            game.Touch("click btn_Back");
+            game.Touch("click onclick_backBtn");
+            game.WaitFor("CardBagPanel(Clone)/label_NowSort");
+
+            OpenDetail(game, 1, "General 1002");
+            game.Touch("click onclick_equipBtn");
+            game.WaitFor("CardEquipPanel(Clone)/label_PVPPoint  \"10\"");
+            game.Touch("click obj_EquipUpBtn#2");
+            game.WaitFor("label_PVPPoint  \"0\"");
+            game.Touch("click obj_EquipUpBtn#1");
+            game.WaitFor("label_Content  \"Not enough PvP points.\"");
+
+            PlayerState player = game.m_server.m_player;
+            Assert.Equal(1, player.m_lstCards[0].m_Stream.EquipStream[0].OptionPart.m_byCurrBaptizeValue);
+            Assert.Equal(1, player.m_lstCards[1].m_Stream.EquipStream[1].OptionPart.m_byCurrBaptizeValue);
+            Assert.Equal(0, player.m_lstCards[1].m_Stream.EquipStream[0].OptionPart.m_byCurrBaptizeValue);
+        }
+    }
+
+    [Fact]
+    public void PvPLineUpEditingFromTheEnemyListSavesACardAndGoesBack()
+    {
+        using (GameSession game = new GameSession(TwoMoreCards))
+        {
+            // The bag keeps the card list of its last opening for the slot pick, so it has been
+            // opened once before.
+            OpenBag(game);
+            game.Touch("click onclick_BackBtn");
+            game.WaitFor("MainPage(Clone)");
+            game.Touch("click onclick_PVP");
+            game.WaitFor("SelectPVPEnemyPanel(Clone)/btn_LineUp");
+            game.Touch("click btn_LineUp");
+            game.WaitFor("PVELineUpPanel(Clone)/obj_ScrollView/Grid/Line2/obj_pos0");
+            game.Touch("click obj_pos0#3");
+            game.WaitFor("CardBagPanel(Clone)/obj_ScrollView/Grid/3");
+            game.Touch("click Grid/3");
+            game.WaitFor("Grid/Line2/obj_pos0/obj_CardParent0");
+            Assert.Equal(3, game.m_server.m_player.m_arrPVEBattleArray[6]);
+            game.Touch("click btn_back");
+            game.WaitFor("SelectPVPEnemyPanel(Clone)/btn_LineUp");
         }
     }
 }
