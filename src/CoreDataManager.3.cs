@@ -490,8 +490,6 @@ public partial class CoreDataManager
 
     void On_MSG_CG_ITEM_CARDDEVOUR_NAK(CacheMessage _msg)
     {
-        // The wait ends first: ending it hides the warning box, so after the warning it would hide it.
-        MessageManager.s_instance.DisposeTimer();
         MSG_CG_ITEM_CARDDEVOUR_NAK msg = new MSG_CG_ITEM_CARDDEVOUR_NAK(_msg.msgBuffer);
         switch ((eITEM_RESULTCODE)msg.m_iResultCode)
         {
@@ -509,6 +507,7 @@ public partial class CoreDataManager
                 WarnManager.instance.ShowUp(Localization.Get("113103"), Localization.Get("btn_ok"), null);//金钱不够
                 break;
         }
+        MessageManager.s_instance.DisposeTimer();
     }
     #endregion
 

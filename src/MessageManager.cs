@@ -313,7 +313,6 @@ public class MessageManager
         if (m_timer != null)
             m_timer.StopTimer();
 
-        WarnManager.instance.Hide();
         HideFenghuolun();
     }
 

@@ -24,12 +24,6 @@ public class UIItemManager : MonoBehaviour
         }
     }
 
-    /// <summary>
-    /// Entries the prefab binds to the object's Transform rather than the object: besides every
-    /// key holding "Trans" or ending in "Texture", these.
-    /// </summary>
-    private static readonly string[] s_arrTransformKeys = { "UnderAttackParent", "StartEffectParent", "EnemyParent", "PlayerParent", "CDScale", "MainPic" };
-
     public List<MyDictionay> onSceneItems = new List<MyDictionay>();
 
     void Awake()
@@ -82,9 +76,9 @@ public class UIItemManager : MonoBehaviour
         get
         {
             GameObject _obj = GetItem(_szKey);
-            if (_obj == null || _szKey.StartsWith("obj_"))
+            if (_obj == null || _szKey.StartsWith("obj_") || GetPropertyFromList(_szKey) is Transform)
             {
-                return _obj;
+                return GetPropertyFromList(_szKey);
             }
             if (_szKey.StartsWith("label_"))
             {
@@ -103,7 +97,7 @@ public class UIItemManager : MonoBehaviour
             {
                 return _obj.GetComponent<UIItemManager>();
             }
-            if (_szKey.Contains("Trans") || _szKey.EndsWith("Texture") || Array.IndexOf(s_arrTransformKeys, _szKey) >= 0)
+            if (_szKey.Contains("Trans") || _szKey.EndsWith("Texture"))
             {
                 return _obj.transform;
             }
@@ -167,7 +161,8 @@ public class UIItemManager : MonoBehaviour
 
     private GameObject GetItem(string _szKey)
     {
-        GameObject _obj = GetPropertyFromList(_szKey) as GameObject;
+        object _value = GetPropertyFromList(_szKey);
+        GameObject _obj = _value is Transform ? ((Transform)_value).gameObject : _value as GameObject;
         if (_obj == null)
         {
             MyDebugger.Log("UIItemManager '{0}' has no item '{1}'", name, _szKey);

@@ -35,13 +35,15 @@ namespace UnityEngine
         public static AsyncOperation UnloadUnusedAssets() { return new AsyncOperation(); }
 
         // One object a line, two spaces of indent per level, then "name: Component, Component";
-        // "name, key: …" gives the object more item keys than its name (one widget under two keys).
+        // "name, key: …" gives the object more item keys than its name (one widget under two keys);
+        // naming Transform among the components binds the entries to the Transform, not the object.
         // The whole hierarchy is built first, then the components are added (no lifecycle: a template).
         static GameObject BuildPrefab(string path, string[] lines)
         {
             var stack = new List<GameObject>();
             var comps = new List<KeyValuePair<GameObject, string>>();
             var keys = new Dictionary<GameObject, string[]>();
+            var transforms = new HashSet<GameObject>();
             foreach (string raw in lines)
             {
                 string line = raw.Trim();
@@ -62,6 +64,7 @@ namespace UnityEngine
                 foreach (string part in kv.Value.Split(','))
                 {
                     string name = part.Trim();
+                    if (name == "Transform") transforms.Add(kv.Key);
                     if (name.Length == 0 || name == "Transform") continue;
                     Type t = ComponentType(name);
                     if (t == null) Debug.LogWarning(path + ".prefab: no component type named " + name);
@@ -71,22 +74,23 @@ namespace UnityEngine
             foreach (var kv in comps)
             {
                 Component mgr = kv.Key.GetComponent("UIItemManager");
-                if (mgr != null) FillItems(mgr, kv.Key.transform, keys);
+                if (mgr != null) FillItems(mgr, kv.Key.transform, keys, transforms);
             }
             return stack.Count > 0 ? stack[0] : null;
         }
 
         // The entries a UIItemManager would have been given in the editor: every object below it,
         // keyed by its name, down to (and including) an object with its own UIItemManager.
-        static void FillItems(Component mgr, Transform t, Dictionary<GameObject, string[]> keys)
+        static void FillItems(Component mgr, Transform t, Dictionary<GameObject, string[]> keys, HashSet<GameObject> transforms)
         {
             System.Reflection.FieldInfo f = mgr.GetType().GetField("onSceneItems");
             var items = (System.Collections.IList)(f != null ? f.GetValue(mgr) : mgr.GetType().GetProperty("onSceneItems").GetValue(mgr));
             Type entry = mgr.GetType().GetNestedType("MyDictionay");
             foreach (Transform child in t.m_lstChildren)
             {
-                foreach (string key in keys[child.gameObject]) items.Add(Activator.CreateInstance(entry, key, child.gameObject));
-                if (child.gameObject.GetComponent("UIItemManager") == null) FillItems(mgr, child, keys);
+                object value = transforms.Contains(child.gameObject) ? (object)child : child.gameObject;
+                foreach (string key in keys[child.gameObject]) items.Add(Activator.CreateInstance(entry, key, value));
+                if (child.gameObject.GetComponent("UIItemManager") == null) FillItems(mgr, child, keys, transforms);
             }
         }
 
