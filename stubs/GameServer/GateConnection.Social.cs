@@ -460,24 +460,7 @@ namespace GameServer
             }
             foreach (LuaGiveItem cost in goods.m_cost.m_lstItems)
             {
-                ITEMSLOTEX item = player.m_lstItems.Find(one => one.m_Stream.ItemPart.dwCode == cost.m_dwId);
-                item.m_Stream.ItemPart.wDura -= cost.m_wNum;
-                if (item.m_Stream.ItemPart.wDura == 0)
-                {
-                    player.m_lstItems.Remove(item);
-                    MSG_CG_ITEM_ITEMLOSE_CMD lose = PlayerState.Blank<MSG_CG_ITEM_ITEMLOSE_CMD>();
-                    lose.m_i64Serial = item.m_Stream.ItemPart.ui64Serial;
-                    lose.m_wPos = item.m_ItemPos;
-                    Send(81, 31, lose.GetBytes());
-                }
-                else
-                {
-                    MSG_CG_ITEM_INDEX_CHANGE_CMD change = PlayerState.Blank<MSG_CG_ITEM_INDEX_CHANGE_CMD>();
-                    change.m_i64Serial = item.m_Stream.ItemPart.ui64Serial;
-                    change.m_wNum = item.m_Stream.ItemPart.wDura;
-                    change.m_wPos = item.m_ItemPos;
-                    Send(81, 29, change.GetBytes());
-                }
+                TakeItem(player, cost.m_dwId, cost.m_wNum);
             }
             activity.m_arrActivityRewards[iIndex].m_byBuyCount++;
             if (eType == eActivityType.eActivityType_ZhaoCaiJingBao || eType == eActivityType.eActivityType_QiFuJiangHun)
