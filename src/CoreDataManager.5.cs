@@ -174,6 +174,7 @@ public partial class CoreDataManager
         MessageManager.s_instance.m_onMessageReceived.Add(SocketMessageConverter.MakeWord(85, 4), On_MSG_CG_STORE_REFRESHBLACKMARKET_ACK);
         MessageManager.s_instance.m_onMessageReceived.Add(SocketMessageConverter.MakeWord(85, 8), On_MSG_CG_STORE_BUYBLACKMARKET_NAK);
         MessageManager.s_instance.m_onMessageReceived.Add(SocketMessageConverter.MakeWord(85, 7), On_MSG_CG_STORE_BUYBLACKMARKET_ACK);
+        MessageManager.s_instance.m_onMessageReceived.Add(SocketMessageConverter.MakeWord(85, 11), On_MSG_CG_STORE_BUYGUOGUANZHANJIANG_NAK);
         // The mail NAK on 5 follows the NEWONEMAIL CMD on 4.
         MessageManager.s_instance.m_onMessageReceived.Add(SocketMessageConverter.MakeWord(86, 1), On_MSG_CG_MAIL_TITLELIST_QUERY_ACK);
         MessageManager.s_instance.m_onMessageReceived.Add(SocketMessageConverter.MakeWord(86, 3), On_MSG_CG_MAIL_OPENONEMAIL_ACK);

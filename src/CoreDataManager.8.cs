@@ -155,6 +155,16 @@ public partial class CoreDataManager
 		}
 	}
 
+	private void On_MSG_CG_STORE_BUYGUOGUANZHANJIANG_NAK(CacheMessage _msg)
+	{
+		MessageManager.s_instance.DisposeTimer();
+		MSG_CG_STORE_BUYGUOGUANZHANJIANG_NAK	kRecvFunctionMsg = new MSG_CG_STORE_BUYGUOGUANZHANJIANG_NAK(_msg.msgBuffer);
+		if((eSTORE_RESULTCODE)kRecvFunctionMsg.m_iResultCode != eSTORE_RESULTCODE.RC_BUY_GUOGUANZHANJIANG_SUCESS)
+		{
+			UnknowError("eSTORE_RESULTCODE" + ((eSTORE_RESULTCODE)kRecvFunctionMsg.m_iResultCode).ToString());
+		}
+	}
+
 	private void On_MSG_CG_STORE_BUYBLACKMARKET_ACK(CacheMessage _msg)
 	{
 		MessageManager.s_instance.DisposeTimer();

@@ -7,7 +7,7 @@
 // helpers (83,10)->(83,11) are the robots ranked just above the player; enter (83,13)->(83,14) takes an attempt
 // (refused when none is left or a helper is not one offered); each stage (83,15)->(83,16); the end
 // (83,17)->(83,18)+(80,x) money and exp+(83,19) drop; the ranking (89,5)->(89,6) is the robots'
-// layers with the player's best among them. Shop buy (85,9)->(85,10) / (85,11).
+// layers with the player's best among them. The GuoGuanZhanJiang shop buy (85,9) is not answered: no view sends it.
 using System;
 using System.Collections.Generic;
 

@@ -4,9 +4,10 @@
 // the level record (80,16) and the drop (83,31); revive (83,22)->(83,23) for the diamonds the
 // client's Formula asks; use kits (83,24)->(83,25) taking one kit from the bag (81,31 when the stack
 // is gone); sweep (83,28)->(83,29) drop or (83,30) for a level not cleared with all stars. A new
-// account plays the guide battles with no role yet; role creation (10,19)->(10,20) refuses an empty
-// or over-long name (over 12 width units, the client's own measure) and takes a good one, then the
-// char-info pushes and (89,14) follow as for an existing account.
+// account plays the show battle with no role yet; role creation (10,19)->(10,20) refuses an empty
+// or over-long name (over 12 width units, the client's own measure) and takes a good one with no
+// guide step done yet, then the char-info pushes and (89,14) follow as for an existing account; a
+// guide battle won gives its drop but no level record. Guide steps done (89,9)->(89,10) are kept.
 using System;
 using System.Collections.Generic;
 
@@ -19,11 +20,11 @@ namespace GameServer
 
         partial void HandleBattle(int iKey, List<byte> lstBody, ref bool bHandled)
         {
-            PlayerState player = m_server.m_player;
             if (bHandled)
             {
                 return;
             }
+            PlayerState player = m_server.m_player;
             bHandled = true;
             switch (iKey)
             {
@@ -65,13 +66,16 @@ namespace GameServer
                         player.m_wCurrentBattle = 0;
                         Send(83, 27, Result((int)eBATTLE_RESULTCODE.RC_OVER_BATTLE_SUCCESS));
                         StaticBattleScene scene = CoreStaticDataManager.instance.m_dicBattleScenes[msg.m_wBattleSceneID];
-                        if (msg.m_bComplete == OverBattleType.eOverBattleType_None || scene.m_battleType == BattleSceneType.NoviceBattle)
+                        if (msg.m_bComplete == OverBattleType.eOverBattleType_None)
                         {
                             break;
                         }
-                        MSG_CG_CHARINFO_CHANGEBATTLESTATE_CMD state = PlayerState.Blank<MSG_CG_CHARINFO_CHANGEBATTLESTATE_CMD>();
-                        state.m_battleSceneState = player.RecordBattle(scene.m_id, msg.m_bComplete);
-                        Send(80, 16, state.GetBytes());
+                        if (scene.m_battleType != BattleSceneType.NoviceBattle)
+                        {
+                            MSG_CG_CHARINFO_CHANGEBATTLESTATE_CMD state = PlayerState.Blank<MSG_CG_CHARINFO_CHANGEBATTLESTATE_CMD>();
+                            state.m_battleSceneState = player.RecordBattle(scene.m_id, msg.m_bComplete);
+                            Send(80, 16, state.GetBytes());
+                        }
                         MSG_CG_BATTLE_BATTLESCENEDROP_CMD drop = PlayerState.Blank<MSG_CG_BATTLE_BATTLESCENEDROP_CMD>();
                         drop.m_sDropInfoParket = player.Drop(scene, player.m_bWithHelper);
                         Send(83, 31, drop.GetBytes());
@@ -163,6 +167,7 @@ namespace GameServer
                         }
                         player.m_bNewAccount = false;
                         player.m_szNickName = szName;
+                        player.m_lNoviceStep = 0;
                         Send(10, 20, Result(0));
                         Send(80, 0, player.BaseInfo());
                         Send(80, 2, player.CardInfo());
@@ -172,6 +177,10 @@ namespace GameServer
                         Send(89, 14, PlayerState.Blank<MSG_CG_OTHER_PLAYERINITOVER_CMD>().GetBytes());
                         break;
                     }
+                case (89 << 8) | 9:
+                    player.m_lNoviceStep = new MSG_CG_OTHER_NOVICESTEP_SYN(lstBody).m_lNoviceStep;
+                    Send(89, 10, PlayerState.Blank<MSG_CG_OTHER_NOVICESTEP_ACK>().GetBytes());
+                    break;
                 default:
                     bHandled = false;
                     break;

@@ -273,6 +273,7 @@ namespace GameServer
                                 lstTimes.Add(time);
                             }
                         }
+                        lstTimes.AddRange(player.BattleActivityTimes());
                         ack.m_arrActivityDatas = lstTimes.ToArray();
                         ack.m_byCount = (byte)lstTimes.Count;
                         Send(87, 3, ack.GetBytes());

@@ -291,7 +291,7 @@ namespace GameServer
                         Send(80, 4, player.BattleStates());
                         Send(80, 1, player.TakenPrizes());
                         Send(87, 4, player.ActivityRecords());
-                        Send(87, 5, PlayerState.Blank<MSG_CG_ACTIVITY_INIT_ACTIVITY_BATTLE_CMD>().GetBytes());
+                        Send(87, 5, player.BattleActivities());
                         Send(89, 14, PlayerState.Blank<MSG_CG_OTHER_PLAYERINITOVER_CMD>().GetBytes());
                         break;
                     }

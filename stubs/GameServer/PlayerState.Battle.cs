@@ -125,6 +125,44 @@ namespace GameServer
             return item;
         }
 
+        /// <summary>
+        /// (87,5) the battle activities: each activity of the Activity script that names a chapter,
+        /// with the chapter's levels (up to the six slots), none played yet.
+        /// </summary>
+        public byte[] BattleActivities()
+        {
+            MSG_CG_ACTIVITY_INIT_ACTIVITY_BATTLE_CMD cmd = Blank<MSG_CG_ACTIVITY_INIT_ACTIVITY_BATTLE_CMD>();
+            List<sActivityBattle_ForClient> lstActivities = new List<sActivityBattle_ForClient>();
+            foreach (GameActivity activity in LuaFormulae.instance.GetAllActivitiesData().Values.Where(one => one.m_wChapter != 0))
+            {
+                sActivityBattle_ForClient one = Blank<sActivityBattle_ForClient>();
+                one.m_wActivityID = activity.m_wID;
+                List<ushort> lstLevels = CoreStaticDataManager.instance.m_dicBattleScenes.Values.Where(scene => scene.m_chapterId == activity.m_wChapter).Select(scene => scene.m_id).ToList();
+                one.m_arrBattles = new sActivityBattle[6];
+                for (int i = 0; i < one.m_arrBattles.Length; i++)
+                {
+                    one.m_arrBattles[i] = Blank<sActivityBattle>();
+                    one.m_arrBattles[i].m_wActivityBattleID = i < lstLevels.Count ? lstLevels[i] : (ushort)0;
+                }
+                lstActivities.Add(one);
+            }
+            cmd.m_arrActivityDatas = lstActivities.ToArray();
+            cmd.m_byCount = (byte)lstActivities.Count;
+            return cmd.GetBytes();
+        }
+
+        /// <summary>The end times of the battle activities for (87,3): three days from now.</summary>
+        public IEnumerable<sActivityData_ForClient> BattleActivityTimes()
+        {
+            foreach (GameActivity activity in LuaFormulae.instance.GetAllActivitiesData().Values.Where(one => one.m_wChapter != 0))
+            {
+                sActivityData_ForClient time = Blank<sActivityData_ForClient>();
+                time.m_wActivityID = activity.m_wID;
+                time.m_dwSecond = 3 * 24 * 3600;
+                yield return time;
+            }
+        }
+
         /// <summary>(83,8) the helpers: each with the card it lends.</summary>
         public byte[] Helpers()
         {

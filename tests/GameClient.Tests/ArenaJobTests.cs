@@ -1,5 +1,9 @@
 using System;
+using System.Collections.Concurrent;
 using System.Collections.Generic;
+using System.Diagnostics;
+using System.Text.RegularExpressions;
+using System.Threading;
 using GameServer;
 using Xunit;
 
@@ -34,6 +38,7 @@ public class ArenaJobTests
         game.Touch("click PVPPlayer(Clone)");
         string szScreen = game.WaitFor("PVPBattleVSPanel(Clone)");
         Assert.Contains("label_Sort  \"2000+\"", szScreen);
+        Assert.Contains("EnemyParent/PVPPlayerInfo(Clone)/label_Name  \"Robot 1980\"", szScreen);
         game.Touch("click btn_PVPBattle");
         game.WaitFor("PVPUIManager(Clone)");
         game.WaitFor("X1\"");
@@ -168,8 +173,78 @@ public class ArenaJobTests
             game.Touch("click HelpUIManager(Clone)#3");
             szScreen = game.WaitFor("GuoGuanZhanJiangLineUpPanel(Clone)");
             Assert.Contains("label_HelpName3  \"Robot 1997\"", szScreen);
+        }
+    }
 
+    /// <summary>Opens the hub, picks the first three helpers and starts with line-up 0.</summary>
+    private static void StartGuoGuanZhanJiang(GameSession game)
+    {
+        OpenGuoGuanZhanJiang(game);
+        game.Touch("click btn_Raise");
+        game.WaitFor("GuoGuanZhanJiangRaisePanel(Clone)");
+        game.Touch("click HelpUIManager(Clone)#1");
+        game.Touch("click HelpUIManager(Clone)#2");
+        game.Touch("click HelpUIManager(Clone)#3");
+        game.WaitFor("GuoGuanZhanJiangLineUpPanel(Clone)");
+        game.Touch("click btn_StartGame");
+    }
 
+    /// <summary>
+    /// Shoots a drag each turn until the screen shows the text. Turns go round the four balls, the
+    /// player's card first (turns 1, 5, 9, ...): it shoots diagonally, to the right and the left by
+    /// turns, so its bounces reach the enemies at the sides; the three helpers shoot straight up.
+    /// </summary>
+    private static string ShootUntil(GameSession game, string szText, int iMaxShots = 60)
+    {
+        string szScreen = game.Screen();
+        for (int i = 0; i < iMaxShots && !szScreen.Contains(szText); i++)
+        {
+            int iRound = int.Parse("0" + Regex.Match(szScreen, "RoundLimitLabel  \"(\\d*)\"").Groups[1].Value);
+            int iX = (iRound - 1) % 4 != 0 ? 320 : (iRound / 4 % 2 == 0 ? 120 : 520);
+            game.Touch("drag 320 400 " + iX + " 150");
+            Stopwatch watch = Stopwatch.StartNew();
+            do
+            {
+                Thread.Sleep(300);
+                szScreen = game.Screen();
+            }
+            while (watch.Elapsed.TotalSeconds < 3 && !szScreen.Contains(szText) && !szScreen.Contains("RoundLimitLabel  \"" + (iRound + 1) + "\""));
+            Thread.Sleep(1000);
+        }
+        return game.WaitFor(szText, 1);
+    }
+
+    [Fact]
+    public void GuoGuanZhanJiangStagesAreReportedThenTheEndGivesTheDrop()
+    {
+        ConcurrentQueue<string> lstLog = new ConcurrentQueue<string>();
+        using (GameSession game = new GameSession(server => { server.m_onLog = lstLog.Enqueue; StrongCards(server); }))
+        {
+            StartGuoGuanZhanJiang(game);
+            game.WaitFor("RoundLimitLabel  \"1\"");
+            ShootUntil(game, "Btn1");
+            Assert.Contains(lstLog, szLine => szLine.StartsWith("arena: GuoGuanZhanJiang stage 0 cleared"));
+            game.Touch("click Btn1");
+            string szScreen = game.WaitFor("GuoGuanZhanJiangDropPanel(Clone)");
+
+            Assert.Contains("label_Money  \"200\"", szScreen);
+            Assert.Equal(2, game.m_server.m_player.m_byAllGuoGuanZhanJiangLayer);
+            Assert.Equal(50200u, game.m_server.m_player.m_dwMoney);
+            game.Touch("click onclick_CloseBtn");
+            game.WaitFor("MainPage(Clone)");
+        }
+    }
+
+    [Fact]
+    public void GuoGuanZhanJiangEntryWithNoAttemptsLeftIsRefused()
+    {
+        using (GameSession game = new GameSession(server => server.m_player.m_byGuoGuanZhanJiangCount = server.m_player.GuoGuanZhanJiangTimes))
+        {
+            StartGuoGuanZhanJiang(game);
+            string szScreen = game.WaitFor("No challenges left today.");
+
+            Assert.Contains("GuoGuanZhanJiangLineUpPanel(Clone)", szScreen);
+            Assert.Equal(game.m_server.m_player.GuoGuanZhanJiangTimes, game.m_server.m_player.m_byGuoGuanZhanJiangCount);
         }
     }
 

@@ -37,7 +37,7 @@ public class BattleJobTests
         return game.WaitFor("SelectLevelPanel(Clone)");
     }
 
-    /// <summary>From the level list: the first level, the first helper, the first line-up, start.</summary>
+    /// <summary>From the level list: the top (newest) level, the first helper, the first line-up, start.</summary>
     private static string EnterFirstLevel(GameSession game)
     {
         game.Touch("click 0");
@@ -165,6 +165,136 @@ public class BattleJobTests
             Assert.Equal(50500u, game.m_server.m_player.m_dwMoney);
         }
     }
+    /// <summary>Level 101 won: level 102, whose first wave holds an enemy whose shot kills (NPC 3201), is open.</summary>
+    private static void FirstLevelWon(GameServerStandIn server)
+    {
+        server.m_player.m_lstBattleStates.Add(new BattleScheduleForPacket(101, OverBattleType.eOverBattleType_AllStar));
+    }
+
+    [Fact]
+    public void ABattleLostOffersARevivePaidInDiamondsThenLeavesToTheMenu()
+    {
+        using (GameSession game = new GameSession(FirstLevelWon))
+        {
+            OpenLevels(game);
+            EnterFirstLevel(game);
+            game.WaitFor("RoundLimitLabel  \"1\"");
+            Assert.Equal(102, game.m_server.m_player.m_wCurrentBattle);
+
+            ShootUntil(game, "\"Revive for 20 diamonds?\"", 2);
+            game.Touch("click Btn2");
+            game.WaitFor("RoundLimitLabel  \"2\"");
+            Assert.Equal(980u, game.m_server.m_player.m_dwDiamond);
+
+            ShootUntil(game, "\"Revive for 40 diamonds?\"", 2);
+            game.Touch("click Btn1");
+            game.WaitFor("\"Strengthen your generals and try again.\"");
+            game.Touch("click Btn1");
+            game.WaitFor("MainPageButtom(Clone)");
+            Assert.Equal(0, game.m_server.m_player.m_wCurrentBattle);
+            Assert.Null(game.m_server.m_player.BattleState(102));
+            Assert.Equal(980u, game.m_server.m_player.m_dwDiamond);
+        }
+    }
+
+    /// <summary>Waits for the round's number and the end of its banner: the player may aim.</summary>
+    private static void WaitForAim(GameSession game, string szRound)
+    {
+        game.WaitFor("RoundLimitLabel  \"" + szRound + "\"");
+        while (game.Screen().Contains("MainUI(Clone)/PlayerRoundObj"))
+        {
+            Thread.Sleep(200);
+        }
+    }
+
+    [Fact]
+    public void AKitUsedInBattleCostsItsStrategyAndOneFromTheBag()
+    {
+        using (GameSession game = new GameSession(server => { FirstLevelWon(server); server.m_player.AddItem(400001, 2); }))
+        {
+            OpenLevels(game);
+            EnterFirstLevel(game);
+            WaitForAim(game, "1");
+
+            game.Touch("click onclick_KitBtn");
+            string szScreen = game.WaitFor("InGameJinNangPanel(Clone)/label_celuedian  \"30\"");
+            Assert.Contains("label_itemName  \"Symbol 1\"", szScreen);
+            game.Touch("click obj_GetBtn");
+            game.WaitFor("TipNameLabel  \"Symbol 1\"");
+            Assert.Equal(1, game.m_server.m_player.m_lstItems.Find(one => one.m_Stream.ItemPart.dwCode == 400001).m_Stream.ItemPart.wDura);
+
+            while (game.Screen().Contains("TipNameLabel"))
+            {
+                Thread.Sleep(200);
+            }
+            game.Touch("click onclick_KitBtn");
+            game.WaitFor("InGameJinNangPanel(Clone)/label_celuedian  \"27\"");
+        }
+    }
+
+    [Fact]
+    public void ALevelTheServerHoldsLockedIsRefusedWithItsWarning()
+    {
+        using (GameSession game = new GameSession(FirstLevelWon))
+        {
+            OpenLevels(game);
+            game.Touch("click 0");
+            game.WaitFor("SelectHelpPanel(Clone)");
+            game.Touch("click obj_selectHelp");
+            game.WaitFor("BattleLineUpPanel(Clone)");
+
+            // The server no longer holds level 101 won, so level 102 is locked there.
+            game.m_server.m_player.m_lstBattleStates.Clear();
+            game.Touch("click btn_StartGame");
+            string szScreen = game.WaitFor("WarnPage/label_Content  \"Get unkonw error : eBATTLE_RESULTCODERC_ENTER_BATTLE_FAILED\"");
+
+            Assert.Contains("BattleLineUpPanel(Clone)", szScreen);
+            Assert.DoesNotContain("MainUI(Clone)", szScreen);
+            Assert.Equal(60, game.m_server.m_player.m_wCurrEnergy);
+            Assert.Equal(0, game.m_server.m_player.m_wCurrentBattle);
+        }
+    }
+
+    [Fact]
+    public void TheActivityChaptersListTheBattleActivityWithItsLevel()
+    {
+        using (GameSession game = new GameSession())
+        {
+            game.SignIn();
+            game.Touch("click onclick_FuBen");
+            string szScreen = game.WaitFor("label_ChapterName  \"Chapter 3\"");
+            Assert.Contains("label_FinallyTime  \"", szScreen);
+
+            game.Touch("click 0");
+            szScreen = game.WaitFor("SelectLevelPanel(Clone)");
+            Assert.Contains("obj_levelName  \"Stage 301\"", szScreen);
+        }
+    }
+
+    [Fact]
+    public void ABiographyBattleOfALeadingMaxLevelHeroIsEnteredForItsMaterial()
+    {
+        using (GameSession game = new GameSession(server => { server.m_player.m_lstCards[0].m_Stream.OptionPart.m_dwCardExp = 10000000; server.m_player.AddItem(300002, 1); }))
+        {
+            game.SignIn();
+            game.Touch("click onclick_Chapter");
+            game.WaitFor("SelectModelUIManager(Clone)");
+            game.Touch("click btn_biographies");
+            string szScreen = game.WaitFor("SelectLegend(Clone)/label_levelName  \"Biography of card 1001\"");
+            Assert.Contains("label_FinallyTimes  \"The lives of the generals\"", szScreen);
+
+            game.Touch("click SelectLegend(Clone)");
+            game.WaitFor("label_Content  \"Use item_evolve x1? (you have 1)\"");
+            game.Touch("click Btn1");
+            game.WaitFor("SelectHelpPanel(Clone)");
+            game.Touch("click obj_selectHelp");
+            game.WaitFor("BattleLineUpPanel(Clone)");
+            game.Touch("click btn_StartGame");
+            game.WaitFor("PlayerHeadIconGrid/HeadIcon(Clone)");
+            Assert.Equal(601, game.m_server.m_player.m_wCurrentBattle);
+        }
+    }
+
     [Fact]
     public void ANewAccountPlaysTheGuideThenNamesItsCharacterAndReachesTheMainMenu()
     {
@@ -177,7 +307,16 @@ public class BattleJobTests
             game.WaitFor("label_talk  \"");
             game.Touch("click onclick_CloseBtn");
             game.Touch("click onclick_CloseBtn");
+
+            // The show battle (scene 401): a mark over the field, then the guide shoots; the
+            // enemy's shot ends it and the guide goes on to the nickname.
+            game.WaitFor("GuideMarkPanel(Clone)/onclick_CloseBtn");
+            Assert.Contains("MainUI(Clone)", game.Screen());
+            Thread.Sleep(600);
+            game.Touch("click onclick_CloseBtn");
+            game.WaitFor("MainUI(Clone)/GameOverObj", 30);
             game.WaitFor("CreateNickNamePanel(Clone)");
+            Assert.DoesNotContain("MainUI(Clone)", game.Screen());
 
             // Nothing typed: nothing is sent and the dialog stays.
             game.Touch("click onClick_OkBtn");

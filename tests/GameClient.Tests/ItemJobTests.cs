@@ -73,8 +73,7 @@ public class ItemJobTests
                 game.Touch("click onclick_BuyEnergy");
                 game.WaitFor("label_Content  \"Buy energy?\"");
                 game.Touch("click WarnPage/BtnGridObj/Btn2");
-                // The reply's "Energy bought." tip is hidden again at once by the reply's own
-                // DisposeTimer (MessageManager.DisposeTimer hides the warning): only the totals show.
+                game.WaitFor("label_Content  \"Energy bought.\"");
                 game.WaitFor("label_Energy  \"" + (60 + 60 * i) + "/60\"");
                 game.WaitFor("label_Diamond  \"" + (1000 - 50 * i) + "\"");
             }

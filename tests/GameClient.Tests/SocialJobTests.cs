@@ -92,9 +92,13 @@ public class SocialJobTests
             game.Touch("click btn_Ok");
             game.WaitFor("label_Content  \"No such player.\"");
             game.Touch("click Btn1");
+            Assert.True(Gone(game, "\"No such player.\""));
+            // Eight digits pass the view's own check: the server knows no such number and refuses.
             game.Touch("click btn_FriendsSearch");
             game.Touch("type obj_IDInput 12345678");
             game.Touch("click btn_Ok");
+            game.WaitFor("label_Content  \"No such player.\"");
+            game.Touch("click Btn1");
             game.Touch("click btn_FriendsSearch");
             game.Touch("type obj_IDInput 10000005");
             game.Touch("click btn_Ok");
