@@ -36,7 +36,8 @@ namespace UnityEngine
 
         // One object a line, two spaces of indent per level, then "name: Component, Component";
         // "name, key: …" gives the object more item keys than its name (one widget under two keys);
-        // naming Transform among the components binds the entries to the Transform, not the object.
+        // naming Transform among the components binds the entries to the Transform, not the object;
+        // a leading "!" before the name starts the object inactive (an overlay the code shows later).
         // The whole hierarchy is built first, then the components are added (no lifecycle: a template).
         static GameObject BuildPrefab(string path, string[] lines)
         {
@@ -52,7 +53,10 @@ namespace UnityEngine
                 if (depth == 0 && stack.Count > 0) throw new FormatException(path + ".prefab: more than one root object");
                 int colon = line.IndexOf(':');
                 string[] names = (colon < 0 ? line : line.Substring(0, colon)).Split(',');
+                bool bInactive = names[0].StartsWith("!");
+                if (bInactive) names[0] = names[0].Substring(1);
                 var go = new GameObject(names[0].Trim(), true);
+                go.m_bActive = !bInactive;
                 keys[go] = Array.ConvertAll(names, n => n.Trim());
                 if (depth > 0) go.transform.SetParentRaw(stack[depth - 1].transform);
                 stack.RemoveRange(depth, stack.Count - depth);

@@ -11,8 +11,9 @@ using Xunit;
 /// <summary>
 /// The PVE jobs from the start through the server stand-in: mode, chapter and level select, the
 /// helper list, the line-up and entering, the battle aimed and shot with drags to a win, the result
-/// with its drops and the level-up popup, the sweep, a locked level refused; then the battle's rules
-/// through its own classes.
+/// with its drops and the level-up popup, the sweep, a battle lost with the revive offer, a kit used,
+/// a locked level refused, the activity chapters, a biography battle, the new account's guide with
+/// its battles and the nickname; then the battle's rules through its own classes.
 /// </summary>
 public class BattleJobTests
 {
@@ -165,6 +166,7 @@ public class BattleJobTests
             Assert.Equal(50500u, game.m_server.m_player.m_dwMoney);
         }
     }
+
     /// <summary>Level 101 won: level 102, whose first wave holds an enemy whose shot kills (NPC 3201), is open.</summary>
     private static void FirstLevelWon(GameServerStandIn server)
     {
@@ -298,7 +300,7 @@ public class BattleJobTests
     [Fact]
     public void ANewAccountPlaysTheGuideThenNamesItsCharacterAndReachesTheMainMenu()
     {
-        using (GameSession game = new GameSession(server => server.m_player.m_bNewAccount = true))
+        using (GameSession game = new GameSession(server => { server.m_player.m_bNewAccount = true; StrongCards(server); }))
         {
             game.WaitFor("onclick_Start");
             game.Touch("click onclick_Start");
@@ -328,6 +330,19 @@ public class BattleJobTests
 
             Assert.Contains("label_NickName  \"Hero\"", szScreen);
             Assert.False(game.m_server.m_player.m_bNewAccount);
+
+            // The first guide battle (scene 402, three waves) with the new role's own line-up;
+            // the guide unlocks the kit when it is won.
+            game.WaitFor("label_talk  \"");
+            game.Touch("click onclick_CloseBtn");
+            game.Touch("click onclick_CloseBtn");
+            game.WaitFor("GuideShowPanel_1(Clone)");
+            Assert.Equal(402, game.m_server.m_player.m_wCurrentBattle);
+            ShootUntil(game, "\"Victory!\"", 16);
+            game.Touch("click Btn1");
+            game.WaitFor("DropPanel(Clone)");
+            Assert.Equal(16L, game.m_server.m_player.m_lNoviceStep);
+            Assert.Null(game.m_server.m_player.BattleState(402));
         }
     }
 }
