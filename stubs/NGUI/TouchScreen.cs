@@ -1,5 +1,5 @@
 // Stand-in for the phone's touch screen (headless player): the typed commands, one a line.
-//   screen                 the active UI objects: path, label text, [button], input value
+//   screen                 the active UI objects: path, label text, [button], [slider v], input value
 //   click NAME             taps the active object of that name (through UICamera's click path);
 //                          NAME#N taps the N-th (from 1, in screen order) of the rows of that name
 //   type NAME TEXT         sets the value of the input on (or under) the active object NAME
