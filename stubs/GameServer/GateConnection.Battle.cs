@@ -115,19 +115,8 @@ namespace GameServer
                         if (--item.m_Stream.ItemPart.wDura == 0)
                         {
                             player.m_lstItems.Remove(item);
-                            MSG_CG_ITEM_ITEMLOSE_CMD lose = PlayerState.Blank<MSG_CG_ITEM_ITEMLOSE_CMD>();
-                            lose.m_i64Serial = item.m_Stream.ItemPart.ui64Serial;
-                            lose.m_wPos = item.m_ItemPos;
-                            Send(81, 31, lose.GetBytes());
                         }
-                        else
-                        {
-                            MSG_CG_ITEM_INDEX_CHANGE_CMD change = PlayerState.Blank<MSG_CG_ITEM_INDEX_CHANGE_CMD>();
-                            change.m_i64Serial = item.m_Stream.ItemPart.ui64Serial;
-                            change.m_wPos = item.m_ItemPos;
-                            change.m_wNum = item.m_Stream.ItemPart.wDura;
-                            Send(81, 29, change.GetBytes());
-                        }
+                        SendItemCount(item);
                         break;
                     }
                 case (83 << 8) | 28:

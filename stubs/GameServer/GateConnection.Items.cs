@@ -117,7 +117,12 @@ namespace GameServer
         /// <summary>Takes items from the bag and tells the client the stack's new count, or that it is gone.</summary>
         private void TakeItem(PlayerState player, uint dwCode, int iNum)
         {
-            ITEMSLOTEX item = player.TakeItem(dwCode, iNum);
+            SendItemCount(player.TakeItem(dwCode, iNum));
+        }
+
+        /// <summary>A stack's new count: (81,31) when it is used up, else (81,29).</summary>
+        private void SendItemCount(ITEMSLOTEX item)
+        {
             if (item.m_Stream.ItemPart.wDura == 0)
             {
                 MSG_CG_ITEM_ITEMLOSE_CMD cmd = PlayerState.Blank<MSG_CG_ITEM_ITEMLOSE_CMD>();
