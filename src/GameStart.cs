@@ -53,5 +53,10 @@ public class GameStart : MonoBehaviour
         CoreDataManager _data = CoreDataManager.instance;
         MyTimerControl _timer = MyTimerControl.instance;
         UIManager.instance.InstanceLoginScene();
+        // The test-account login shows over the start page when the GAMECLIENT_TEST_LOGIN setting is set.
+        if (!string.IsNullOrEmpty(Environment.GetEnvironmentVariable("GAMECLIENT_TEST_LOGIN")))
+        {
+            LoginUIViewManager.instance.ShowUp();
+        }
     }
 }

@@ -18,6 +18,8 @@ namespace GameServer
         public string[] m_arrServerNames = { "Server 1", "Server 2" };
         public int m_iKeepAliveSeconds = 30;
         public string m_szNotice = "Welcome! The servers are open.";
+        /// <summary>The system notice pushed (89,7) after a sign-in, scrolled over the main page.</summary>
+        public string m_szSysNotify = "Maintenance tonight at 23:00.";
         public uint m_dwPackageVer = 1;
         public string m_szPackageName = "Package1";
         public string m_szPackageTable = "Tips";

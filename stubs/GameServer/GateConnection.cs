@@ -3,6 +3,8 @@
 // bit 2 is set; u32 serial first), answers each request as the client's handler expects, and sends
 // the keep-alive (10,25). Replies go out plain (flags 0, serial 0). SRP-6 is done for real on the
 // server side with the client's mClient.Crypt classes.
+// Pushes the system notice (89,7) on entering the game, and (10,26) to a connection whose account
+// signs in again on another.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -168,12 +170,13 @@ namespace GameServer
                     }
                 case (10 << 8) | 2:
                     {
-                        // The platform's token for the account (uid = guid) is checked; the session
-                        // key fills the 40-byte slot exactly.
+                        // The platform's token for the account (uid = guid) is checked, or the account
+                        // itself as the test-account login sends it; the session key fills the 40-byte
+                        // slot exactly.
                         MSG_CA_VERIFY_SDK_TOKEN_SYN msg = new MSG_CA_VERIFY_SDK_TOKEN_SYN(lstBody);
                         string szToken = msg.m_szToken.TrimEnd('\0');
                         string szGuid = msg.m_szGuid.TrimEnd('\0');
-                        if (szToken != PlatformSDK.HTSDKPlatform.TokenFor(szGuid))
+                        if (szToken != PlatformSDK.HTSDKPlatform.TokenFor(szGuid) && szToken != szGuid)
                         {
                             Send(10, 4, Result((int)eVERIFYSDKTOEKN_RESULTCODE.RC_LOGIN_Token_Check_Result_HT_Failed));
                             break;
@@ -211,6 +214,7 @@ namespace GameServer
                         }
                         m_bLoggedIn = true;
                         Send(10, 9, Result((int)eSRP6_RESULTCODE.RC_GATE_SRP6VERIFY_SUCCESS, NewKey()));
+                        SignedInElsewhere();
                         break;
                     }
                 case (10 << 8) | 10:
@@ -293,6 +297,10 @@ namespace GameServer
                         Send(87, 4, player.ActivityRecords());
                         Send(87, 5, player.BattleActivities());
                         Send(89, 14, PlayerState.Blank<MSG_CG_OTHER_PLAYERINITOVER_CMD>().GetBytes());
+                        // The system notice scrolls three times, at least 10 seconds apart.
+                        MSG_CG_OTHER_SSYSNOTIFY_CMD notify = PlayerState.Blank<MSG_CG_OTHER_SSYSNOTIFY_CMD>();
+                        notify.m_sNotify = new ClientNotify(1, 3, (byte)eSysSubActionType.eSYS_ACTION_NOTIFY, (byte)eSysNotifyShowType.eSNS_TYPE_RUN, 10, PlayerState.Pad(m_server.m_szSysNotify, 200));
+                        Send(89, 7, notify.GetBytes());
                         break;
                     }
                 case (10 << 8) | 24:
@@ -377,6 +385,25 @@ namespace GameServer
             N_len = (byte)N.Length;
             s = m_s.getBytes();
             s_len = (byte)s.Length;
+        }
+
+        /// <summary>
+        /// (10,26) to each other connection signed in with this one's token (the same account by the
+        /// same sign-in): it is signed out.
+        /// </summary>
+        private void SignedInElsewhere()
+        {
+            lock (m_server.m_lstConnections)
+            {
+                foreach (GateConnection other in m_server.m_lstConnections)
+                {
+                    if (other != this && other.m_bLoggedIn && other.m_szToken == m_szToken)
+                    {
+                        other.m_bLoggedIn = false;
+                        other.Send(10, 26, Result((int)eLOGIN_RESULTCODE.RC_LOGIN_FIND_REPETITIONLOGIN));
+                    }
+                }
+            }
         }
 
         /// <summary>Checks the client's proof M1 for its A against the current challenge.</summary>

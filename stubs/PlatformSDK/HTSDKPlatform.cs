@@ -4,6 +4,7 @@
 // "HTSDKCallBack" object, as the device's UnitySendMessage would; the uid is the account name and the
 // token is TokenFor(account), which a game-server stand-in checks the same way. Payment answers unpaid:
 // an order stays unpaid unless a test calls ConfirmPayment.
+// Exit (SDKExitGame) confirms at once, with "OnGameExitConfirm" to the same object.
 using System;
 using System.Collections.Generic;
 using System.Security.Cryptography;
@@ -43,6 +44,12 @@ namespace PlatformSDK
                 szAccount = "player1";
             }
             GameObject.Find("HTSDKCallBack").SendMessage("OnSDKLoginSuccess", TokenFor(szAccount) + "|" + szAccount);
+        }
+
+        /// <summary>The platform's exit: confirmed at once (no dialog here) through the "HTSDKCallBack" object.</summary>
+        public void SDKExitGame()
+        {
+            GameObject.Find("HTSDKCallBack").SendMessage("OnGameExitConfirm");
         }
 
         /// <summary>Records the order as unpaid; nothing is charged and no answer is sent.</summary>

@@ -15,19 +15,28 @@ using Xunit;
 /// </summary>
 public sealed class GameSession : IDisposable
 {
-    public readonly GameServerStandIn m_server = new GameServerStandIn();
+    public readonly GameServerStandIn m_server;
     public readonly string m_szDataFolder = Path.Combine(Path.GetTempPath(), "gameclient-" + Guid.NewGuid().ToString("N"));
-    private readonly Process m_process;
+    public readonly Process m_process;
+    private readonly int m_iFirstHop, m_iHttp;
+    private readonly bool m_bOwnServer;
     private readonly StringBuilder m_sbOutput = new StringBuilder();
 
-    public GameSession(Action<GameServerStandIn> setUp = null)
+    /// <summary>A game with its own server stand-in, or a second game against the first's; settings are extra environment variables.</summary>
+    public GameSession(Action<GameServerStandIn> setUp = null, GameSession first = null, params string[] arrSettings)
     {
+        m_bOwnServer = first == null;
+        m_server = m_bOwnServer ? new GameServerStandIn() : first.m_server;
         if (setUp != null)
         {
             setUp(m_server);
         }
-        int iFirstHop = FreePort(), iGate = FreePort(), iHttp = FreePort();
-        m_server.Start(iFirstHop, iGate, iHttp);
+        m_iFirstHop = m_bOwnServer ? FreePort() : first.m_iFirstHop;
+        m_iHttp = m_bOwnServer ? FreePort() : first.m_iHttp;
+        if (m_bOwnServer)
+        {
+            m_server.Start(m_iFirstHop, FreePort(), m_iHttp);
+        }
 
         ProcessStartInfo info = new ProcessStartInfo("dotnet", "\"" + typeof(GameStart).Assembly.Location + "\"");
         info.RedirectStandardInput = true;
@@ -35,11 +44,15 @@ public sealed class GameSession : IDisposable
         info.RedirectStandardError = true;
         info.UseShellExecute = false;
         info.Environment["GAMECLIENT_LOGIN_HOST"] = "127.0.0.1";
-        info.Environment["GAMECLIENT_LOGIN_PORT"] = iFirstHop.ToString();
-        info.Environment["GAMECLIENT_UPDATE_URL"] = "http://127.0.0.1:" + iHttp + "/Official/";
-        info.Environment["GAMECLIENT_NOTICE_URL"] = "http://127.0.0.1:" + iHttp + "/Official/notice.txt";
+        info.Environment["GAMECLIENT_LOGIN_PORT"] = m_iFirstHop.ToString();
+        info.Environment["GAMECLIENT_UPDATE_URL"] = "http://127.0.0.1:" + m_iHttp + "/Official/";
+        info.Environment["GAMECLIENT_NOTICE_URL"] = "http://127.0.0.1:" + m_iHttp + "/Official/notice.txt";
         info.Environment["GAMECLIENT_DATA"] = m_szDataFolder;
         info.Environment["GAMECLIENT_TOUCH_PAUSE"] = "0.2";
+        foreach (string szSetting in arrSettings)
+        {
+            info.Environment[szSetting.Split('=')[0]] = szSetting.Substring(szSetting.IndexOf('=') + 1);
+        }
         m_process = Process.Start(info);
         m_process.OutputDataReceived += (sender, e) => { lock (m_sbOutput) { m_sbOutput.Append(e.Data).Append('\n'); } };
         m_process.ErrorDataReceived += (sender, e) => { lock (m_sbOutput) { m_sbOutput.Append(e.Data).Append('\n'); } };
@@ -129,7 +142,10 @@ public sealed class GameSession : IDisposable
         catch (Exception)
         {
         }
-        m_server.Stop();
+        if (m_bOwnServer)
+        {
+            m_server.Stop();
+        }
         if (Directory.Exists(m_szDataFolder))
         {
             Directory.Delete(m_szDataFolder, true);

@@ -82,6 +82,31 @@ public class StartJobTests
     }
 
     [Fact]
+    public void OptionsExitEndsTheGame()
+    {
+        using (GameSession game = new GameSession())
+        {
+            game.SignIn();
+            game.Touch("click onclick_Setting");
+            game.WaitFor("onclick_exit");
+            game.Touch("click onclick_exit");
+
+            Assert.True(game.m_process.WaitForExit(10000), "the game did not end\n" + game.Output);
+        }
+    }
+
+    [Fact]
+    public void SystemNoticeScrollsOverTheMainPage()
+    {
+        using (GameSession game = new GameSession(s => s.m_szSysNotify = "Maintenance at midnight."))
+        {
+            game.SignIn();
+
+            Assert.Contains("MainPage(Clone)", game.WaitFor("ScrollPromptUI(Clone)/obj_label  \"Maintenance at midnight.\""));
+        }
+    }
+
+    [Fact]
     public void AnnouncementShowsTheServersNotice()
     {
         using (GameSession game = new GameSession(s => s.m_szNotice = "Double rewards this weekend."))
