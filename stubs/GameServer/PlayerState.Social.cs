@@ -32,6 +32,8 @@ namespace GameServer
         public List<STaskInfo> m_lstTasks = new List<STaskInfo> { Task(1, eTaskStatus.eTaskStatus_Complete, 1), Task(2, eTaskStatus.eTaskStatus_Progress, 0) };
         public List<SAchievement> m_lstAchievements = new List<SAchievement> { Achievement(1, eAchievementStatus.eAchievementStatus_Complete, 1), Achievement(2, eAchievementStatus.eAchievementStatus_Progress, 2) };
         public List<ushort> m_lstTakenPrizes = new List<ushort>();
+        /// <summary>The recharge (hundredths, as m_dwRMB) each tier of the cumulative recharge needs (the server's table).</summary>
+        public static readonly uint[] s_arrRechargeTiers = { 600, 3000, 9800 };
         private Dictionary<ushort, sActivityNoBattle_ForClient> m_dicActivities;
         private static Dictionary<ushort, StaticMarketInfo> s_dicGoods;
         private static Dictionary<ushort, StaticPrizeInfo> s_dicPrizes;
@@ -128,7 +130,7 @@ namespace GameServer
         /// The daily and limited-time activity records, built at first use from the login push
         /// (every activity of the Activity script, goods not yet taken) and set to the account's
         /// progress: sign-in on its first day, two days of the seven-day login and of the
-        /// limited-time logins and recharges reached.
+        /// limited-time logins reached; the cumulative recharge's tiers are those its recharge reaches.
         /// </summary>
         public Dictionary<ushort, sActivityNoBattle_ForClient> Activities()
         {
@@ -142,11 +144,17 @@ namespace GameServer
                     {
                         case eActivityType.eActivityType_QiTianDengLu:
                         case eActivityType.eActivityType_LianDengSongLi:
-                        case eActivityType.eActivityType_LeiJiChongZhi:
                             one.m_iParam = 2;
                             break;
                     }
                     m_dicActivities.Add(one.m_wActivityID, one);
+                }
+            }
+            foreach (sActivityNoBattle_ForClient one in m_dicActivities.Values)
+            {
+                if ((eActivityType)LuaFormulae.instance.GetAllActivitiesData()[one.m_wActivityID].m_byType == eActivityType.eActivityType_LeiJiChongZhi)
+                {
+                    one.m_iParam = Array.FindAll(s_arrRechargeTiers, dwTier => m_dwRMB >= dwTier).Length;
                 }
             }
             return m_dicActivities;

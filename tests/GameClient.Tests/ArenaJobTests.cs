@@ -58,6 +58,8 @@ public class ArenaJobTests
             Assert.Contains("\"Ranking:1980\"", szScreen);
             Assert.Contains("\"Name: Robot 1980\"", szScreen);
             Assert.Contains("label_BuyPVPNum  \"Challenges left: 5\"", szScreen);
+            game.Touch("click btn_BuyPVP");
+            game.WaitFor("label_Content  \"You still have challenges left today: use them before buying more.\"");
         }
     }
 
@@ -85,10 +87,11 @@ public class ArenaJobTests
             game.WaitFor("No challenges left.");
             game.Touch("click Btn1");
             game.Touch("click btn_BuyPVP");
-            game.WaitFor("Spend 0 diamonds for a challenge? (1 left today)");
+            game.WaitFor("Spend 10 diamonds for a challenge? (1 left today)");
             game.Touch("click Btn2");
             string szScreen = game.WaitFor("label_BuyPVPNum  \"Left: 1\"");
 
+            Assert.Equal(990u, game.m_server.m_player.m_dwDiamond);
             Assert.Equal(1, game.m_server.m_player.m_byPVPTodayBuyCount);
             Assert.Equal(1, game.m_server.m_player.m_byPVPTodayLeftCount);
         }

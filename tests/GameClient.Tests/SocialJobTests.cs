@@ -1,3 +1,5 @@
+using System.Collections.Concurrent;
+using System.Linq;
 using Xunit;
 
 /// <summary>
@@ -157,17 +159,9 @@ public class SocialJobTests
             Close(game);
             game.Touch("click obj_leijidengliWindow/ScrollView/obj_RewardParent/1/obj_GetBtn");
             Close(game);
-            // Energy, the fortune and prayer draws.
+            // Energy.
             game.Touch("click obj_lingqutiliWindow/obj_GetBtn");
             game.WaitFor("label_Description  \"Today's energy has been taken.\"");
-            game.Touch("click obj_zhaocaijinbaoWindow/onclick_GetBtn");
-            game.WaitFor("label_Content  \"Spend 0 diamonds?\"");
-            game.Touch("click Btn2");
-            Close(game);
-            game.Touch("click obj_qifujianghunWindow/onclick_GetBtn");
-            game.WaitFor("label_Content  \"Spend 0 diamonds?\"");
-            game.Touch("click Btn2");
-            Close(game);
             // VIP gifts (VIP 1 and VIP 3) and the first-recharge gift.
             game.Touch("click obj_viplibaoWindow/ScrollView/obj_RewardParent/0/obj_GetBtn");
             Close(game);
@@ -187,30 +181,67 @@ public class SocialJobTests
     }
 
     [Fact]
-    public void LimitedTimeActivitiesGiveEachReachedGoodsOnce()
+    public void FortuneAndPrayerDrawsShowTheirCostAndCountTakeTheirDiamondsAndRefuseWithoutThem()
     {
         using (GameSession game = new GameSession())
         {
             game.SignIn();
+            game.Touch("click onclick_NormalActivity");
+            string szScreen = game.WaitFor("obj_zhaocaijinbaoWindow/label_Description  \"Spend 200 diamonds for 5000 money. Draws today: 0/4 (VIP 0 extra draws included).\"");
+            Assert.Contains("obj_qifujianghunWindow/label_Description  \"Spend 300 diamonds for 200 souls. Draws today: 0/4 (VIP 0 extra draws included).\"", szScreen);
+            for (int i = 1; i <= 3; i++)
+            {
+                game.Touch("click obj_zhaocaijinbaoWindow/onclick_GetBtn");
+                game.WaitFor("label_Content  \"Spend 200 diamonds?\"");
+                game.Touch("click Btn2");
+                Close(game);
+                game.WaitFor("Draws today: " + i + "/4");
+            }
+            game.Touch("click obj_qifujianghunWindow/onclick_GetBtn");
+            game.WaitFor("label_Content  \"Spend 300 diamonds?\"");
+            game.Touch("click Btn2");
+            Close(game);
+            // 100 diamonds left: the next prayer is refused.
+            game.Touch("click obj_qifujianghunWindow/onclick_GetBtn");
+            game.WaitFor("label_Content  \"Not enough diamonds.\"");
+
+            GameServer.PlayerState player = game.m_server.m_player;
+            Assert.Equal(100u, player.m_dwDiamond);
+            Assert.Equal(50000u + 3 * 5000, player.m_dwMoney);
+            Assert.Equal(500u + 200, player.m_dwSoulPoint);
+        }
+    }
+
+    [Fact]
+    public void LimitedTimeActivitiesGiveEachReachedGoodsOnceAndNoRechargeTierWithoutARecharge()
+    {
+        ConcurrentQueue<string> lstLog = new ConcurrentQueue<string>();
+        using (GameSession game = new GameSession(server => server.m_onLog = lstLog.Enqueue))
+        {
+            game.SignIn();
             game.Touch("click onclick_TimeActivity");
-            game.WaitFor("TimeActivityPanel(Clone)");
+            string szScreen = game.WaitFor("TimeActivityPanel(Clone)");
+            Assert.Contains("obj_leijichongzhiWindow/ScrollView/obj_RewardParent/0/obj_GetBtn/Label  \"Not yet\"", szScreen);
+            // The greyed tier tapped all the same: the server refuses it (87,34).
             game.Touch("click obj_leijichongzhiWindow/ScrollView/obj_RewardParent/0/obj_GetBtn");
-            Close(game);
-            game.Touch("click obj_leijichongzhiWindow/ScrollView/obj_RewardParent/1/obj_GetBtn");
-            Close(game);
+            for (int i = 0; i < 100 && !lstLog.Contains("gate -> (87,34) 4 bytes"); i++)
+            {
+                System.Threading.Thread.Sleep(200);
+            }
+            Assert.Contains("gate -> (87,34) 4 bytes", lstLog);
             game.Touch("click obj_sanridengluWindow/ScrollView/obj_RewardParent/0/obj_GetBtn");
             Close(game);
             game.Touch("click obj_xianshiduihuanWindow/ScrollView/obj_RewardParent/0/obj_GetBtn");
             Close(game);
             game.Touch("click obj_xianshiduihuanWindow/ScrollView/obj_RewardParent/1/obj_GetBtn");
             Close(game);
-            string szScreen = game.WaitFor("obj_leijichongzhiWindow/ScrollView/obj_RewardParent/1/obj_GetBtn/Label  \"Taken\"");
-            Assert.Contains("obj_xianshiduihuanWindow/ScrollView/obj_RewardParent/1/obj_GetBtn/Label  \"Sold out\"", szScreen);
-            Assert.Contains("obj_leijichongzhiWindow/ScrollView/obj_RewardParent/2/obj_GetBtn/Label  \"Not yet\"", szScreen);
+            szScreen = game.WaitFor("obj_xianshiduihuanWindow/ScrollView/obj_RewardParent/1/obj_GetBtn/Label  \"Sold out\"");
+            Assert.Contains("obj_leijichongzhiWindow/ScrollView/obj_RewardParent/0/obj_GetBtn/Label  \"Not yet\"", szScreen);
 
             GameServer.PlayerState player = game.m_server.m_player;
-            Assert.Equal(1050u, player.m_dwDiamond);
-            Assert.Equal(50000u + 5000 + 5000 + 3000, player.m_dwMoney);
+            Assert.Equal(0, player.Activities()[10].m_arrActivityRewards[0].m_byBuyCount);
+            Assert.Equal(1000u, player.m_dwDiamond);
+            Assert.Equal(50000u + 5000 + 3000, player.m_dwMoney);
             Assert.Equal(4, player.m_lstItems.Find(item => item.m_Stream.ItemPart.dwCode == 300001).m_Stream.ItemPart.wDura);
         }
     }
