@@ -151,8 +151,7 @@ public class CardBagUIViewManager : MainTypeUIViewBase
 
     /// <summary>
     /// Opens the bag to pick a card for a lineup slot. Unlike ShowUp(), this does not call Init(),
-    /// so m_lstCards keeps its earlier contents and is only re-sorted here. Both bottom button bars
-    /// stay hidden.
+    /// but it reloads m_lstCards itself before sorting. Both bottom button bars stay hidden.
     /// </summary>
     public void ShowUp(int formationIndex, int formaionPos)
     {
@@ -162,6 +161,7 @@ public class CardBagUIViewManager : MainTypeUIViewBase
         m_iSelectedFormationIndex = formationIndex;
         m_iSelectedFormationPos = formaionPos;
 
+        m_lstCards = CoreDataManager.instance.GetPlayerCards();
         SetSortLabel();
 
         m_objNormalButtom.SetActive(false);

@@ -300,11 +300,8 @@ public class CardJobTests
     {
         using (GameSession game = new GameSession(TwoMoreCards))
         {
-            // The bag keeps the card list of its last opening for the slot pick, so it has been
-            // opened once before.
-            OpenBag(game);
-            game.Touch("click onclick_BackBtn");
-            game.WaitFor("MainPage(Clone)");
+            // The bag has never been opened: the slot pick loads the card list itself.
+            game.SignIn();
             game.Touch("click onclick_PVP");
             game.WaitFor("SelectPVPEnemyPanel(Clone)/btn_LineUp");
             game.Touch("click btn_LineUp");
