@@ -29,5 +29,10 @@ public abstract class PopUpTypeUIViewBase : UIViewBase
     public override void Hide()
     {
         this.m_objSelf.SetActive(false);
+        // A popup closed by its own button is no longer the tracked one.
+        if (UIManager.instance.m_objPopUp == this)
+        {
+            UIManager.instance.m_objPopUp = null;
+        }
     }
 }

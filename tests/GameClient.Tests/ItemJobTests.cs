@@ -61,6 +61,29 @@ public class ItemJobTests
     }
 
     [Fact]
+    public void ABingFuPopupClosedByItsButtonStaysClosedWhenTheRecruitPageWarns()
+    {
+        using (GameSession game = new GameSession())
+        {
+            game.SignIn();
+            game.Touch("click onclick_Item");
+            game.WaitFor("ItemBagPanel(Clone)");
+            game.Touch("click onclick_BingfuBtn");
+            game.WaitFor("label_itemName  \"Advance\"");
+            game.Touch("click PlayerItemBagItem(Clone)/obj_gridParent/UseBtn");
+            game.WaitFor("BingFuMakePanel(Clone)/onclick_CloseBtn");
+            game.Touch("click BingFuMakePanel(Clone)/onclick_CloseBtn");
+            game.Touch("click onclick_Recruit");
+            game.WaitFor("label_FPointNum");
+
+            // The warning hides no closed popup: the item bag does not come back over the page.
+            game.Touch("click onclick_DiamondTen");
+            string szScreen = game.WaitFor("label_Content  \"Not enough diamonds.\"");
+            Assert.DoesNotContain("ItemBagPanel(Clone)", szScreen);
+        }
+    }
+
+    [Fact]
     public void MarketBuysEnergyTwiceForDiamondsThenTheDaysLimitIsRefused()
     {
         using (GameSession game = new GameSession())
