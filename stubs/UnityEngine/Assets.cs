@@ -36,6 +36,8 @@ namespace UnityEngine
 
         // One object a line, two spaces of indent per level, then "name: Component, Component";
         // "name, key: …" gives the object more item keys than its name (one widget under two keys);
+        // a key with a leading "^" (also on the name) goes to the UIItemManager enclosing the one the
+        // object is under (a button of a nested panel that the outer view binds);
         // naming Transform among the components binds the entries to the Transform, not the object;
         // a leading "!" before the name starts the object inactive (an overlay the code shows later).
         // The whole hierarchy is built first, then the components are added (no lifecycle: a template).
@@ -55,7 +57,7 @@ namespace UnityEngine
                 string[] names = (colon < 0 ? line : line.Substring(0, colon)).Split(',');
                 bool bInactive = names[0].StartsWith("!");
                 if (bInactive) names[0] = names[0].Substring(1);
-                var go = new GameObject(names[0].Trim(), true);
+                var go = new GameObject(names[0].Trim().TrimStart('^'), true);
                 go.m_bActive = !bInactive;
                 keys[go] = Array.ConvertAll(names, n => n.Trim());
                 if (depth > 0) go.transform.SetParentRaw(stack[depth - 1].transform);
@@ -84,8 +86,9 @@ namespace UnityEngine
         }
 
         // The entries a UIItemManager would have been given in the editor: every object below it,
-        // keyed by its name, down to (and including) an object with its own UIItemManager.
-        static void FillItems(Component mgr, Transform t, Dictionary<GameObject, string[]> keys, HashSet<GameObject> transforms)
+        // keyed by its name, down to (and including) an object with its own UIItemManager; below
+        // that one (bOuter) only the "^" keys.
+        static void FillItems(Component mgr, Transform t, Dictionary<GameObject, string[]> keys, HashSet<GameObject> transforms, bool bOuter = false)
         {
             System.Reflection.FieldInfo f = mgr.GetType().GetField("onSceneItems");
             var items = (System.Collections.IList)(f != null ? f.GetValue(mgr) : mgr.GetType().GetProperty("onSceneItems").GetValue(mgr));
@@ -93,8 +96,10 @@ namespace UnityEngine
             foreach (Transform child in t.m_lstChildren)
             {
                 object value = transforms.Contains(child.gameObject) ? (object)child : child.gameObject;
-                foreach (string key in keys[child.gameObject]) items.Add(Activator.CreateInstance(entry, key, value));
-                if (child.gameObject.GetComponent("UIItemManager") == null) FillItems(mgr, child, keys, transforms);
+                foreach (string key in keys[child.gameObject])
+                    if (key.StartsWith("^") == bOuter) items.Add(Activator.CreateInstance(entry, key.TrimStart('^'), value));
+                if (child.gameObject.GetComponent("UIItemManager") == null) FillItems(mgr, child, keys, transforms, bOuter);
+                else if (!bOuter) FillItems(mgr, child, keys, transforms, true);
             }
         }
 
