@@ -127,7 +127,7 @@ public static class TouchScreen
         {
             sb.Append("  \"").Append(label.text).Append('"');
         }
-        if (UICamera.Answers(go, "OnClick"))
+        if (UICamera.Answers(go, "OnClick") && UICamera.Hittable(go))
         {
             sb.Append("  [button]");
         }

@@ -3,7 +3,7 @@
 // OnClick/OnPress/OnDrag) and sends OnPress, OnDrag, OnDragOver and OnClick. Click, drag and
 // drag-over go to the game's hooks when set (they re-send through Notify), else straight to Notify.
 // Mouse positions are screen pixels from the bottom-left; the UI is one unit a pixel, centred on
-// the screen.
+// the screen. An object whose collider is disabled takes no touch, as NGUI never hits one.
 using System.Collections.Generic;
 using System.Reflection;
 using UnityEngine;
@@ -111,6 +111,10 @@ public class UICamera : MonoBehaviour
     /// </summary>
     internal static void Tap(GameObject go)
     {
+        if (!Hittable(go))
+        {
+            return;
+        }
         currentTouch.delta = Vector2.zero;
         currentTouch.totalDelta = Vector2.zero;
         currentTouch.dragStarted = false;
@@ -197,6 +201,15 @@ public class UICamera : MonoBehaviour
     }
 
     /// <summary>
+    /// Whether a touch can reach go: NGUI never hits a disabled collider.
+    /// </summary>
+    internal static bool Hittable(GameObject go)
+    {
+        Collider2D coll = go.GetComponent<Collider2D>();
+        return coll == null || coll.enabled;
+    }
+
+    /// <summary>
     /// The object under the screen point: of the active objects that answer a touch and whose
     /// widgets cover the point, the one with the highest panel depth, then widget depth, then the
     /// last in the tree.
@@ -212,7 +225,7 @@ public class UICamera : MonoBehaviour
             foreach (Transform t in top.GetComponentsInChildren<Transform>())
             {
                 GameObject go = t.gameObject;
-                if (!Answers(go, "OnClick") && !Answers(go, "OnPress") && !Answers(go, "OnDrag"))
+                if (!Answers(go, "OnClick") && !Answers(go, "OnPress") && !Answers(go, "OnDrag") || !Hittable(go))
                 {
                     continue;
                 }
