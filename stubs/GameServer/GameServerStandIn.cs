@@ -1,7 +1,7 @@
 // Stand-in for the game server (stubs/GameServer), usable in-process by tests: listens on 127.0.0.1
 // only. The first hop pushes (30,0) with the gate's address on every connection; the gate answers the
 // client (GateConnection); the HTTP side serves the update list, the package and the notice
-// (GameServerHttp). Keeps one player's state (PlayerState) and the reconnect sessions in memory.
+// (GameServerHttp). Keeps each account's player state (PlayerState) and the reconnect sessions in memory.
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
@@ -14,7 +14,10 @@ namespace GameServer
 {
     public class GameServerStandIn
     {
+        /// <summary>The ready-made player, the start account's (player1).</summary>
         public PlayerState m_player = new PlayerState();
+        /// <summary>The players of the other accounts, by account.</summary>
+        public ConcurrentDictionary<string, PlayerState> m_dicPlayers = new ConcurrentDictionary<string, PlayerState>();
         public string[] m_arrServerNames = { "Server 1", "Server 2" };
         public int m_iKeepAliveSeconds = 30;
         public string m_szNotice = "Welcome! The servers are open.";
@@ -26,7 +29,7 @@ namespace GameServer
         /// <summary>Receives one line per frame and HTTP request; null = quiet.</summary>
         public Action<string> m_onLog;
 
-        /// <summary>Reconnect sessions: hex of the 20-byte key → { session key, token }.</summary>
+        /// <summary>Reconnect sessions: hex of the 20-byte key → { session key, token, account }.</summary>
         public ConcurrentDictionary<string, string[]> m_dicSessions = new ConcurrentDictionary<string, string[]>();
         public List<GateConnection> m_lstConnections = new List<GateConnection>();
 
@@ -68,6 +71,29 @@ namespace GameServer
             {
                 connection.Close();
             }
+        }
+
+        /// <summary>
+        /// The player of an account: player1's is the ready-made one; an account not seen before
+        /// starts as a new player of its own (level 1, no role until it names one).
+        /// </summary>
+        public PlayerState Player(string szAccount)
+        {
+            if (szAccount == "player1")
+            {
+                return m_player;
+            }
+            return m_dicPlayers.GetOrAdd(szAccount, delegate
+            {
+                PlayerState player = new PlayerState();
+                player.m_bNewAccount = true;
+                player.m_szNickName = string.Empty;
+                player.m_dwCharID = m_player.m_dwCharID + 1 + (uint)m_dicPlayers.Count;
+                player.m_dwUserNumber = m_player.m_dwUserNumber + 1 + (uint)m_dicPlayers.Count;
+                player.m_byLevel = 1;
+                player.m_dwExp = 0;
+                return player;
+            });
         }
 
         public void Log(string szLine)

@@ -17,7 +17,7 @@ namespace GameServer
     {
         partial void HandleArena(int iKey, List<byte> lstBody, ref bool bHandled)
         {
-            PlayerState player = m_server.m_player;
+            PlayerState player = m_player;
             if (bHandled)
             {
                 return;

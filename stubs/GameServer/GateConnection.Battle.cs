@@ -24,7 +24,7 @@ namespace GameServer
             {
                 return;
             }
-            PlayerState player = m_server.m_player;
+            PlayerState player = m_player;
             bHandled = true;
             switch (iKey)
             {
@@ -51,6 +51,7 @@ namespace GameServer
                         player.m_sReviveTimes = 0;
                         MSG_CG_CHARINFO_CHANGEENERGY_CMD energy = PlayerState.Blank<MSG_CG_CHARINFO_CHANGEENERGY_CMD>();
                         energy.m_wEnergy = scene.m_energyCost;
+                        energy.m_tChangeTime = player.EnergySeconds();
                         Send(80, 8, energy.GetBytes());
                         Send(83, 21, Result((int)eBATTLE_RESULTCODE.RC_ENTER_BATTLE_SUCCESS));
                         break;
@@ -134,6 +135,7 @@ namespace GameServer
                         player.m_byBattleSweepCurrentCount--;
                         MSG_CG_CHARINFO_CHANGEENERGY_CMD energy = PlayerState.Blank<MSG_CG_CHARINFO_CHANGEENERGY_CMD>();
                         energy.m_wEnergy = scene.m_energyCost;
+                        energy.m_tChangeTime = player.EnergySeconds();
                         Send(80, 8, energy.GetBytes());
                         MSG_CG_BATTLE_BATTLESWEEP_ACK ack = PlayerState.Blank<MSG_CG_BATTLE_BATTLESWEEP_ACK>();
                         ack.m_sDropInfoParket = player.Drop(scene, false);

@@ -14,7 +14,7 @@ namespace GameServer
     {
         partial void HandleCards(int iKey, List<byte> lstBody, ref bool bHandled)
         {
-            PlayerState player = m_server.m_player;
+            PlayerState player = m_player;
             switch (iKey)
             {
                 case (81 << 8) | 12:

@@ -18,7 +18,7 @@ namespace GameServer
 
         partial void HandleItems(int iKey, List<byte> lstBody, ref bool bHandled)
         {
-            PlayerState player = m_server.m_player;
+            PlayerState player = m_player;
             byte[] arrBody = lstBody.ToArray();
             switch (iKey)
             {
@@ -110,6 +110,7 @@ namespace GameServer
                 MSG_CG_CHARINFO_CHANGEENERGY_CMD cmd = PlayerState.Blank<MSG_CG_CHARINFO_CHANGEENERGY_CMD>();
                 cmd.m_bAdd = bAdd;
                 cmd.m_wEnergy = wEnergy;
+                cmd.m_tChangeTime = player.EnergySeconds();
                 Send(80, 8, cmd.GetBytes());
             }
         }

@@ -16,7 +16,7 @@ namespace GameServer
             {
                 return;
             }
-            PlayerState player = m_server.m_player;
+            PlayerState player = m_player;
             byte[] arrBody = lstBody.ToArray();
             bHandled = true;
             switch (iKey)
@@ -302,6 +302,7 @@ namespace GameServer
                         MSG_CG_CHARINFO_CHANGEENERGY_CMD energy = PlayerState.Blank<MSG_CG_CHARINFO_CHANGEENERGY_CMD>();
                         energy.m_bAdd = true;
                         energy.m_wEnergy = wEnergy;
+                        energy.m_tChangeTime = player.EnergySeconds();
                         Send(80, 8, energy.GetBytes());
                         SendActivityParam(activity);
                         Send(87, 15, new byte[0]);

@@ -32,6 +32,8 @@ namespace GameServer
         private string m_szSessionKey;
         private string m_szToken;
         private bool m_bLoggedIn;
+        /// <summary>The signed-in account's player (null before sign-in).</summary>
+        private PlayerState m_player;
         // SRP-6 challenge of the current (10,5) or (10,10).
         private BigInteger m_s;
         private BigInteger m_v;
@@ -147,7 +149,11 @@ namespace GameServer
 
         private void Handle(byte byMain, byte bySub, List<byte> lstBody)
         {
-            PlayerState player = m_server.m_player;
+            PlayerState player = m_player;
+            if (player != null)
+            {
+                player.RegainEnergy();
+            }
             bool bHandled = false;
             HandleCards((byMain << 8) | bySub, lstBody, ref bHandled);
             HandleItems((byMain << 8) | bySub, lstBody, ref bHandled);
@@ -178,7 +184,8 @@ namespace GameServer
                             Send(10, 4, Result((int)eVERIFYSDKTOEKN_RESULTCODE.RC_LOGIN_Token_Check_Result_HT_Failed));
                             break;
                         }
-                        player.m_szAccount = szGuid;
+                        m_player = m_server.Player(szGuid);
+                        m_player.m_szAccount = szGuid;
                         m_szToken = szToken;
                         m_szSessionKey = Convert.ToHexStringLower(RandomNumberGenerator.GetBytes(20));
                         MSG_CA_VERIFY_SDK_TOKEN_ACK ack = PlayerState.Blank<MSG_CA_VERIFY_SDK_TOKEN_ACK>();
@@ -225,6 +232,7 @@ namespace GameServer
                         m_arrKey = msg.m_sSessionKeyNumber;
                         m_szSessionKey = arrSession[0];
                         m_szToken = arrSession[1];
+                        m_player = m_server.Player(arrSession[2]);
                         MSG_CA_LOGIN_RECONNECTION_ACK ack = PlayerState.Blank<MSG_CA_LOGIN_RECONNECTION_ACK>();
                         Challenge(out ack.B_len, out ack.B, out ack.g_len, out ack.g, out ack.N_len, out ack.N, out ack.s_len, out ack.s);
                         Send(10, 11, ack.GetBytes());
@@ -403,7 +411,7 @@ namespace GameServer
         private byte[] NewKey()
         {
             m_arrKey = RandomNumberGenerator.GetBytes(20);
-            m_server.m_dicSessions[Convert.ToHexString(m_arrKey)] = new string[] { m_szSessionKey, m_szToken };
+            m_server.m_dicSessions[Convert.ToHexString(m_arrKey)] = new string[] { m_szSessionKey, m_szToken, m_player.m_szAccount };
             return m_arrKey;
         }
     }

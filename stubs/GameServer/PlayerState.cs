@@ -103,6 +103,7 @@ namespace GameServer
             info.m_dwWeiMingPoint = m_dwWeiMingPoint;
             info.m_wCurrEnergy = m_wCurrEnergy;
             info.m_wMaxEnergy = m_wMaxEnergy;
+            info.m_tEndEnergyTime = EnergySeconds();
             info.m_byVIP = m_byVIP;
             info.m_dwRMB = m_dwRMB;
             info.m_wCardInventoryNum = m_wCardInventoryNum;

@@ -300,13 +300,15 @@ public class BattleJobTests
     [Fact]
     public void ANewAccountPlaysTheGuideThenNamesItsCharacterAndReachesTheMainMenu()
     {
-        using (GameSession game = new GameSession(server => { server.m_player.m_bNewAccount = true; StrongCards(server); }))
+        // An account the stand-in has not seen starts as a new player of its own.
+        using (GameSession game = new GameSession(null, "newcomer1"))
         {
             game.WaitFor("onclick_Start");
             game.Touch("click onclick_Start");
             game.WaitFor("SingleServer(Clone)");
             game.Touch("click SingleServer(Clone)");
             game.WaitFor("label_talk  \"");
+            PlayerState player = game.m_server.Player("newcomer1");
             game.Touch("click onclick_CloseBtn");
             game.Touch("click onclick_CloseBtn");
 
@@ -323,13 +325,14 @@ public class BattleJobTests
             // Nothing typed: nothing is sent and the dialog stays.
             game.Touch("click onClick_OkBtn");
             Assert.Contains("CreateNickNamePanel(Clone)", game.Screen());
-            Assert.True(game.m_server.m_player.m_bNewAccount);
+            Assert.True(player.m_bNewAccount);
             game.Touch("type obj_NickNameInput Hero");
             game.Touch("click onClick_OkBtn");
             string szScreen = game.WaitFor("MainPageButtom(Clone)");
 
             Assert.Contains("label_NickName  \"Hero\"", szScreen);
-            Assert.False(game.m_server.m_player.m_bNewAccount);
+            Assert.False(player.m_bNewAccount);
+            Assert.Equal("Player1", game.m_server.m_player.m_szNickName);
 
             // The first guide battle (scene 402, three waves) with the new role's own line-up;
             // the guide unlocks the kit when it is won.
@@ -337,12 +340,12 @@ public class BattleJobTests
             game.Touch("click onclick_CloseBtn");
             game.Touch("click onclick_CloseBtn");
             game.WaitFor("GuideShowPanel_1(Clone)");
-            Assert.Equal(402, game.m_server.m_player.m_wCurrentBattle);
+            Assert.Equal(402, player.m_wCurrentBattle);
             ShootUntil(game, "\"Victory!\"", 16);
             game.Touch("click Btn1");
             game.WaitFor("DropPanel(Clone)");
-            Assert.Equal(16L, game.m_server.m_player.m_lNoviceStep);
-            Assert.Null(game.m_server.m_player.BattleState(402));
+            Assert.Equal(16L, player.m_lNoviceStep);
+            Assert.Null(player.BattleState(402));
         }
     }
 }

@@ -20,7 +20,8 @@ public sealed class GameSession : IDisposable
     private readonly Process m_process;
     private readonly StringBuilder m_sbOutput = new StringBuilder();
 
-    public GameSession(Action<GameServerStandIn> setUp = null)
+    /// <summary>The game signs in as the account (the platform SDK stand-in's GAMECLIENT_ACCOUNT).</summary>
+    public GameSession(Action<GameServerStandIn> setUp = null, string szAccount = "player1")
     {
         if (setUp != null)
         {
@@ -40,6 +41,7 @@ public sealed class GameSession : IDisposable
         info.Environment["GAMECLIENT_NOTICE_URL"] = "http://127.0.0.1:" + iHttp + "/Official/notice.txt";
         info.Environment["GAMECLIENT_DATA"] = m_szDataFolder;
         info.Environment["GAMECLIENT_TOUCH_PAUSE"] = "0.2";
+        info.Environment["GAMECLIENT_ACCOUNT"] = szAccount;
         m_process = Process.Start(info);
         m_process.OutputDataReceived += (sender, e) => { lock (m_sbOutput) { m_sbOutput.Append(e.Data).Append('\n'); } };
         m_process.ErrorDataReceived += (sender, e) => { lock (m_sbOutput) { m_sbOutput.Append(e.Data).Append('\n'); } };
