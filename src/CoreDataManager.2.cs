@@ -95,6 +95,7 @@ public partial class CoreDataManager
             // Remaining time is measured against the local clock, because end times are stored as
             // local DateTime values.
             int time = (int)(m_dicActivityEndTime[activity.m_wID] - DateTime.Now).TotalSeconds;
+            newChapter.m_iTime = time;
             if (time < 0)
             {
                 newChapter.m_iTime = 0;

@@ -85,6 +85,13 @@ namespace GameServer
         {
             m_dwMoney += c_dwDropMoneyPerEnergy * scene.m_energyCost;
             m_dwExp += c_dwDropExpPerEnergy * scene.m_energyCost;
+            // Each level gained adds its row's energy to the max and to the energy, as the client
+            // counts it (PlayerLevelUpDataInit raises the max and keeps the time to full).
+            for (int iLevel = m_byLevel + 1; iLevel <= CoreStaticDataManager.instance.GetPlayerLevelByExp(m_dwExp); iLevel++)
+            {
+                m_wMaxEnergy += (ushort)CoreStaticDataManager.instance.m_dicPlayerExp[(byte)iLevel].m_dwEnergy;
+                m_wCurrEnergy += (ushort)CoreStaticDataManager.instance.m_dicPlayerExp[(byte)iLevel].m_dwEnergy;
+            }
             m_byLevel = Math.Max(m_byLevel, CoreStaticDataManager.instance.GetPlayerLevelByExp(m_dwExp));
             if (bWithHelper)
             {

@@ -101,6 +101,7 @@ public class BattleJobTests
             game.Touch("click obj_selectHelp");
             szScreen = game.WaitFor("BattleLineUpPanel(Clone)");
             Assert.Contains("label_LevelName  \"Stage 101\"", szScreen);
+            Assert.Contains("\"Keep 50% HP\"", szScreen);
         }
     }
 
@@ -144,6 +145,9 @@ public class BattleJobTests
             game.Touch("click 0");
             szScreen = game.WaitFor("SelectLevelPanel(Clone)");
             Assert.Contains("\"Stage 102\"", szScreen);
+            // Level 11 adds one to the energy and its max, on both sides.
+            Assert.Contains("label_Energy  \"56/61\"", szScreen);
+            Assert.Equal(56, game.m_server.m_player.m_wCurrEnergy);
         }
     }
 
@@ -162,8 +166,41 @@ public class BattleJobTests
             szScreen = game.WaitFor("label_Money  \"500\"");
 
             Assert.Contains("label_BattleSweepNum  \"9/10\"", szScreen);
-            Assert.Equal(55, game.m_server.m_player.m_wCurrEnergy);
+            // 60 - 5, and one more with level 11.
+            Assert.Equal(56, game.m_server.m_player.m_wCurrEnergy);
             Assert.Equal(50500u, game.m_server.m_player.m_dwMoney);
+        }
+    }
+
+    [Fact]
+    public void SpentEnergyShowsWithItsCountdownAndTooLittleIsRefusedByTheClient()
+    {
+        using (GameSession game = new GameSession(server => server.m_player.m_wCurrEnergy = 8))
+        {
+            string szScreen = OpenLevels(game);
+            Assert.Contains("label_Energy  \"8/60\"", szScreen);
+            Assert.Matches("label_EnergyTime  \"0[0-2]:[0-5][0-9]\"", szScreen);
+
+            // Stage 101 entered (5) and left: 3 stay, shown on the menu.
+            EnterFirstLevel(game);
+            game.WaitFor("RoundLimitLabel  \"1\"");
+            game.Touch("click onclick_MenuBtn");
+            game.Touch("click ExitBtn");
+            game.WaitFor("\"Leave the battle?\"");
+            game.Touch("click Btn2");
+            game.WaitFor("MainPageButtom(Clone)/label_Energy  \"3/60\"");
+
+            // The client's own check refuses the level before asking the server.
+            game.Touch("click onclick_Chapter");
+            game.WaitFor("SelectModelUIManager(Clone)");
+            game.Touch("click btn_battle");
+            game.WaitFor("SelectChapterPanel(Clone)");
+            game.Touch("click 0");
+            game.WaitFor("SelectLevelPanel(Clone)");
+            game.Touch("click 0");
+            game.WaitFor("WarnPage/label_Content  \"Not enough energy.\"");
+            Assert.Equal(3, game.m_server.m_player.m_wCurrEnergy);
+            Assert.Equal(0, game.m_server.m_player.m_wCurrentBattle);
         }
     }
 
@@ -265,11 +302,31 @@ public class BattleJobTests
             game.SignIn();
             game.Touch("click onclick_FuBen");
             string szScreen = game.WaitFor("label_ChapterName  \"Chapter 3\"");
-            Assert.Contains("label_FinallyTime  \"", szScreen);
+            Assert.Matches("label_FinallyTime  \"2d 23h 59m [0-9]+s left\"", szScreen);
+            Assert.Contains("label_Type  \"Material stages\"", szScreen);
+            game.Touch("click btn_Card");
+            game.WaitFor("label_Type  \"General stages\"");
+            game.Touch("click btn_Materials");
+            game.WaitFor("label_ChapterName  \"Chapter 3\"");
 
             game.Touch("click 0");
             szScreen = game.WaitFor("SelectLevelPanel(Clone)");
             Assert.Contains("obj_levelName  \"Stage 301\"", szScreen);
+        }
+    }
+
+    [Fact]
+    public void ABiographyOfALeadingHeroBelowItsTopLevelIsRefusedWithItsWarning()
+    {
+        using (GameSession game = new GameSession())
+        {
+            game.SignIn();
+            game.Touch("click onclick_Chapter");
+            game.WaitFor("SelectModelUIManager(Clone)");
+            game.Touch("click btn_biographies");
+            game.WaitFor("SelectLegend(Clone)/label_levelName");
+            game.Touch("click SelectLegend(Clone)");
+            game.WaitFor("WarnPage/label_Content  \"General 1001 must reach its top level.\"");
         }
     }
 
