@@ -2,6 +2,7 @@
 // only. The first hop pushes (30,0) with the gate's address on every connection; the gate answers the
 // client (GateConnection); the HTTP side serves the update list, the package and the notice
 // (GameServerHttp). Keeps one player's state (PlayerState) and the reconnect sessions in memory.
+// A test confirms a paid order with ConfirmPayment.
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
@@ -68,6 +69,45 @@ namespace GameServer
             {
                 connection.Close();
             }
+        }
+
+        /// <summary>
+        /// The payment platform's report that an order is paid; only a test calls it (the game and
+        /// the platform SDK stand-in confirm nothing). The order must be one the gate issued at
+        /// (100,0) and not yet paid (its serial is a key of m_player.m_dicUnpaidOrders). The pay
+        /// goods' reward goes to the player, its price (whole RMB) to the recharge total in
+        /// hundredths, which the VIP level follows; the client gets the delivery (90,0) with the new
+        /// totals and the recharge total (89,1). False for any other serial.
+        /// </summary>
+        public bool ConfirmPayment(string szOrderSerial)
+        {
+            ushort wGoods;
+            if (!m_player.m_dicUnpaidOrders.Remove(szOrderSerial, out wGoods))
+            {
+                return false;
+            }
+            StaticMarketInfo info = PlayerState.Goods(wGoods);
+            List<CARDSLOTEX> lstCards = new List<CARDSLOTEX>();
+            List<ITEMSLOTEX> lstItems = new List<ITEMSLOTEX>();
+            m_player.Give(info.m_reward, lstCards, lstItems);
+            m_player.Recharge(info.m_cost.m_dwRMB * 100);
+            MSG_CG_PAY_PAYDELIVERGOODS_CMD deliver = PlayerState.Blank<MSG_CG_PAY_PAYDELIVERGOODS_CMD>();
+            deliver.m_szPayOrderSerial = PlayerState.Pad(szOrderSerial, 64);
+            m_player.Totals(deliver.m_sGiveItemPacket_Immediately, lstCards, lstItems);
+            deliver.m_sGiveItemPacket_Immediately.m_dwPVPPoint = m_player.m_dwPVPPoint;
+            MSG_CG_OTHER_RECHARGE_ACK recharge = PlayerState.Blank<MSG_CG_OTHER_RECHARGE_ACK>();
+            recharge.m_dwRMB = m_player.m_dwRMB;
+            GateConnection[] arrConnections;
+            lock (m_lstConnections)
+            {
+                arrConnections = m_lstConnections.ToArray();
+            }
+            foreach (GateConnection connection in arrConnections)
+            {
+                connection.Send(90, 0, deliver.GetBytes());
+                connection.Send(89, 1, recharge.GetBytes());
+            }
+            return true;
         }
 
         public void Log(string szLine)

@@ -3,7 +3,8 @@
 // recruit (81,0) is paid in diamonds or friend points (or free once a day) and gives cards drawn at
 // random from the card table; the store (85,0) and the black market (85,3)/(85,6) charge what the
 // Store script's goods cost; a gift code (89,15) the server knows gives its goods' reward once; an
-// order (100,0) gets a serial and stays unpaid (no diamonds are delivered). Currency changes go out
+// order (100,0) gets a serial and stays unpaid until a test confirms it
+// (GameServerStandIn.ConfirmPayment). Currency changes go out
 // as the (80,x) change commands (deltas) before the reply.
 using System;
 using System.Collections.Generic;
@@ -317,7 +318,10 @@ namespace GameServer
             Send(85, 4, ack.GetBytes());
         }
 
-        /// <summary>A goods on offer, bought fewer times than its limit, for its cost; gives its items and cards.</summary>
+        /// <summary>
+        /// A goods on offer, bought fewer times than its limit, for its cost; gives its items and
+        /// cards. A lacking cost item is refused with the general failure: no result code names items.
+        /// </summary>
         private void BuyBlackMarket(PlayerState player, ushort wGoods)
         {
             sGoodsBuyPack pack = player.m_lstBlackMarket.FirstOrDefault(t => t.m_wGoodsID == wGoods);
@@ -331,7 +335,8 @@ namespace GameServer
             int iResult = player.m_dwDiamond < cost.m_dwDiamond ? (int)eSTORE_RESULTCODE.RC_BUY_BLACKMARKET_GOODSDIAMONDFAILED
                 : player.m_dwMoney < cost.m_dwMoney ? (int)eSTORE_RESULTCODE.RC_BUY_BLACKMARKET_GOODSMONEYFAILED
                 : player.m_dwFriendPoint < cost.m_dwFriendPoint ? (int)eSTORE_RESULTCODE.RC_BUY_BLACKMARKET_GOODSFRIENDPOINTFAILED
-                : (int)eSTORE_RESULTCODE.RC_BUY_BLACKMARKET_GOODSSOULPOINTFAILED;
+                : player.m_dwSoulPoint < cost.m_dwSoulPoint ? (int)eSTORE_RESULTCODE.RC_BUY_BLACKMARKET_GOODSSOULPOINTFAILED
+                : (int)eSTORE_RESULTCODE.RC_BUY_BLACKMARKET_FAILED;
             if (!Charge(player, cost))
             {
                 Send(85, 8, Result(iResult));

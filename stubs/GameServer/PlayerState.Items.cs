@@ -21,11 +21,11 @@ namespace GameServer
         public Dictionary<ushort, byte> m_dicStoreBuyCounts = new Dictionary<ushort, byte>();
         /// <summary>The black market's goods on offer (goods id, times bought).</summary>
         public List<sGoodsBuyPack> m_lstBlackMarket = BlackMarketGoods();
-        /// <summary>Black-market refreshes left today (VIP 0 has none).</summary>
-        public byte m_byBlackMarketCount = 0;
+        /// <summary>Black-market refreshes left today: the start VIP level 0's allowance (VIP table).</summary>
+        public byte m_byBlackMarketCount = CoreStaticDataManager.instance.m_playerVip[0].m_byBlackMarketCount;
         public DateTime m_dtDiamondFree = DateTime.Now;
         public HashSet<ulong> m_setUsedGiftCodes = new HashSet<ulong>();
-        /// <summary>Order serial → pay goods id, for orders the platform has not reported paid.</summary>
+        /// <summary>Order serial → pay goods id, for orders not yet confirmed paid (GameServerStandIn.ConfirmPayment).</summary>
         public Dictionary<string, ushort> m_dicUnpaidOrders = new Dictionary<string, ushort>();
 
         /// <summary>A fresh black market: every black-market goods (type 1) of the Store script, not bought.</summary>
@@ -102,6 +102,22 @@ namespace GameServer
                 m_lstItems.Remove(item);
             }
             return item;
+        }
+
+        /// <summary>
+        /// Adds a paid amount (hundredths of RMB) to the recharge total and raises the VIP level to
+        /// the last one whose threshold (VIP table, whole RMB) the total reaches, each new level
+        /// adding its extra black-market refreshes, as the client counts them.
+        /// </summary>
+        public void Recharge(uint dwRMB)
+        {
+            StaticPlayerVIP[] arrVip = CoreStaticDataManager.instance.m_playerVip;
+            m_dwRMB += dwRMB;
+            while (m_byVIP + 1 < arrVip.Length && m_dwRMB / 100 >= arrVip[m_byVIP + 1].m_dwRMB)
+            {
+                m_byVIP++;
+                m_byBlackMarketCount += (byte)(arrVip[m_byVIP].m_byBlackMarketCount - arrVip[m_byVIP - 1].m_byBlackMarketCount);
+            }
         }
 
         /// <summary>A new card of the code at the next bag position.</summary>

@@ -9,10 +9,17 @@ namespace GameServer
 {
     public partial class PlayerState
     {
-        /// <summary>Card ids (CardInfo) the account owns, one card a bag position.</summary>
-        public static readonly uint[] s_arrStartCards = { 1001, 1002, 1003 };
-        /// <summary>Item ids (ItemInfo) and counts the account owns, one stack a bag position.</summary>
-        public static readonly uint[,] s_arrStartItems = { { 300001, 5 }, { 500001, 3 } };
+        /// <summary>
+        /// Card ids (CardInfo) and exp the account owns, one card a bag position: the three of
+        /// line-up 0, and two spare three-star cards at their top level (21750 exp, level 30).
+        /// </summary>
+        public static readonly uint[,] s_arrStartCards = { { 1001, 0 }, { 1002, 0 }, { 1003, 0 }, { 1001, 21750 }, { 1002, 21750 } };
+        /// <summary>
+        /// Item ids (ItemInfo) and counts the account owns, one stack a bag position: materials, card
+        /// exp and attribute items, a few currency items, the black market's soul item and the
+        /// biography battle's evolve item.
+        /// </summary>
+        public static readonly uint[,] s_arrStartItems = { { 300001, 5 }, { 500001, 3 }, { 100001, 2 }, { 100002, 10 }, { 100004, 1 }, { 300002, 1 }, { 500002, 3 } };
         /// <summary>Diamonds a nickname change costs (the server's price; Formula.ChangeNickNameDiamond on the client).</summary>
         public const uint c_dwNickNamePrice = 100;
 
@@ -29,8 +36,8 @@ namespace GameServer
         public uint m_dwDiamond = 1000;
         public uint m_dwMoney = 50000;
         public uint m_dwSoulPoint = 500;
-        public uint m_dwFriendPoint = 200;
-        public uint m_dwPVPPoint = 0;
+        public uint m_dwFriendPoint = 2000;
+        public uint m_dwPVPPoint = 20;
         public uint m_dwWeiMingPoint = 0;
         public ushort m_wCurrEnergy = 60;
         public ushort m_wMaxEnergy = 60;
@@ -46,15 +53,17 @@ namespace GameServer
 
         public PlayerState()
         {
-            for (int i = 0; i < s_arrStartCards.Length; i++)
+            for (int i = 0; i < s_arrStartCards.GetLength(0); i++)
             {
                 CARDSLOTEX card = new CARDSLOTEX();
                 card.m_ItemPos = (ushort)i;
                 card.m_Stream.ItemPart.ui64Serial = m_lNextSerial++;
-                card.m_Stream.ItemPart.dwCode = s_arrStartCards[i];
-                for (int j = 0; j < s_arrStartEquips.Length; j++)
+                card.m_Stream.ItemPart.dwCode = s_arrStartCards[i, 0];
+                card.m_Stream.OptionPart.m_dwCardExp = s_arrStartCards[i, 1];
+                uint[] arrEquips = InLineUp((ushort)i) ? s_arrStartEquips : s_arrSpareEquips;
+                for (int j = 0; j < arrEquips.Length; j++)
                 {
-                    card.m_Stream.EquipStream[j].EquipPart.dwCode = s_arrStartEquips[j];
+                    card.m_Stream.EquipStream[j].EquipPart.dwCode = arrEquips[j];
                 }
                 m_lstCards.Add(card);
             }

@@ -3,9 +3,8 @@
 // the GAMECLIENT_ACCOUNT environment variable (default "player1") by sending "token|uid" to the
 // "HTSDKCallBack" object, as the device's UnitySendMessage would; the uid is the account name and the
 // token is TokenFor(account), which a game-server stand-in checks the same way. Payment answers unpaid:
-// an order stays unpaid unless a test calls ConfirmPayment.
+// nothing is charged here (only a test's call on the game-server stand-in confirms an order).
 using System;
-using System.Collections.Generic;
 using System.Security.Cryptography;
 using System.Text;
 using UnityEngine;
@@ -15,10 +14,6 @@ namespace PlatformSDK
     public class HTSDKPlatform
     {
         private static HTSDKPlatform m_instance = null;
-        private static Dictionary<string, float> m_dicUnpaidOrders = new Dictionary<string, float>();
-
-        /// <summary>Raised with (order serial, price) when a test confirms a requested payment.</summary>
-        public static event Action<string, float> PaymentConfirmed;
 
         public static HTSDKPlatform GetInstance()
         {
@@ -45,25 +40,9 @@ namespace PlatformSDK
             GameObject.Find("HTSDKCallBack").SendMessage("OnSDKLoginSuccess", TokenFor(szAccount) + "|" + szAccount);
         }
 
-        /// <summary>Records the order as unpaid; nothing is charged and no answer is sent.</summary>
+        /// <summary>The order stays unpaid: nothing is charged and no answer is sent.</summary>
         public void SDKPay(string orderSerial, float price, string pID, string serverID, string name, string description, string uBalance, string vip, string lv)
         {
-            m_dicUnpaidOrders[orderSerial] = price;
-        }
-
-        /// <summary>For tests only: marks a requested order paid. False if no such unpaid order.</summary>
-        public static bool ConfirmPayment(string orderSerial)
-        {
-            float fPrice;
-            if (!m_dicUnpaidOrders.Remove(orderSerial, out fPrice))
-            {
-                return false;
-            }
-            if (PaymentConfirmed != null)
-            {
-                PaymentConfirmed(orderSerial, fPrice);
-            }
-            return true;
         }
     }
 }

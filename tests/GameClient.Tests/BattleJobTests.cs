@@ -276,9 +276,23 @@ public class BattleJobTests
     [Fact]
     public void ABiographyBattleOfALeadingMaxLevelHeroIsEnteredForItsMaterial()
     {
-        using (GameSession game = new GameSession(server => { server.m_player.m_lstCards[0].m_Stream.OptionPart.m_dwCardExp = 10000000; server.m_player.AddItem(300002, 1); }))
+        using (GameSession game = new GameSession())
         {
+            // The start player's spare card 1001 at its top level (bag position 3) is made the
+            // lead of line-up 1; the start bag holds the evolve item.
             game.SignIn();
+            game.Touch("click onclick_Card");
+            game.WaitFor("CardBagPanel(Clone)/label_NowSort");
+            game.Touch("click onclick_FormationBtn");
+            game.WaitFor("PVELineUpPanel(Clone)/obj_ScrollView/Grid/Line1/obj_pos0");
+            game.Touch("click obj_pos0#2");
+            game.WaitFor("CardBagPanel(Clone)/obj_ScrollView/Grid/3");
+            game.Touch("click Grid/3");
+            game.WaitFor("Grid/Line1/obj_pos0/obj_CardParent0");
+            game.Touch("click btn_back");
+            game.WaitFor("CardBagPanel(Clone)/label_NowSort");
+            game.Touch("click onclick_BackBtn");
+            game.WaitFor("MainPage(Clone)");
             game.Touch("click onclick_Chapter");
             game.WaitFor("SelectModelUIManager(Clone)");
             game.Touch("click btn_biographies");

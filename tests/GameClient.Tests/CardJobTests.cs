@@ -5,17 +5,11 @@ using Xunit;
 /// <summary>
 /// The card jobs from the start component through the game-server stand-in: the card bag, the
 /// card book, selling, the card detail with its intensify and star-up panels, level up, the
-/// star-up effect, the equipment upgrade and the line-up editing.
+/// star-up effect, the equipment upgrade and the line-up editing. The start player owns the three
+/// cards of line-up 0 and two spare ones at their top level (bag positions 3 and 4).
 /// </summary>
 public class CardJobTests
 {
-    /// <summary>Two more cards beside the three start cards (line-up 0): bag positions 3 and 4.</summary>
-    private static void TwoMoreCards(GameServerStandIn server)
-    {
-        server.m_player.AddCard(1004);
-        server.m_player.AddCard(1005);
-    }
-
     /// <summary>Signs in and opens the card bag.</summary>
     private static string OpenBag(GameSession game)
     {
@@ -34,18 +28,20 @@ public class CardJobTests
     [Fact]
     public void CardBagSortsAndInSellModeKeepsLineUpCardsBack()
     {
-        using (GameSession game = new GameSession(TwoMoreCards))
+        using (GameSession game = new GameSession())
         {
             string szScreen = OpenBag(game);
             Assert.Contains("Grid/0/label_CardName  \"General 1001\"", szScreen);
-            Assert.Contains("Grid/4/label_CardName  \"General 1005\"", szScreen);
+            Assert.Contains("Grid/4/label_CardName  \"General 1002\"", szScreen);
 
-            // Line-up cards first, then by level: the four-star cards sort first by rarity.
+            // Line-up cards first, then by rarity or level: the level-1 line-up cards stay before
+            // the spare level-30 ones.
             game.Touch("click onclick_Sortxiyoudu");
             szScreen = game.WaitFor("label_NowSort  \"Rarity\"");
-            Assert.Contains("Grid/3/label_CardName  \"General 1004\"", szScreen);
+            Assert.Contains("Grid/2/label_CardName  \"General 1003\"", szScreen);
             game.Touch("click onclick_SortLV");
-            game.WaitFor("label_NowSort  \"Level\"");
+            szScreen = game.WaitFor("label_NowSort  \"Level\"");
+            Assert.Contains("Grid/2/label_CardName  \"General 1003\"", szScreen);
 
             // Sell mode: a card in the line-up is not offered for sale.
             game.Touch("click onclick_SellBtn");
@@ -88,24 +84,24 @@ public class CardJobTests
     [Fact]
     public void SellTwoCardsForMoneyAndSoulItems()
     {
-        using (GameSession game = new GameSession(TwoMoreCards))
+        using (GameSession game = new GameSession())
         {
             OpenBag(game);
             game.Touch("click onclick_SellBtn");
             game.Touch("click Grid/3");
-            // Four stars, level 1: 400 + 10 money, 40 soul points.
-            game.WaitFor("label_MoneyPoint  \"410\"");
+            // Three stars, level 30: 300 + 300 money, 30 soul points.
+            game.WaitFor("label_MoneyPoint  \"600\"");
             game.Touch("click onclick_SellBtn");
-            game.WaitFor("Grid/3/label_CardName  \"General 1005\"");
+            game.WaitFor("Grid/3/label_CardName  \"General 1002\"");
             game.Touch("click Grid/3");
             game.WaitFor("SellConfirm(Clone)/label_MoneyPoint");
             game.Touch("click onclick_SellBtn");
-            string szScreen = game.WaitFor("label_Money  \"50820\"");
-            Assert.DoesNotContain("General 1005", szScreen);
+            string szScreen = game.WaitFor("label_Money  \"51200\"");
+            Assert.DoesNotContain("Grid/3/", szScreen);
 
             PlayerState player = game.m_server.m_player;
             Assert.Equal(3, player.m_lstCards.Count);
-            Assert.Equal(580u, player.m_dwSoulPoint);
+            Assert.Equal(560u, player.m_dwSoulPoint);
             Assert.Equal(40, player.ItemCount(200001));
         }
     }
@@ -113,7 +109,7 @@ public class CardJobTests
     [Fact]
     public void LevelUpFeedsExpAndAttributeItemsToTwoCards()
     {
-        using (GameSession game = new GameSession(server => server.m_player.AddItem(500002, 3)))
+        using (GameSession game = new GameSession())
         {
             OpenBag(game);
             OpenDetail(game, 0, "General 1001");
@@ -180,7 +176,7 @@ public class CardJobTests
     [Fact]
     public void LineUpEditingPutsTwoCardsInALineUpAndResetsIt()
     {
-        using (GameSession game = new GameSession(TwoMoreCards))
+        using (GameSession game = new GameSession())
         {
             OpenBag(game);
             game.Touch("click onclick_FormationBtn");
@@ -237,10 +233,10 @@ public class CardJobTests
     [Fact]
     public void StarUpTurnsTwoTopLevelCardsIntoTheirNextCards()
     {
-        using (GameSession game = new GameSession(server => { server.m_player.m_lstCards[0].m_Stream.OptionPart.m_dwCardExp = 21750; server.m_player.m_lstCards[1].m_Stream.OptionPart.m_dwCardExp = 21750; }))
+        using (GameSession game = new GameSession())
         {
             OpenBag(game);
-            OpenDetail(game, 0, "General 1001");
+            OpenDetail(game, 3, "General 1001");
             game.Touch("click onclick_rankupBtn");
             game.WaitFor("label_cardLv  \"[ffffff]30/30[-]\"");
             game.Touch("click obj_starUpBtn");
@@ -250,7 +246,7 @@ public class CardJobTests
             game.Touch("click onclick_backBtn");
             game.WaitFor("CardBagPanel(Clone)/label_NowSort");
 
-            OpenDetail(game, 1, "General 1002");
+            OpenDetail(game, 4, "General 1002");
             game.Touch("click onclick_rankupBtn");
             game.Touch("click obj_starUpBtn");
             game.WaitFor("StarUpEffect(Clone)/StarUpBack");
@@ -258,7 +254,7 @@ public class CardJobTests
             game.WaitFor("CardDetail(Clone)/label_CardName  \"General 1005\"");
 
             PlayerState player = game.m_server.m_player;
-            Assert.Equal(new uint[] { 1004, 1005, 1003 }, player.m_lstCards.Select(t => t.m_Stream.ItemPart.dwCode));
+            Assert.Equal(new uint[] { 1001, 1002, 1003, 1004, 1005 }, player.m_lstCards.Select(t => t.m_Stream.ItemPart.dwCode));
             Assert.Equal(1, player.ItemCount(300001));
             Assert.Equal(50000u - 400, player.m_dwMoney);
         }
@@ -267,20 +263,21 @@ public class CardJobTests
     [Fact]
     public void EquipmentUpgradeOnTwoCardsUntilThePvPPointsRunOut()
     {
-        using (GameSession game = new GameSession(server => { server.m_player.m_byLevel = 20; server.m_player.m_dwExp = 19000; server.m_player.m_dwPVPPoint = 20; }))
+        using (GameSession game = new GameSession())
         {
+            // The spare cards' pieces are level 0; a level-10 player may raise them up to 10.
             OpenBag(game);
-            OpenDetail(game, 0, "General 1001");
+            OpenDetail(game, 3, "General 1001");
             game.Touch("click onclick_equipBtn");
             game.WaitFor("CardEquipPanel(Clone)/label_PVPPoint  \"20\"");
             game.Touch("click obj_EquipUpBtn#1");
             string szScreen = game.WaitFor("label_PVPPoint  \"10\"");
-            Assert.Contains("label_EquipLv  \"11\"", szScreen);
+            Assert.Contains("label_EquipLv  \"1\"", szScreen);
             game.Touch("click btn_Back");
             game.Touch("click onclick_backBtn");
             game.WaitFor("CardBagPanel(Clone)/label_NowSort");
 
-            OpenDetail(game, 1, "General 1002");
+            OpenDetail(game, 4, "General 1002");
             game.Touch("click onclick_equipBtn");
             game.WaitFor("CardEquipPanel(Clone)/label_PVPPoint  \"10\"");
             game.Touch("click obj_EquipUpBtn#2");
@@ -289,16 +286,16 @@ public class CardJobTests
             game.WaitFor("label_Content  \"Not enough PvP points.\"");
 
             PlayerState player = game.m_server.m_player;
-            Assert.Equal(1, player.m_lstCards[0].m_Stream.EquipStream[0].OptionPart.m_byCurrBaptizeValue);
-            Assert.Equal(1, player.m_lstCards[1].m_Stream.EquipStream[1].OptionPart.m_byCurrBaptizeValue);
-            Assert.Equal(0, player.m_lstCards[1].m_Stream.EquipStream[0].OptionPart.m_byCurrBaptizeValue);
+            Assert.Equal(1, player.m_lstCards[3].m_Stream.EquipStream[0].OptionPart.m_byCurrBaptizeValue);
+            Assert.Equal(1, player.m_lstCards[4].m_Stream.EquipStream[1].OptionPart.m_byCurrBaptizeValue);
+            Assert.Equal(0, player.m_lstCards[4].m_Stream.EquipStream[0].OptionPart.m_byCurrBaptizeValue);
         }
     }
 
     [Fact]
     public void PvPLineUpEditingFromTheEnemyListSavesACardAndGoesBack()
     {
-        using (GameSession game = new GameSession(TwoMoreCards))
+        using (GameSession game = new GameSession())
         {
             // The bag keeps the card list of its last opening for the slot pick, so it has been
             // opened once before.

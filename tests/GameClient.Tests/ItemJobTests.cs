@@ -1,4 +1,6 @@
 using System.Linq;
+using System.Threading;
+using GameServer;
 using Xunit;
 
 /// <summary>
@@ -9,7 +11,7 @@ public class ItemJobTests
     [Fact]
     public void ItemBagUsesADiamondItemTwiceAndTenMoneyItemsAndTheServerUsesThemUp()
     {
-        using (GameSession game = new GameSession(server => { server.m_player.AddItem(100001, 2); server.m_player.AddItem(100002, 10); }))
+        using (GameSession game = new GameSession())
         {
             game.SignIn();
             game.Touch("click onclick_Item");
@@ -87,7 +89,7 @@ public class ItemJobTests
     [Fact]
     public void RecruitTenForFriendPointsGivesTenCardsFromTheCardTableAfterTooFewDiamondsAreRefused()
     {
-        using (GameSession game = new GameSession(server => server.m_player.m_dwFriendPoint = 2000))
+        using (GameSession game = new GameSession())
         {
             game.SignIn();
             game.Touch("click onclick_Recruit");
@@ -102,7 +104,7 @@ public class ItemJobTests
             game.Touch("drag 540 960 540 1300");
             string szScreen = game.WaitFor("WuJiang(Clone)/label_CardName  \"General ");
             Assert.Contains("RecruitResultPanel(Clone)", szScreen);
-            Assert.Equal(13, game.m_server.m_player.m_lstCards.Count);
+            Assert.Equal(15, game.m_server.m_player.m_lstCards.Count);
             Assert.All(game.m_server.m_player.m_lstCards, card => Assert.True(CoreStaticDataManager.instance.m_dicCards.ContainsKey(card.m_Stream.ItemPart.dwCode)));
             Assert.Equal(200u, game.m_server.m_player.m_dwFriendPoint);
             Assert.Equal(1000u, game.m_server.m_player.m_dwDiamond);
@@ -110,15 +112,9 @@ public class ItemJobTests
     }
 
     [Fact]
-    public void BlackMarketBuysBothGoodsRefreshesAndRefusesGoodsThePlayerCannotPay()
+    public void BlackMarketBuysBothGoodsRefreshesAndRefusesGoodsWhoseItemIsUsedUp()
     {
-        using (GameSession game = new GameSession(server =>
-        {
-            server.m_player.m_dwMoney = 3000;
-            server.m_player.m_byVIP = 2;
-            server.m_player.m_byBlackMarketCount = 1;
-            server.m_player.AddItem(100004, 1);
-        }))
+        using (GameSession game = new GameSession())
         {
             game.SignIn();
             game.Touch("click onclick_BlackMarket");
@@ -127,7 +123,7 @@ public class ItemJobTests
 
             game.Touch("click 0/obj_GetBtn");
             game.WaitFor("RewardPanel(Clone)");
-            game.WaitFor("label_Money  \"1000\"");
+            game.WaitFor("label_Money  \"48000\"");
             game.Touch("click onclick_CloseBtn");
             game.Touch("click 1/obj_GetBtn");
             game.WaitFor("label_Soul  \"400\"");
@@ -142,10 +138,10 @@ public class ItemJobTests
             game.WaitFor("label_left  \"Refreshes left: 0\"");
             game.WaitFor("label_Diamond  \"980\"");
 
-            // Goods 21 is on offer again, but 1000 silver is too little for its 2000.
-            game.Touch("click 0/obj_GetBtn");
-            game.WaitFor("label_Content  \"Not enough silver\"");
-            Assert.Equal(1000u, game.m_server.m_player.m_dwMoney);
+            // Goods 22 is on offer again; the soul points are there but its item is used up.
+            game.Touch("click 1/obj_GetBtn");
+            game.WaitFor("label_Content  \"Get unkonw error : eSTORE_RESULTCODERC_BUY_BLACKMARKET_FAILED\"");
+            Assert.Equal(400u, game.m_server.m_player.m_dwSoulPoint);
         }
     }
 
@@ -203,6 +199,37 @@ public class ItemJobTests
             game.Touch("click btn_VIP");
             szScreen = game.WaitFor("label_RootVIP  \"VIP15\"");
             Assert.DoesNotContain("label_ItemName", szScreen);
+        }
+    }
+
+    [Fact]
+    public void AnOrderTheServerIsToldIsPaidDeliversItsDiamondsAndRaisesTheVipLevelOnce()
+    {
+        using (GameSession game = new GameSession())
+        {
+            game.SignIn();
+            game.Touch("click onclick_Market");
+            game.Touch("click onclick_BuyDiamond");
+            game.WaitFor("label_ItemName  \"60 diamonds\"");
+            game.Touch("click 1/obj_GetBtn");
+            PlayerState player = game.m_server.m_player;
+            for (int i = 0; i < 100 && player.m_dicUnpaidOrders.Count == 0; i++)
+            {
+                Thread.Sleep(100);
+            }
+            string szSerial = player.m_dicUnpaidOrders.Keys.Single();
+
+            // The platform's report that the order is paid: 300 diamonds for 30 RMB, VIP 1 at 10.
+            Assert.True(game.m_server.ConfirmPayment(szSerial));
+            string szScreen = game.WaitFor("label_VipLevel  \"1\"");
+            Assert.Contains("RewardPanel(Clone)", szScreen);
+            game.WaitFor("label_Diamond  \"1300\"");
+            Assert.Equal(3000u, player.m_dwRMB);
+            Assert.Equal(1, player.m_byVIP);
+
+            // Paid once: the serial is no longer an open order.
+            Assert.False(game.m_server.ConfirmPayment(szSerial));
+            Assert.Equal(1300u, player.m_dwDiamond);
         }
     }
 }
