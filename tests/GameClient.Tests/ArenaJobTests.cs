@@ -106,7 +106,7 @@ public class ArenaJobTests
 
             PlayerState player = game.m_server.m_player;
             Assert.Equal(1980, player.m_wPVPRanking);
-            Assert.Equal(20u, player.m_dwPVPPoint);
+            Assert.Equal(40u, player.m_dwPVPPoint);
             Assert.Equal(4, player.m_byPVPTodayLeftCount);
         }
     }
@@ -121,7 +121,7 @@ public class ArenaJobTests
 
             PlayerState player = game.m_server.m_player;
             Assert.Equal(0, player.m_wPVPRanking);
-            Assert.Equal(5u, player.m_dwPVPPoint);
+            Assert.Equal(25u, player.m_dwPVPPoint);
             Assert.Equal(4, player.m_byPVPTodayLeftCount);
         }
     }

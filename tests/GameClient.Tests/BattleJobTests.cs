@@ -278,17 +278,17 @@ public class BattleJobTests
     {
         using (GameSession game = new GameSession())
         {
-            // The start player's spare card 1001 at its top level (bag position 3) is made the
-            // lead of line-up 1; the start bag holds the evolve item.
+            // The start player's spare card 1001 at its top level (bag position 3) takes the lead
+            // of line-up 0 from the level-1 one; the start bag holds the evolve item.
             game.SignIn();
             game.Touch("click onclick_Card");
             game.WaitFor("CardBagPanel(Clone)/label_NowSort");
             game.Touch("click onclick_FormationBtn");
-            game.WaitFor("PVELineUpPanel(Clone)/obj_ScrollView/Grid/Line1/obj_pos0");
-            game.Touch("click obj_pos0#2");
+            game.WaitFor("PVELineUpPanel(Clone)/obj_ScrollView/Grid/Line0/obj_pos0");
+            game.Touch("click obj_pos0#1");
             game.WaitFor("CardBagPanel(Clone)/obj_ScrollView/Grid/3");
             game.Touch("click Grid/3");
-            game.WaitFor("Grid/Line1/obj_pos0/obj_CardParent0");
+            game.WaitFor("PVELineUpPanel(Clone)/btn_back");
             game.Touch("click btn_back");
             game.WaitFor("CardBagPanel(Clone)/label_NowSort");
             game.Touch("click onclick_BackBtn");
@@ -308,6 +308,7 @@ public class BattleJobTests
             game.Touch("click btn_StartGame");
             game.WaitFor("PlayerHeadIconGrid/HeadIcon(Clone)");
             Assert.Equal(601, game.m_server.m_player.m_wCurrentBattle);
+            Assert.Equal(3, game.m_server.m_player.m_arrPVEBattleArray[0]);
         }
     }
 

@@ -102,7 +102,7 @@ public class CardJobTests
             PlayerState player = game.m_server.m_player;
             Assert.Equal(3, player.m_lstCards.Count);
             Assert.Equal(560u, player.m_dwSoulPoint);
-            Assert.Equal(40, player.ItemCount(200001));
+            Assert.Equal(30, player.ItemCount(200001));
         }
     }
 

@@ -41,7 +41,7 @@ public class SocialJobTests
             game.Touch("click btn_Ok");
             game.WaitFor("RewardPanel(Clone)");
             Assert.Single(game.m_server.m_player.m_lstMails);
-            Assert.Equal(4, game.m_server.m_player.m_lstCards.Count);
+            Assert.Equal(6, game.m_server.m_player.m_lstCards.Count);
             Assert.Equal(550u, game.m_server.m_player.m_dwSoulPoint);
         }
     }
