@@ -54,6 +54,9 @@ public class StaticDataTests
     [Fact]
     public void RowsWithTooFewCellsRepeatedIdsAndMissingFunctionsAreRefused()
     {
+        // The shipped data is built first: built from a downloaded copy, the singleton would keep
+        // that copy's one card for the rest of the run.
+        Assert.True(CoreStaticDataManager.instance.m_dicCards.Count > 1);
         string szRow = File.ReadAllLines(Path.Combine(AppContext.BaseDirectory, "Resources/Txt/CardInfo.txt"))[0];
 
         WithDownloaded("CardInfo", szRow + "\r\n\r\n", () => Assert.Single((System.Collections.IDictionary)InitCards()));
