@@ -2,9 +2,11 @@
 // only. The first hop pushes (30,0) with the gate's address on every connection; the gate answers the
 // client (GateConnection); the HTTP side serves the update list, the package and the notice
 // (GameServerHttp). Keeps each account's player state (PlayerState) and the reconnect sessions in memory.
+// A test confirms a paid order with ConfirmPayment.
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
+using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Threading;
@@ -96,6 +98,51 @@ namespace GameServer
                 player.m_dwExp = 0;
                 return player;
             });
+        }
+
+        /// <summary>
+        /// The payment platform's report that an order is paid; only a test calls it (the game and
+        /// the platform SDK stand-in confirm nothing). The order must be one the gate issued at
+        /// (100,0) and not yet paid (its serial is a key of that player's m_dicUnpaidOrders). The pay
+        /// goods' reward goes to the player, its price (whole RMB) to the recharge total in
+        /// hundredths, which the VIP level follows; the client gets the delivery (90,0) with the new
+        /// totals and the recharge total (89,1). False for any other serial.
+        /// </summary>
+        public bool ConfirmPayment(string szOrderSerial)
+        {
+            ushort wGoods = 0;
+            PlayerState player = m_dicPlayers.Values.Append(m_player).FirstOrDefault(one => one.m_dicUnpaidOrders.Remove(szOrderSerial, out wGoods));
+            if (player == null)
+            {
+                return false;
+            }
+            StaticMarketInfo info = PlayerState.Goods(wGoods);
+            List<CARDSLOTEX> lstCards = new List<CARDSLOTEX>();
+            List<ITEMSLOTEX> lstItems = new List<ITEMSLOTEX>();
+            player.Give(info.m_reward, lstCards, lstItems);
+            player.Recharge(info.m_cost.m_dwRMB * 100);
+            MSG_CG_PAY_PAYDELIVERGOODS_CMD deliver = PlayerState.Blank<MSG_CG_PAY_PAYDELIVERGOODS_CMD>();
+            deliver.m_szPayOrderSerial = PlayerState.Pad(szOrderSerial, 64);
+            player.Totals(deliver.m_sGiveItemPacket_Immediately, lstCards, lstItems);
+            deliver.m_sGiveItemPacket_Immediately.m_dwPVPPoint = player.m_dwPVPPoint;
+            MSG_CG_OTHER_RECHARGE_ACK recharge = PlayerState.Blank<MSG_CG_OTHER_RECHARGE_ACK>();
+            recharge.m_dwRMB = player.m_dwRMB;
+            GateConnection[] arrConnections;
+            lock (m_lstConnections)
+            {
+                arrConnections = m_lstConnections.Where(connection => connection.m_player == player).ToArray();
+            }
+            foreach (GateConnection connection in arrConnections)
+            {
+                connection.Send(90, 0, deliver.GetBytes());
+                connection.Send(89, 1, recharge.GetBytes());
+                // The cumulative recharge's tiers reached move with the total.
+                foreach (sActivityNoBattle_ForClient activity in player.Activities().Values.Where(PlayerState.IsRecharge))
+                {
+                    connection.SendActivityParam(activity);
+                }
+            }
+            return true;
         }
 
         public void Log(string szLine)

@@ -387,7 +387,7 @@ namespace GameServer
             return null;
         }
 
-        private void SendActivityParam(sActivityNoBattle_ForClient activity)
+        internal void SendActivityParam(sActivityNoBattle_ForClient activity)
         {
             MSG_CG_ACTIVITY_UPDATE_NOBATTLE_CONDITION_CMD update = PlayerState.Blank<MSG_CG_ACTIVITY_UPDATE_NOBATTLE_CONDITION_CMD>();
             update.m_wActivityID = activity.m_wActivityID;

@@ -35,7 +35,7 @@ namespace GameServer
         private string m_szToken;
         private bool m_bLoggedIn;
         /// <summary>The signed-in account's player (null before sign-in).</summary>
-        private PlayerState m_player;
+        internal PlayerState m_player;
         // SRP-6 challenge of the current (10,5) or (10,10).
         private BigInteger m_s;
         private BigInteger m_v;

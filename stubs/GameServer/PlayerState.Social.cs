@@ -126,6 +126,12 @@ namespace GameServer
             return s_dicPrizes.TryGetValue(wPrizeID, out prize) ? prize : null;
         }
 
+        /// <summary>Whether the activity is the cumulative recharge.</summary>
+        public static bool IsRecharge(sActivityNoBattle_ForClient activity)
+        {
+            return (eActivityType)LuaFormulae.instance.GetAllActivitiesData()[activity.m_wActivityID].m_byType == eActivityType.eActivityType_LeiJiChongZhi;
+        }
+
         /// <summary>
         /// The daily and limited-time activity records, built at first use from the login push
         /// (every activity of the Activity script, goods not yet taken) and set to the account's
@@ -152,7 +158,7 @@ namespace GameServer
             }
             foreach (sActivityNoBattle_ForClient one in m_dicActivities.Values)
             {
-                if ((eActivityType)LuaFormulae.instance.GetAllActivitiesData()[one.m_wActivityID].m_byType == eActivityType.eActivityType_LeiJiChongZhi)
+                if (IsRecharge(one))
                 {
                     one.m_iParam = Array.FindAll(s_arrRechargeTiers, dwTier => m_dwRMB >= dwTier).Length;
                 }

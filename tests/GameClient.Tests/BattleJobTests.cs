@@ -333,9 +333,23 @@ public class BattleJobTests
     [Fact]
     public void ABiographyBattleOfALeadingMaxLevelHeroIsEnteredForItsMaterial()
     {
-        using (GameSession game = new GameSession(server => { server.m_player.m_lstCards[0].m_Stream.OptionPart.m_dwCardExp = 10000000; server.m_player.AddItem(300002, 1); }))
+        using (GameSession game = new GameSession())
         {
+            // The start player's spare card 1001 at its top level (bag position 3) takes the lead
+            // of line-up 0 from the level-1 one; the start bag holds the evolve item.
             game.SignIn();
+            game.Touch("click onclick_Card");
+            game.WaitFor("CardBagPanel(Clone)/label_NowSort");
+            game.Touch("click onclick_FormationBtn");
+            game.WaitFor("PVELineUpPanel(Clone)/obj_ScrollView/Grid/Line0/obj_pos0");
+            game.Touch("click obj_pos0#1");
+            game.WaitFor("CardBagPanel(Clone)/obj_ScrollView/Grid/3");
+            game.Touch("click Grid/3");
+            game.WaitFor("PVELineUpPanel(Clone)/btn_back");
+            game.Touch("click btn_back");
+            game.WaitFor("CardBagPanel(Clone)/label_NowSort");
+            game.Touch("click onclick_BackBtn");
+            game.WaitFor("MainPage(Clone)");
             game.Touch("click onclick_Chapter");
             game.WaitFor("SelectModelUIManager(Clone)");
             game.Touch("click btn_biographies");
@@ -351,6 +365,7 @@ public class BattleJobTests
             game.Touch("click btn_StartGame");
             game.WaitFor("PlayerHeadIconGrid/HeadIcon(Clone)");
             Assert.Equal(601, game.m_server.m_player.m_wCurrentBattle);
+            Assert.Equal(3, game.m_server.m_player.m_arrPVEBattleArray[0]);
         }
     }
 

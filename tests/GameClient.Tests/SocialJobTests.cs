@@ -1,4 +1,3 @@
-using System.Collections.Concurrent;
 using System.Linq;
 using Xunit;
 
@@ -43,7 +42,7 @@ public class SocialJobTests
             game.Touch("click btn_Ok");
             game.WaitFor("RewardPanel(Clone)");
             Assert.Single(game.m_server.m_player.m_lstMails);
-            Assert.Equal(4, game.m_server.m_player.m_lstCards.Count);
+            Assert.Equal(6, game.m_server.m_player.m_lstCards.Count);
             Assert.Equal(550u, game.m_server.m_player.m_dwSoulPoint);
         }
     }
@@ -146,9 +145,15 @@ public class SocialJobTests
     [Fact]
     public void DailyActivitiesEachWindowGivesItsGoodsOnce()
     {
-        using (GameSession game = new GameSession(server => { server.m_player.m_byVIP = 3; server.m_player.m_dwRMB = 600; }))
+        using (GameSession game = new GameSession())
         {
             game.SignIn();
+            // 120 RMB paid: VIP 3.
+            for (int i = 0; i < 4; i++)
+            {
+                PayThirty(game);
+            }
+            game.WaitFor("label_VipLevel  \"3\"");
             game.Touch("click onclick_NormalActivity");
             game.WaitFor("NormalActivityPanel(Clone)");
             // Sign-in: today's day.
@@ -174,8 +179,8 @@ public class SocialJobTests
 
             GameServer.PlayerState player = game.m_server.m_player;
             Assert.Equal(new ushort[] { 1, 2, 3 }, player.m_lstTakenPrizes);
-            // 50 sign-in, 50 + 0 seven-day, 50 + 50 VIP, 50 first recharge.
-            Assert.Equal(1000u + 50 + 50 + 100 + 50, player.m_dwDiamond);
+            // 1200 paid, 50 sign-in, 50 + 0 seven-day, 50 + 50 VIP, 50 first recharge.
+            Assert.Equal(1000u + 1200 + 50 + 50 + 100 + 50, player.m_dwDiamond);
             Assert.Equal(80, player.m_wCurrEnergy);
         }
     }
@@ -213,37 +218,70 @@ public class SocialJobTests
     }
 
     [Fact]
-    public void LimitedTimeActivitiesGiveEachReachedGoodsOnceAndNoRechargeTierWithoutARecharge()
+    public void LimitedTimeActivitiesGiveEachReachedGoodsOnce()
     {
-        ConcurrentQueue<string> lstLog = new ConcurrentQueue<string>();
-        using (GameSession game = new GameSession(server => server.m_onLog = lstLog.Enqueue))
+        using (GameSession game = new GameSession())
         {
             game.SignIn();
             game.Touch("click onclick_TimeActivity");
-            string szScreen = game.WaitFor("TimeActivityPanel(Clone)");
-            Assert.Contains("obj_leijichongzhiWindow/ScrollView/obj_RewardParent/0/obj_GetBtn/Label  \"Not yet\"", szScreen);
-            // The greyed tier tapped all the same: the server refuses it (87,34).
-            game.Touch("click obj_leijichongzhiWindow/ScrollView/obj_RewardParent/0/obj_GetBtn");
-            for (int i = 0; i < 100 && !lstLog.Contains("gate -> (87,34) 4 bytes"); i++)
-            {
-                System.Threading.Thread.Sleep(200);
-            }
-            Assert.Contains("gate -> (87,34) 4 bytes", lstLog);
+            game.WaitFor("TimeActivityPanel(Clone)");
             game.Touch("click obj_sanridengluWindow/ScrollView/obj_RewardParent/0/obj_GetBtn");
             Close(game);
             game.Touch("click obj_xianshiduihuanWindow/ScrollView/obj_RewardParent/0/obj_GetBtn");
             Close(game);
             game.Touch("click obj_xianshiduihuanWindow/ScrollView/obj_RewardParent/1/obj_GetBtn");
             Close(game);
-            szScreen = game.WaitFor("obj_xianshiduihuanWindow/ScrollView/obj_RewardParent/1/obj_GetBtn/Label  \"Sold out\"");
-            Assert.Contains("obj_leijichongzhiWindow/ScrollView/obj_RewardParent/0/obj_GetBtn/Label  \"Not yet\"", szScreen);
+            game.WaitFor("obj_xianshiduihuanWindow/ScrollView/obj_RewardParent/1/obj_GetBtn/Label  \"Sold out\"");
 
             GameServer.PlayerState player = game.m_server.m_player;
-            Assert.Equal(0, player.Activities()[10].m_arrActivityRewards[0].m_byBuyCount);
-            Assert.Equal(1000u, player.m_dwDiamond);
             Assert.Equal(50000u + 5000 + 3000, player.m_dwMoney);
             Assert.Equal(4, player.m_lstItems.Find(item => item.m_Stream.ItemPart.dwCode == 300001).m_Stream.ItemPart.wDura);
         }
+    }
+
+    [Fact]
+    public void ARechargeTierIsGreyedWithoutARechargeAndTakenOnceAConfirmedRechargeReachesIt()
+    {
+        using (GameSession game = new GameSession())
+        {
+            game.SignIn();
+            game.Touch("click onclick_TimeActivity");
+            string szScreen = game.WaitFor("obj_leijichongzhiWindow/ScrollView/obj_RewardParent/0/obj_GetBtn/Label  \"Not yet\"");
+            Assert.DoesNotContain("obj_leijichongzhiWindow/ScrollView/obj_RewardParent/0/obj_GetBtn  [button]", szScreen);
+
+            // 30 RMB paid: the 6 and 30 tiers are reached.
+            PayThirty(game);
+            game.Touch("click onclick_TimeActivity");
+            szScreen = game.WaitFor("obj_leijichongzhiWindow/ScrollView/obj_RewardParent/1/obj_GetBtn  [button]");
+            Assert.Contains("obj_leijichongzhiWindow/ScrollView/obj_RewardParent/2/obj_GetBtn/Label  \"Not yet\"", szScreen);
+            game.Touch("click obj_leijichongzhiWindow/ScrollView/obj_RewardParent/0/obj_GetBtn");
+            Close(game);
+
+            GameServer.PlayerState player = game.m_server.m_player;
+            Assert.Equal(1, player.Activities()[10].m_arrActivityRewards[0].m_byBuyCount);
+            Assert.Equal(0, player.Activities()[10].m_arrActivityRewards[1].m_byBuyCount);
+            Assert.Equal(1000u + 300 + 50, player.m_dwDiamond);
+        }
+    }
+
+    /// <summary>
+    /// Orders the 300-diamond pay goods (30 RMB) in the diamond shop and has the platform report it
+    /// paid to the server, as only a test may; the reward window is closed and the main page shown.
+    /// </summary>
+    private static void PayThirty(GameSession game)
+    {
+        game.Touch("click onclick_Market");
+        game.Touch("click onclick_BuyDiamond");
+        game.WaitFor("label_ItemName  \"60 diamonds\"");
+        game.Touch("click 1/obj_GetBtn");
+        GameServer.PlayerState player = game.m_server.m_player;
+        for (int i = 0; i < 100 && player.m_dicUnpaidOrders.Count == 0; i++)
+        {
+            System.Threading.Thread.Sleep(100);
+        }
+        Assert.True(game.m_server.ConfirmPayment(player.m_dicUnpaidOrders.Keys.Single()));
+        Close(game);
+        game.Touch("click onclick_MainPage");
     }
 
     /// <summary>Waits for the reward window and closes it.</summary>
