@@ -898,6 +898,7 @@ public class PVPSceneUIManager : MainTypeUIViewBase
     public void OverBattle()
     {
         ui.StopAllCoroutines();
+        isPuse = true;
         ui.StartCoroutine(PvpOverBattleEffect());
     }
 

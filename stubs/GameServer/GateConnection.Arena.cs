@@ -195,13 +195,13 @@ namespace GameServer
                         player.m_wGuoGuanZhanJiangScene = 0;
                         player.m_byGuoGuanZhanJiangLayer = msg.m_byLayer;
                         player.m_byAllGuoGuanZhanJiangLayer = Math.Max(player.m_byAllGuoGuanZhanJiangLayer, msg.m_byLayer);
-                        player.m_wGuoGuanZhanJiangRound = msg.m_wRound;
                         if (msg.m_byLayer == 0)
                         {
                             // Nothing cleared: the client goes back to the menu with no drop.
                             Send(83, 18, Result((int)eBATTLE_RESULTCODE.RC_BATTLE_GUOGUANZHANJIANG_BATTLE_STATE_ZERO));
                             break;
                         }
+                        player.m_wGuoGuanZhanJiangRound = msg.m_wRound;
                         player.m_dwMoney += PlayerState.c_dwGGZJMoneyPerLayer * msg.m_byLayer;
                         player.m_dwExp += PlayerState.c_dwGGZJExpPerLayer * msg.m_byLayer;
                         Send(83, 18, Result((int)eBATTLE_RESULTCODE.RC_BATTLE_GUOGUANZHANJIANG_BATTLE_STATE_SUCESS));
