@@ -238,9 +238,13 @@ public class UIItemManager : MonoBehaviour
         }
     }
 
+    /// <summary>
+    /// A second handler bound to a key joins the first (a button's action and its sound); the same
+    /// handler bound again, as a view does on each show, replaces its earlier binding.
+    /// </summary>
     private static void SetDelegate(List<EventDelegate> _lst, EventDelegate _del)
     {
-        _lst.Clear();
+        _lst.RemoveAll(_one => _del.Equals(_one));
         _lst.Add(_del);
     }
 }

@@ -12,6 +12,25 @@ public class EventDelegate
         m_callback = call;
     }
 
+    /// <summary>
+    /// As NGUI's: two delegates are equal when they call the same method on the same component
+    /// (any other target, such as a closure, counts as none).
+    /// </summary>
+    public override bool Equals(object obj)
+    {
+        EventDelegate other = obj as EventDelegate;
+        if (other == null || m_callback == null || other.m_callback == null)
+        {
+            return false;
+        }
+        return m_callback.Method == other.m_callback.Method && ReferenceEquals(m_callback.Target as UnityEngine.MonoBehaviour, other.m_callback.Target as UnityEngine.MonoBehaviour);
+    }
+
+    public override int GetHashCode()
+    {
+        return m_callback == null ? 0 : m_callback.Method.GetHashCode();
+    }
+
     public bool Execute()
     {
         if (m_callback == null)
