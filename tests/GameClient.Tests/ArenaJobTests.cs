@@ -14,16 +14,6 @@ using Xunit;
 /// </summary>
 public class ArenaJobTests
 {
-    /// <summary>Makes the player's three line-up cards quick and hard-hitting enough to win any fight.</summary>
-    private static void StrongCards(GameServerStandIn server)
-    {
-        for (int i = 0; i < 3; i++)
-        {
-            server.m_player.m_lstCards[i].m_Stream.OptionPart.m_wSpeedAppendAttrValue = (ushort)(30000 - 1000 * i);
-            server.m_player.m_lstCards[i].m_Stream.OptionPart.m_wAttackAppendAttrValue = 60000;
-        }
-    }
-
     private static string OpenPVP(GameSession game)
     {
         game.SignIn();
@@ -31,21 +21,29 @@ public class ArenaJobTests
         return game.WaitFor("SelectPVPEnemyPanel(Clone)");
     }
 
-    /// <summary>Chooses the first enemy of the list, fights, skips the playback; returns the result screen.</summary>
-    private static string Fight(GameSession game, string szResult)
+    /// <summary>
+    /// Chooses the enemy of the list's row and fights it at double speed, then skips the playback,
+    /// or at triple speed watches it to its end; returns the result screen.
+    /// </summary>
+    private static string Fight(GameSession game, int iRow, string szEnemy, bool bSkip, string szResult)
     {
         OpenPVP(game);
-        game.Touch("click PVPPlayer(Clone)");
+        game.Touch("click PVPPlayer(Clone)#" + iRow);
         string szScreen = game.WaitFor("PVPBattleVSPanel(Clone)");
         Assert.Contains("label_Sort  \"2000+\"", szScreen);
-        Assert.Contains("EnemyParent/PVPPlayerInfo(Clone)/label_Name  \"Robot 1980\"", szScreen);
+        Assert.Contains("EnemyParent/PVPPlayerInfo(Clone)/label_Name  \"" + szEnemy + "\"", szScreen);
         game.Touch("click btn_PVPBattle");
         game.WaitFor("PVPUIManager(Clone)");
         game.WaitFor("X1\"");
         game.Touch("click SpeedObj");
         game.WaitFor("X2\"");
-        game.Touch("click SkipObj");
-        return game.WaitFor(szResult);
+        if (bSkip)
+        {
+            game.Touch("click SkipObj");
+            return game.WaitFor(szResult);
+        }
+        game.Touch("click SpeedObj");
+        return game.WaitFor(szResult, 150);
     }
 
     [Fact]
@@ -97,9 +95,9 @@ public class ArenaJobTests
     [Fact]
     public void PVPFightWonTakesTheEnemysRankAndPoints()
     {
-        using (GameSession game = new GameSession(StrongCards))
+        using (GameSession game = new GameSession())
         {
-            string szScreen = Fight(game, "PVP_Shengli(Clone)");
+            string szScreen = Fight(game, 1, "Robot 1980", true, "PVP_Shengli(Clone)");
             Assert.Contains("PVPPoint  \"+20\"", szScreen);
             game.Touch("click Close");
             game.WaitFor("MainPage(Clone)");
@@ -112,12 +110,17 @@ public class ArenaJobTests
     }
 
     [Fact]
-    public void PVPFightLostKeepsTheRankAndGivesFewerPoints()
+    public void PVPFightWatchedToTheClocksEndIsLostKeepsTheRankAndGivesFewerPoints()
     {
         using (GameSession game = new GameSession())
         {
-            string szScreen = Fight(game, "PVP_shibai(Clone)");
-            Assert.Contains("PVPPoint  \"+5\"", szScreen);
+            // Robot 1983's third general outlasts the clock, so the fight runs the 99 s: one
+            // result, which closes.
+            string szScreen = Fight(game, 4, "Robot 1983", false, "PVP_shibai(Clone)/PVPResultObj/PVPPoint  \"+5\"");
+            Assert.Contains("GameTime  \"0\"", szScreen);
+            Assert.Single(Regex.Matches(szScreen, "PVP_shibai\\(Clone\\)/PVPResultObj/PVPPoint"));
+            game.Touch("click Close");
+            game.WaitFor("MainPage(Clone)");
 
             PlayerState player = game.m_server.m_player;
             Assert.Equal(0, player.m_wPVPRanking);
@@ -218,7 +221,7 @@ public class ArenaJobTests
     public void GuoGuanZhanJiangStagesAreReportedThenTheEndGivesTheDrop()
     {
         ConcurrentQueue<string> lstLog = new ConcurrentQueue<string>();
-        using (GameSession game = new GameSession(server => { server.m_onLog = lstLog.Enqueue; StrongCards(server); }))
+        using (GameSession game = new GameSession(server => server.m_onLog = lstLog.Enqueue))
         {
             StartGuoGuanZhanJiang(game);
             game.WaitFor("RoundLimitLabel  \"1\"");
@@ -253,11 +256,12 @@ public class ArenaJobTests
 /// <summary>The playback rules RecordPVPManager decides a PVP fight by.</summary>
 public class RecordPVPRuleTests
 {
-    private static PVPScenePlayer Unit(uint dwCode, ushort wSpeed, ushort wAttack)
+    private static PVPScenePlayer Unit(uint dwCode, ushort wSpeed, ushort wAttack, ushort wHP = 0)
     {
         CARDSTREAMEX card = PlayerState.RobotCard(dwCode, 0, 0);
         card.OptionPart.m_wSpeedAppendAttrValue = wSpeed;
         card.OptionPart.m_wAttackAppendAttrValue = wAttack;
+        card.OptionPart.m_wHPAppendAttrValue = wHP;
         return new PVPScenePlayer(new PlayerSingleCard(card));
     }
 
@@ -289,10 +293,12 @@ public class RecordPVPRuleTests
     }
 
     [Fact]
-    public void NobodyActingWithinNinetyNineSecondsIsALoss()
+    public void AFightUndecidedAtNinetyNineSecondsIsALoss()
     {
-        // Base speed 900: a turn every 222 s, past the 99 s limit, on both sides.
-        Assert.False(Fight(new[] { Unit(1001, 0, 0) }, new[] { Unit(1002, 0, 0) }));
+        // Both units act every 7 s or so, but neither can wear the other down before the limit.
+        Assert.False(Fight(new[] { Unit(1001, 0, 0, 60000) }, new[] { Unit(1002, 0, 0, 60000) }));
+        Assert.Single(RecordPVPManager.instance.m_lstPVPPlayers);
+        Assert.Single(RecordPVPManager.instance.m_lstPVPEnemys);
     }
 
     [Fact]
@@ -307,9 +313,9 @@ public class RecordPVPRuleTests
     [Fact]
     public void OfUnitsDueAtTheSameMomentOnlyTheFirstActs()
     {
-        // Three equally quick units: only the first keeps the turn, the others never hit, so the
-        // two enemies facing them outlast the 99 s.
-        Assert.False(Fight(new[] { Unit(1001, 30000, 60000), Unit(1002, 30000, 60000), Unit(1003, 30000, 60000) },
+        // Three equally quick units (speed 350): only the first keeps the turn, the others never
+        // hit, so the two enemies facing them outlast the 99 s.
+        Assert.False(Fight(new[] { Unit(1001, 5000, 60000, 60000), Unit(1002, 7000, 60000, 60000), Unit(1003, 9000, 60000, 60000) },
                            new[] { Unit(1001, 0, 0), Unit(1002, 0, 0), Unit(1003, 0, 0) }));
         Assert.Equal(3, RecordPVPManager.instance.m_lstPVPEnemys.Count);
     }

@@ -17,16 +17,6 @@ using Xunit;
 /// </summary>
 public class BattleJobTests
 {
-    /// <summary>The shipped cards move 9.00 a second (stops in 0.16 s); these move and hit hard enough to clear a wave a shot.</summary>
-    private static void StrongCards(GameServerStandIn server)
-    {
-        for (int i = 0; i < 3; i++)
-        {
-            server.m_player.m_lstCards[i].m_Stream.OptionPart.m_wSpeedAppendAttrValue = 30000;
-            server.m_player.m_lstCards[i].m_Stream.OptionPart.m_wAttackAppendAttrValue = 60000;
-        }
-    }
-
     private static string OpenLevels(GameSession game)
     {
         game.SignIn();
@@ -121,13 +111,13 @@ public class BattleJobTests
     [Fact]
     public void ABattleWonWithDragsGivesTheDropsAndTheLevelUpThenTheNextLevel()
     {
-        using (GameSession game = new GameSession(StrongCards))
+        using (GameSession game = new GameSession())
         {
             OpenLevels(game);
             EnterFirstLevel(game);
             game.WaitFor("RoundLimitLabel  \"1\"");
 
-            ShootUntil(game, "\"Victory!\"", 16);
+            ShootUntil(game, "\"Victory!\"", 12);
             game.Touch("click Btn1");
             string szScreen = game.WaitFor("DropPanel(Clone)");
 
@@ -136,7 +126,7 @@ public class BattleJobTests
             Assert.Equal(50500u, game.m_server.m_player.m_dwMoney);
             Assert.Equal((byte)11, game.m_server.m_player.m_byLevel);
             Assert.Equal(6, game.m_server.m_player.m_lstItems.Find(one => one.m_Stream.ItemPart.dwCode == 300001).m_Stream.ItemPart.wDura);
-            Assert.NotEqual(OverBattleType.eOverBattleType_None, game.m_server.m_player.BattleState(101).m_bState);
+            Assert.Equal(OverBattleType.eOverBattleType_AllStar, game.m_server.m_player.BattleState(101).m_bState);
 
             game.Touch("click OkButton");
             game.Touch("click onclick_CloseBtn");
@@ -144,6 +134,7 @@ public class BattleJobTests
             game.Touch("click 0");
             szScreen = game.WaitFor("SelectLevelPanel(Clone)");
             Assert.Contains("\"Stage 102\"", szScreen);
+            Assert.Contains("obj_BattleSweep", szScreen);
         }
     }
 
@@ -180,12 +171,12 @@ public class BattleJobTests
         {
             OpenLevels(game);
             EnterFirstLevel(game);
-            game.WaitFor("RoundLimitLabel  \"1\"");
+            WaitForAim(game, "1");
             Assert.Equal(102, game.m_server.m_player.m_wCurrentBattle);
 
             ShootUntil(game, "\"Revive for 20 diamonds?\"", 2);
             game.Touch("click Btn2");
-            game.WaitFor("RoundLimitLabel  \"2\"");
+            WaitForAim(game, "2");
             Assert.Equal(980u, game.m_server.m_player.m_dwDiamond);
 
             ShootUntil(game, "\"Revive for 40 diamonds?\"", 2);
@@ -210,13 +201,18 @@ public class BattleJobTests
     }
 
     [Fact]
-    public void AKitUsedInBattleCostsItsStrategyAndOneFromTheBag()
+    public void TheAutoButtonIsRefusedBelowItsVIPLevelAndAKitCostsItsStrategyAndOneFromTheBag()
     {
         using (GameSession game = new GameSession(server => { FirstLevelWon(server); server.m_player.AddItem(400001, 2); }))
         {
             OpenLevels(game);
             EnterFirstLevel(game);
             WaitForAim(game, "1");
+
+            // VIP 0 has no auto battle: the button's handler (bound with its sound) says so.
+            game.Touch("click onclick_AutoBtn");
+            game.WaitFor("WarnPage/label_Content  \"Auto\"");
+            game.Touch("click Btn1");
 
             game.Touch("click onclick_KitBtn");
             string szScreen = game.WaitFor("InGameJinNangPanel(Clone)/label_celuedian  \"30\"");
@@ -300,7 +296,7 @@ public class BattleJobTests
     [Fact]
     public void ANewAccountPlaysTheGuideThenNamesItsCharacterAndReachesTheMainMenu()
     {
-        using (GameSession game = new GameSession(server => { server.m_player.m_bNewAccount = true; StrongCards(server); }))
+        using (GameSession game = new GameSession(server => server.m_player.m_bNewAccount = true))
         {
             game.WaitFor("onclick_Start");
             game.Touch("click onclick_Start");

@@ -124,7 +124,7 @@ public class CardJobTests
             game.WaitFor("label_CardLevel  \"5\"");
             game.WaitFor("label_NeedMoney  \"400\"");
             game.Touch("click LevelUpItemIcon(Clone)#2");
-            game.WaitFor("label_attack  \"480\"");
+            game.WaitFor("label_attack  \"1080\"");
             game.Touch("click btn_Back");
             game.Touch("click onclick_backBtn");
             game.WaitFor("CardBagPanel(Clone)/label_NowSort");

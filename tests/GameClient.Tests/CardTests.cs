@@ -23,13 +23,13 @@ public class CardTests
     [Fact]
     public void CardFromItsWireFormTakesLevelFromTheTableAndStatsFromTheFormulas()
     {
-        // Card 1001: three stars, base HP 1200 (+60 a level), attack 300 (+15); the three-star
+        // Card 1001: three stars, base HP 600 (+30 a level), attack 900 (+15); the three-star
         // column of the card-level table puts 1000 exp at level 6 (750 reached, 1050 not).
         var card = new PlayerSingleCard(CardSlot(1001, 1000, 2, 100));
 
         Assert.Equal(3, card.m_slot);
         Assert.Equal(6, card.m_cardLv);
-        Assert.Equal(1650u + 100u, card.m_AllHp);      // (1200 + 5*60) +10% for intensify 2, + append
-        Assert.Equal(412u, card.m_AllAttack);          // (300 + 5*15) + 37
+        Assert.Equal(825u + 100u, card.m_AllHp);       // (600 + 5*30) +10% for intensify 2, + append
+        Assert.Equal(1072u, card.m_AllAttack);         // (900 + 5*15) + 97
     }
 }
