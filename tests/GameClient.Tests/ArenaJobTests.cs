@@ -197,7 +197,7 @@ public class ArenaJobTests
     /// player's card first (turns 1, 5, 9, ...): it shoots diagonally, to the right and the left by
     /// turns, so its bounces reach the enemies at the sides; the three helpers shoot straight up.
     /// </summary>
-    private static string ShootUntil(GameSession game, string szText, int iMaxShots = 60)
+    private static string ShootUntil(GameSession game, string szText, int iMaxShots = 12)
     {
         string szScreen = game.Screen();
         for (int i = 0; i < iMaxShots && !szScreen.Contains(szText); i++)
@@ -211,7 +211,7 @@ public class ArenaJobTests
                 Thread.Sleep(300);
                 szScreen = game.Screen();
             }
-            while (watch.Elapsed.TotalSeconds < 3 && !szScreen.Contains(szText) && !szScreen.Contains("RoundLimitLabel  \"" + (iRound + 1) + "\""));
+            while (watch.Elapsed.TotalSeconds < 10 && !szScreen.Contains(szText) && !szScreen.Contains("RoundLimitLabel  \"" + (iRound + 1) + "\""));
             Thread.Sleep(1000);
         }
         return game.WaitFor(szText, 1);
