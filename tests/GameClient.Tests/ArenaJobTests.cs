@@ -119,6 +119,7 @@ public class ArenaJobTests
             string szScreen = Fight(game, 4, "Robot 1983", false, "PVP_shibai(Clone)/PVPResultObj/PVPPoint  \"+5\"");
             Assert.Contains("GameTime  \"0\"", szScreen);
             Assert.Single(Regex.Matches(szScreen, "PVP_shibai\\(Clone\\)/PVPResultObj/PVPPoint"));
+            Assert.DoesNotContain("eff_PVP_058", szScreen);
             game.Touch("click Close");
             game.WaitFor("MainPage(Clone)");
 
