@@ -34,17 +34,23 @@ public class ItemJobTests
         }
     }
 
-    [Fact]
-    public void BingFuMakingTurnsAdvanceMaterialsIntoTwoSymbolsUntilTooFewAreLeft()
+    /// <summary>Item bag, symbols tab, the first material's use: the making popup opens.</summary>
+    private static void OpenBingFuMaking(GameSession game)
     {
-        using (GameSession game = new GameSession())
-        {
             game.SignIn();
             game.Touch("click onclick_Item");
             game.WaitFor("ItemBagPanel(Clone)");
             game.Touch("click onclick_BingfuBtn");
             game.WaitFor("label_itemName  \"Advance\"");
             game.Touch("click PlayerItemBagItem(Clone)/obj_gridParent/UseBtn");
+    }
+
+    [Fact]
+    public void BingFuMakingTurnsAdvanceMaterialsIntoTwoSymbolsUntilTooFewAreLeft()
+    {
+        using (GameSession game = new GameSession())
+        {
+            OpenBingFuMaking(game);
             game.WaitFor("label_leftName  \"Advance(2/5)\"");
 
             game.Touch("click onclick_OkBtn");
@@ -67,12 +73,7 @@ public class ItemJobTests
     {
         using (GameSession game = new GameSession())
         {
-            game.SignIn();
-            game.Touch("click onclick_Item");
-            game.WaitFor("ItemBagPanel(Clone)");
-            game.Touch("click onclick_BingfuBtn");
-            game.WaitFor("label_itemName  \"Advance\"");
-            game.Touch("click PlayerItemBagItem(Clone)/obj_gridParent/UseBtn");
+            OpenBingFuMaking(game);
             game.WaitFor("BingFuMakePanel(Clone)/onclick_CloseBtn");
             game.Touch("click BingFuMakePanel(Clone)/onclick_CloseBtn");
             game.Touch("click onclick_Recruit");
