@@ -19,7 +19,7 @@ namespace GameServer
         /// exp and attribute items, a few currency items, the black market's soul item and the
         /// biography battle's evolve item.
         /// </summary>
-        public static readonly uint[,] s_arrStartItems = { { 300001, 5 }, { 500001, 3 }, { 100001, 2 }, { 100002, 10 }, { 100004, 1 }, { 300002, 1 }, { 500002, 3 } };
+        public static readonly uint[,] s_arrStartItems = { { 300001, 5 }, { 500001, 3 }, { 100001, 2 }, { 100002, 10 }, { 100004, 1 }, { 300002, 1 }, { 500002, 3 }, { 300003, 2 } };
         /// <summary>Diamonds a nickname change costs (the server's price; Formula.ChangeNickNameDiamond on the client).</summary>
         public const uint c_dwNickNamePrice = 100;
 
@@ -35,7 +35,7 @@ namespace GameServer
         public ushort m_wMaxStrategy = 30;
         public uint m_dwDiamond = 1000;
         public uint m_dwMoney = 50000;
-        public uint m_dwSoulPoint = 500;
+        public uint m_dwSoulPoint = 2500;
         public uint m_dwFriendPoint = 2000;
         public uint m_dwPVPPoint = 20;
         public uint m_dwWeiMingPoint = 0;

@@ -56,7 +56,7 @@ public class CardJobTests
     [Fact]
     public void CardDetailIntensifiesTwoCards()
     {
-        using (GameSession game = new GameSession(server => { server.m_player.m_dwSoulPoint = 5000; server.m_player.AddItem(300003, 5); }))
+        using (GameSession game = new GameSession())
         {
             OpenBag(game);
             OpenDetail(game, 0, "General 1001");
@@ -75,8 +75,8 @@ public class CardJobTests
             game.WaitFor("label_MaxIntensify  \"1/3\"");
 
             PlayerState player = game.m_server.m_player;
-            Assert.Equal(3000u, player.m_dwSoulPoint);
-            Assert.Equal(3, player.ItemCount(300003));
+            Assert.Equal(500u, player.m_dwSoulPoint);
+            Assert.Equal(0, player.ItemCount(300003));
             Assert.Equal(1, player.m_lstCards[1].m_Stream.OptionPart.m_byIntensify);
         }
     }
@@ -101,7 +101,7 @@ public class CardJobTests
 
             PlayerState player = game.m_server.m_player;
             Assert.Equal(3, player.m_lstCards.Count);
-            Assert.Equal(560u, player.m_dwSoulPoint);
+            Assert.Equal(2560u, player.m_dwSoulPoint);
             Assert.Equal(30, player.ItemCount(200001));
         }
     }

@@ -150,9 +150,9 @@ public class ItemJobTests
             game.WaitFor("label_Money  \"48000\"");
             game.Touch("click onclick_CloseBtn");
             game.Touch("click 1/obj_GetBtn");
-            game.WaitFor("label_Soul  \"400\"");
+            game.WaitFor("label_Soul  \"2400\"");
             Assert.Equal(0, game.m_server.m_player.ItemCount(100004));
-            Assert.Equal(1, game.m_server.m_player.ItemCount(300003));
+            Assert.Equal(3, game.m_server.m_player.ItemCount(300003));
             Assert.Equal(6, game.m_server.m_player.ItemCount(300001));
             game.Touch("click onclick_CloseBtn");
 
@@ -165,7 +165,7 @@ public class ItemJobTests
             // Goods 22 is on offer again; the soul points are there but its item is used up.
             game.Touch("click 1/obj_GetBtn");
             game.WaitFor("label_Content  \"Get unkonw error : eSTORE_RESULTCODERC_BUY_BLACKMARKET_FAILED\"");
-            Assert.Equal(400u, game.m_server.m_player.m_dwSoulPoint);
+            Assert.Equal(2400u, game.m_server.m_player.m_dwSoulPoint);
         }
     }
 

@@ -43,7 +43,7 @@ public class SocialJobTests
             game.WaitFor("RewardPanel(Clone)");
             Assert.Single(game.m_server.m_player.m_lstMails);
             Assert.Equal(6, game.m_server.m_player.m_lstCards.Count);
-            Assert.Equal(550u, game.m_server.m_player.m_dwSoulPoint);
+            Assert.Equal(2550u, game.m_server.m_player.m_dwSoulPoint);
         }
     }
 
@@ -213,7 +213,7 @@ public class SocialJobTests
             GameServer.PlayerState player = game.m_server.m_player;
             Assert.Equal(100u, player.m_dwDiamond);
             Assert.Equal(50000u + 3 * 5000, player.m_dwMoney);
-            Assert.Equal(500u + 200, player.m_dwSoulPoint);
+            Assert.Equal(2500u + 200, player.m_dwSoulPoint);
         }
     }
 
