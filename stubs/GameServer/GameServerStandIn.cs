@@ -110,9 +110,9 @@ namespace GameServer
         /// </summary>
         public bool ConfirmPayment(string szOrderSerial)
         {
-            ushort wGoods = 0;
-            PlayerState player = m_dicPlayers.Values.Append(m_player).FirstOrDefault(one => one.m_dicUnpaidOrders.Remove(szOrderSerial, out wGoods));
-            if (player == null)
+            ushort wGoods;
+            PlayerState player = m_dicPlayers.Values.Append(m_player).FirstOrDefault(one => one.m_dicUnpaidOrders.ContainsKey(szOrderSerial));
+            if (player == null || !player.m_dicUnpaidOrders.Remove(szOrderSerial, out wGoods))
             {
                 return false;
             }

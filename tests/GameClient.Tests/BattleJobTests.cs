@@ -20,6 +20,12 @@ public class BattleJobTests
     private static string OpenLevels(GameSession game)
     {
         game.SignIn();
+        return ChapterOneLevels(game);
+    }
+
+    /// <summary>From the main menu: battle mode, chapter 1, its level list.</summary>
+    private static string ChapterOneLevels(GameSession game)
+    {
         game.Touch("click onclick_Chapter");
         game.WaitFor("SelectModelUIManager(Clone)");
         game.Touch("click btn_battle");
@@ -195,12 +201,7 @@ public class BattleJobTests
             game.WaitFor("MainPageButtom(Clone)/label_Energy  \"3/60\"");
 
             // The client's own check refuses the level before asking the server.
-            game.Touch("click onclick_Chapter");
-            game.WaitFor("SelectModelUIManager(Clone)");
-            game.Touch("click btn_battle");
-            game.WaitFor("SelectChapterPanel(Clone)");
-            game.Touch("click 0");
-            game.WaitFor("SelectLevelPanel(Clone)");
+            ChapterOneLevels(game);
             game.Touch("click 0");
             game.WaitFor("WarnPage/label_Content  \"Not enough energy.\"");
             Assert.Equal(3, game.m_server.m_player.m_wCurrEnergy);

@@ -1,6 +1,7 @@
 using System;
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Text;
@@ -127,6 +128,23 @@ public sealed class GameSession : IDisposable
         WaitFor("SingleServer(Clone)");
         Touch("click SingleServer(Clone)");
         return WaitFor("MainPageButtom(Clone)");
+    }
+
+    /// <summary>
+    /// From the main menu: the diamond shop's 300-diamond pay goods (30 RMB) ordered; the serial the
+    /// server issued for it, which only a test's own call may confirm.
+    /// </summary>
+    public string OrderThirty()
+    {
+        Touch("click onclick_Market");
+        Touch("click onclick_BuyDiamond");
+        WaitFor("label_ItemName  \"60 diamonds\"");
+        Touch("click 1/obj_GetBtn");
+        for (int i = 0; i < 100 && m_server.m_player.m_dicUnpaidOrders.Count == 0; i++)
+        {
+            Thread.Sleep(100);
+        }
+        return m_server.m_player.m_dicUnpaidOrders.Keys.Single();
     }
 
     public void Dispose()

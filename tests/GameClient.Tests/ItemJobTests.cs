@@ -1,5 +1,4 @@
 using System.Linq;
-using System.Threading;
 using GameServer;
 using Xunit;
 
@@ -232,16 +231,8 @@ public class ItemJobTests
         using (GameSession game = new GameSession())
         {
             game.SignIn();
-            game.Touch("click onclick_Market");
-            game.Touch("click onclick_BuyDiamond");
-            game.WaitFor("label_ItemName  \"60 diamonds\"");
-            game.Touch("click 1/obj_GetBtn");
+            string szSerial = game.OrderThirty();
             PlayerState player = game.m_server.m_player;
-            for (int i = 0; i < 100 && player.m_dicUnpaidOrders.Count == 0; i++)
-            {
-                Thread.Sleep(100);
-            }
-            string szSerial = player.m_dicUnpaidOrders.Keys.Single();
 
             // The platform's report that the order is paid: 300 diamonds for 30 RMB, VIP 1 at 10.
             Assert.True(game.m_server.ConfirmPayment(szSerial));

@@ -1,4 +1,3 @@
-using System.Linq;
 using Xunit;
 
 /// <summary>
@@ -270,16 +269,7 @@ public class SocialJobTests
     /// </summary>
     private static void PayThirty(GameSession game)
     {
-        game.Touch("click onclick_Market");
-        game.Touch("click onclick_BuyDiamond");
-        game.WaitFor("label_ItemName  \"60 diamonds\"");
-        game.Touch("click 1/obj_GetBtn");
-        GameServer.PlayerState player = game.m_server.m_player;
-        for (int i = 0; i < 100 && player.m_dicUnpaidOrders.Count == 0; i++)
-        {
-            System.Threading.Thread.Sleep(100);
-        }
-        Assert.True(game.m_server.ConfirmPayment(player.m_dicUnpaidOrders.Keys.Single()));
+        Assert.True(game.m_server.ConfirmPayment(game.OrderThirty()));
         Close(game);
         game.Touch("click onclick_MainPage");
     }
