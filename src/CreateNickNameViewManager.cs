@@ -71,12 +71,12 @@ public class CreateNickNameViewManager : PopUpTypeUIViewBase
             // Limit is 12 width units: 12 ASCII letters or 6 wide characters.
             if (length > 12)
             {
-                WarnManager.instance.ShowUp(string.Concat(new object[] { Localization.Get("tips_username_standard") }), string.Concat(new object[] { Localization.Get("btn_ok") }), null);
+                WarnManager.instance.ShowUp(string.Concat(new object[] { Localization.Get("tips_username_standard") }), string.Concat(new object[] { Localization.Get("btn_ok") }), ShowUp);
                 return;
             }
             if (length == 0)
             {
-                WarnManager.instance.ShowUp(string.Concat(new object[] { Localization.Get("tips_username_standard") }), string.Concat(new object[] { Localization.Get("btn_ok") }), null);
+                WarnManager.instance.ShowUp(string.Concat(new object[] { Localization.Get("tips_username_standard") }), string.Concat(new object[] { Localization.Get("btn_ok") }), ShowUp);
                 return;
             }
             LoginManager.inatance.CreateCharacter(LoginManager.inatance.server_ID, nickName);

@@ -52,7 +52,7 @@ public class LoginUIViewManager : PopUpTypeUIViewBase
         // with a warning.
         if (string.IsNullOrEmpty(m_inputAccount.value) || CheckStringChineseAndSymbol(m_inputAccount.value))
         {
-            WarnManager.instance.ShowUp(Localization.Get("110106"), Localization.Get("btn_ok"), null);
+            WarnManager.instance.ShowUp(Localization.Get("110106"), Localization.Get("btn_ok"), ShowUp);
             return;
         }
 

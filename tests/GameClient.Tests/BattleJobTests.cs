@@ -408,6 +408,14 @@ public class BattleJobTests
             game.Touch("click onClick_OkBtn");
             Assert.Contains("CreateNickNamePanel(Clone)", game.Screen());
             Assert.True(player.m_bNewAccount);
+
+            // Over twelve letters: the warning, and after its OK the dialog again.
+            game.Touch("type obj_NickNameInput ABCDEFGHIJKLMN");
+            game.Touch("click onClick_OkBtn");
+            game.WaitFor("Names are 2 to 12 characters.");
+            game.Touch("click Btn1");
+            game.WaitFor("CreateNickNamePanel(Clone)");
+            Assert.True(player.m_bNewAccount);
             game.Touch("type obj_NickNameInput Hero");
             game.Touch("click onClick_OkBtn");
             string szScreen = game.WaitFor("MainPageButtom(Clone)");

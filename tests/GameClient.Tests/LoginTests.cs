@@ -33,7 +33,7 @@ public class LoginTests
     [Theory]
     [InlineData("")]
     [InlineData("ab_1")]
-    public void TestAccountLoginWarnsOfAnEmptyAccountOrOneWithASymbol(string szAccount)
+    public void TestAccountLoginWarnsOfAnEmptyAccountOrOneWithASymbolThenTakesAGoodOne(string szAccount)
     {
         using (GameSession game = new GameSession(null, null, "GAMECLIENT_TEST_LOGIN=1"))
         {
@@ -42,6 +42,11 @@ public class LoginTests
             game.Touch("click onclick_LoginBtn");
 
             Assert.DoesNotContain("ServerList", game.WaitFor("The account may only have letters and numbers."));
+            game.Touch("click Btn1");
+            game.WaitFor("LoginPanel(Clone)");
+            game.Touch("type obj_AccountInput player1");
+            game.Touch("click onclick_LoginBtn");
+            game.WaitFor("SingleServer(Clone)");
         }
     }
 
