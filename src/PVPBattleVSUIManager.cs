@@ -169,7 +169,7 @@ public class PVPBattleVSUIManager : MainTypeUIViewBase
         bool flag = true;
         for (int i = 0; i < 3; i++)
         {
-            if (CoreDataManager.instance.PlayerBattleArray[0, i] == 65535)
+            if (CoreDataManager.instance.PlayerBattleArray[currPlayerLineUp, i] == 65535)
             {
                 flag = false;
             }

@@ -16,6 +16,7 @@ public class PVPTimeCtrl : MonoBehaviour
         if (PVPSceneUIManager.instance != null && !PVPSceneUIManager.instance.IsPause)
         {
             time += Time.deltaTime;
+            PVPSceneUIManager.instance.runTime = time;
             // The match is capped at 99 seconds; at the cap the displayed clock is pinned to 0 and
             // the battle ends before any icon or turn work runs this frame.
             if (time >= 99.0f)

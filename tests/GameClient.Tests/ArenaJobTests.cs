@@ -23,7 +23,8 @@ public class ArenaJobTests
 
     /// <summary>
     /// Chooses the enemy of the list's row and fights it at double speed, then skips the playback,
-    /// or at triple speed watches it to its end; returns the result screen.
+    /// or watches it at double speed until an item shows, then at triple speed to its end; returns
+    /// the result screen.
     /// </summary>
     private static string Fight(GameSession game, int iRow, string szEnemy, bool bSkip, string szResult)
     {
@@ -33,7 +34,7 @@ public class ArenaJobTests
         Assert.Contains("label_Sort  \"2000+\"", szScreen);
         Assert.Contains("EnemyParent/PVPPlayerInfo(Clone)/label_Name  \"" + szEnemy + "\"", szScreen);
         game.Touch("click btn_PVPBattle");
-        game.WaitFor("PVPUIManager(Clone)");
+        Assert.DoesNotContain("ItemsManager/item", game.WaitFor("PVPUIManager(Clone)"));
         game.WaitFor("X1\"");
         game.Touch("click SpeedObj");
         game.WaitFor("X2\"");
@@ -42,6 +43,16 @@ public class ArenaJobTests
             game.Touch("click SkipObj");
             return game.WaitFor(szResult);
         }
+        // An item falls due every 14 s of the clock; its icon shows until the next turn uses it, a
+        // few frames, so the screen is looked at again at once (the session's touch pause is short).
+        szScreen = "";
+        Stopwatch watch = Stopwatch.StartNew();
+        while (!szScreen.Contains("ItemsManager/item") && watch.Elapsed.TotalSeconds < 30)
+        {
+            szScreen = game.Screen();
+        }
+        Assert.Contains("ItemsManager/item", szScreen);
+        Assert.DoesNotMatch("GameTime  \"(9.|8[5-9])\"", szScreen);
         game.Touch("click SpeedObj");
         return game.WaitFor(szResult, 150);
     }
@@ -96,6 +107,24 @@ public class ArenaJobTests
     }
 
     [Fact]
+    public void PVPWithAnEmptyLineUpChosenWarnsAndStartsNoFight()
+    {
+        using (GameSession game = new GameSession())
+        {
+            OpenPVP(game);
+            game.Touch("click PVPPlayer(Clone)");
+            game.WaitFor("PVPBattleVSPanel(Clone)");
+            game.Touch("drag 540 960 340 960");
+            game.Touch("click btn_PVPBattle");
+            game.WaitFor("Choose a leader first.");
+
+            Assert.DoesNotContain("Exception", game.Output);
+            Assert.DoesNotContain("PVPUIManager(Clone)", game.Screen());
+            Assert.Equal(5, game.m_server.m_player.m_byPVPTodayLeftCount);
+        }
+    }
+
+    [Fact]
     public void PVPFightWonTakesTheEnemysRankAndPoints()
     {
         using (GameSession game = new GameSession())
@@ -115,7 +144,7 @@ public class ArenaJobTests
     [Fact]
     public void PVPFightWatchedToTheClocksEndIsLostKeepsTheRankAndGivesFewerPoints()
     {
-        using (GameSession game = new GameSession())
+        using (GameSession game = new GameSession(null, null, "GAMECLIENT_TOUCH_PAUSE=0.02"))
         {
             // Robot 1983's third general outlasts the clock, so the fight runs the 99 s: one
             // result, which closes.

@@ -120,14 +120,23 @@ public sealed class GameSession : IDisposable
         return null;
     }
 
-    /// <summary>Start, sign in and choose the first server: the main menu shows.</summary>
+    /// <summary>
+    /// Start, sign in and choose the first server: the main menu shows, and its loading mask goes
+    /// when the menu's loads are done (a tap before that can come between them).
+    /// </summary>
     public string SignIn()
     {
         WaitFor("onclick_Start");
         Touch("click onclick_Start");
         WaitFor("SingleServer(Clone)");
         Touch("click SingleServer(Clone)");
-        return WaitFor("MainPageButtom(Clone)");
+        string szScreen = WaitFor("MainPageButtom(Clone)");
+        Stopwatch watch = Stopwatch.StartNew();
+        while (szScreen.Contains("LoadingPage(Clone)") && watch.Elapsed.TotalSeconds < 20)
+        {
+            szScreen = Screen();
+        }
+        return szScreen;
     }
 
     /// <summary>
