@@ -45,12 +45,7 @@ public class ArenaJobTests
         }
         // An item falls due every 14 s of the clock; its icon shows until the next turn uses it, a
         // few frames, so the screen is looked at again at once (the session's touch pause is short).
-        szScreen = "";
-        Stopwatch watch = Stopwatch.StartNew();
-        while (!szScreen.Contains("ItemsManager/item") && watch.Elapsed.TotalSeconds < 30)
-        {
-            szScreen = game.Screen();
-        }
+        szScreen = game.LookUntil(szLook => szLook.Contains("ItemsManager/item"), 30);
         Assert.Contains("ItemsManager/item", szScreen);
         Assert.DoesNotMatch("GameTime  \"(9.|8[5-9])\"", szScreen);
         game.Touch("click SpeedObj");

@@ -130,9 +130,19 @@ public sealed class GameSession : IDisposable
         Touch("click onclick_Start");
         WaitFor("SingleServer(Clone)");
         Touch("click SingleServer(Clone)");
-        string szScreen = WaitFor("MainPageButtom(Clone)");
+        WaitFor("MainPageButtom(Clone)");
+        return LookUntil(szScreen => !szScreen.Contains("LoadingPage(Clone)"), 20);
+    }
+
+    /// <summary>
+    /// Looks at the screen again at once, without WaitFor's rest, until it holds or the time is up
+    /// (only as fast as the session's touch pause lets the game answer); returns the last screen.
+    /// </summary>
+    public string LookUntil(Func<string, bool> holds, float fSeconds)
+    {
         Stopwatch watch = Stopwatch.StartNew();
-        while (szScreen.Contains("LoadingPage(Clone)") && watch.Elapsed.TotalSeconds < 20)
+        string szScreen = Screen();
+        while (!holds(szScreen) && watch.Elapsed.TotalSeconds < fSeconds)
         {
             szScreen = Screen();
         }
