@@ -94,7 +94,7 @@ public class AssetsManager
     {
         m_dwFinalVer = uint.MaxValue;
         GameObject go = new GameObject("CheckUpdate");
-        MonoBehaviour tp = go.AddComponent<MonoBehaviour>();
+        MonoBehaviour tp = go.AddComponent<CoroutineRunner>();
         tp.StartCoroutine(DoCheckUpdate(go, onHandle));
     }
 
@@ -292,7 +292,7 @@ public class AssetsManager
     public void UpdatePackage(EventHandler onHandle )
     {
         GameObject go = new GameObject("Update");
-        MonoBehaviour tp = go.AddComponent<MonoBehaviour>();
+        MonoBehaviour tp = go.AddComponent<CoroutineRunner>();
         tp.StartCoroutine(DoUpdatePackage(go, onHandle));
     }
 
@@ -329,9 +329,16 @@ public class AssetsManager
 
                     if ( string.IsNullOrEmpty( www.error ) )
                     {
-                        FileManager.instance.SaveLocalFile(
-                            String.Format(@"{0}/{1}.zip", m_szLocalPackagePath, m_lstUpdate[0].m_szPackageName),
-                            www.bytes);
+                        string tZipPath = String.Format(@"{0}/{1}.zip", m_szLocalPackagePath, m_lstUpdate[0].m_szPackageName);
+                        FileManager.instance.SaveLocalFile(tZipPath, www.bytes);
+                        if ( !FileManager.instance.CheckLocalFileExists(tZipPath) || CryptographyManager.instance.GetFileMd5(tZipPath) != m_lstUpdate[0].m_szMD5 )
+                        {
+                            MyDebugger.Log("Package md5 mismatch : " + m_lstUpdate[0].m_szPackageName);
+                            FileManager.instance.DeleteLocalFile(tZipPath);
+                            onHandle(this, null);
+                            UnityEngine.Object.Destroy(go);
+                            yield break;
+                        }
                         onHandle(this, new DownLoadCallBack() { m_iNowNum = ++tNow, m_iTotalNum = tSum });
                         m_lstUpdate.RemoveAt(0);
                     }
@@ -357,6 +364,10 @@ public class AssetsManager
         {
             LocalSaveManager.instance.GameVer = m_dwFinalVer;
             onHandle(this, new DownLoadCallBack() { m_iNowNum = ++tNow, m_iTotalNum = tSum });
+        }
+        else
+        {
+            onHandle(this, null);
         }
 
         UnityEngine.Object.Destroy(go);
