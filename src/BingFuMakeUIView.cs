@@ -155,6 +155,7 @@ public class BingFuMakeUIView : PopUpTypeUIViewBase
         for (int i = 0; i < arrNeeds.Length; i++)
         {
             //init data
+            m_arrChildrenObjs[i].SetActive(true);
             m_arrTargetCodes[i] = (uint)arrNeeds[i].m_arg1;
             // m_arg1 is the target item code and m_arg3 is how many source items one craft uses.
             ushort _needNum = (ushort)arrNeeds[i].m_arg3;
@@ -180,6 +181,10 @@ public class BingFuMakeUIView : PopUpTypeUIViewBase
             //set label
             m_arrChildrenUIs[i]["label_leftName"] = string.Format("{0}({1}/{2})", Localization.Get(_itemSource.m_itemName), _needNum, GetItemNum(m_dwSourceCode));
             m_arrChildrenUIs[i]["label_rightName"] = string.Format("{0}(1/{1})", Localization.Get(_itemTarget.m_itemName), GetItemNum(m_arrTargetCodes[i]));
+        }
+        for (int i = arrNeeds.Length; i < MAX_CHILDREN_NUM; i++)
+        {
+            m_arrChildrenObjs[i].SetActive(false);
         }
         // The grid moves up 95 per extra recipe, half the background growth, so the rows stay
         // centred; for 3 recipes y = 30 + 190 = 220.

@@ -1,4 +1,5 @@
 using System.Linq;
+using System.Text.RegularExpressions;
 using GameServer;
 using Xunit;
 
@@ -50,7 +51,8 @@ public class ItemJobTests
         using (GameSession game = new GameSession())
         {
             OpenBingFuMaking(game);
-            game.WaitFor("label_leftName  \"Advance(2/5)\"");
+            // One row a recipe: Advance has one.
+            Assert.Single(Regex.Matches(game.WaitFor("label_leftName  \"Advance(2/5)\""), "onclick_OkBtn  \\[button\\]"));
 
             game.Touch("click onclick_OkBtn");
             game.WaitFor("label_rightName  \"Symbol 1(1/1)\"");
