@@ -144,6 +144,16 @@ public class BlackMarketUIViewManager : MainTypeUIViewBase
             (m_achievementSV.m_arrItemUIs[arrIndex]["label_MoneyNum"]) = CoreDataManager.instance.m_lstPlayerBlackMarketGoods[realIndex].m_cost.m_dwMoney.ToString();
             (m_achievementSV.m_arrItemUIs[arrIndex]["sprite_MoneyType"]) = "icon_silver_xs";
         }
+        else if (CoreDataManager.instance.m_lstPlayerBlackMarketGoods[realIndex].m_cost.m_dwFriendPoint > 0)
+        {
+            (m_achievementSV.m_arrItemUIs[arrIndex]["label_MoneyNum"]) = CoreDataManager.instance.m_lstPlayerBlackMarketGoods[realIndex].m_cost.m_dwFriendPoint.ToString();
+            (m_achievementSV.m_arrItemUIs[arrIndex]["sprite_MoneyType"]) = string.Empty;
+        }
+        else
+        {
+            (m_achievementSV.m_arrItemUIs[arrIndex]["label_MoneyNum"]) = CoreDataManager.instance.m_lstPlayerBlackMarketGoods[realIndex].m_cost.m_dwSoulPoint.ToString();
+            (m_achievementSV.m_arrItemUIs[arrIndex]["sprite_MoneyType"]) = string.Empty;
+        }
         // The buy button stays active only while the bought count is below the per-goods limit.
         if (CoreDataManager.instance.m_lstPlayerBlackMarketGoods[realIndex].m_BuyPack.m_byBuyCount < CoreDataManager.instance.m_lstPlayerBlackMarketGoods[realIndex].m_byOnlyBuy)
         {

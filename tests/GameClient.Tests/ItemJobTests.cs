@@ -143,7 +143,7 @@ public class ItemJobTests
         {
             game.SignIn();
             game.Touch("click onclick_BlackMarket");
-            game.WaitFor("label_RewardName  \"Advance token\"");
+            Assert.Contains("1/label_MoneyNum  \"100\"", game.WaitFor("label_RewardName  \"Advance token\""));
             game.WaitFor("label_left  \"Refreshes left: 1\"");
 
             game.Touch("click 0/obj_GetBtn");
