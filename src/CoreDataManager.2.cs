@@ -441,7 +441,7 @@ public partial class CoreDataManager
     //! 检查能否签到，每日只能一次
     public bool CheckCanSignin()
     {
-        return CheckSigninState(GetSignInDayIndex());
+        return m_dicNoBattleActivity.ContainsKey((int)eActivityRewardSetType.eActivityRewardSetType_DayActivePrize) && CheckSigninState(GetSignInDayIndex());
     }
     //! 检查状态
     public bool CheckSigninState(int index)
@@ -477,6 +477,8 @@ public partial class CoreDataManager
     {
         // Every day up to and including the current one is scanned, so an earlier day whose reward
         // was never claimed still counts. With m_iParams of 4 the loop checks indices 0 to 3.
+        if (!m_dicNoBattleActivity.ContainsKey((int)eActivityRewardSetType.eActivityRewardSetType_LeiJiDengLu))
+            return false;
         for (int i = 0; i <= GetLeijiDengluDayIndex(); i++)
         {
             if (CheckLeijiDengluState(i))
@@ -686,7 +688,7 @@ public partial class CoreDataManager
     {
         List<StaticBattleScene> sSBS = CoreStaticDataManager.instance.GetBattleScenesByChapterId(chapterID);
         int star = 0;
-        for (int i = 0; i < sSBS.Count-1; i++)
+        for (int i = 0; i < sSBS.Count; i++)
         {
             for (int j = 0; j < m_arrBattleSceneList.Count; j++)
             {
