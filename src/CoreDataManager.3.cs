@@ -111,7 +111,11 @@ public partial class CoreDataManager
                     chapterList.Add(CoreStaticDataManager.instance.m_dicChapters[(ushort)CoreStaticDataManager.instance.m_dicBattleScenes[m_arrBattleSceneList[i].m_wBattleID].m_chapterId]);
                 }
             }
-            ushort next = CoreStaticDataManager.instance.m_dicBattleScenes[endBattleId].m_nextBattleId;
+            if (endBattleId == 0)
+            {
+                chapterList.Add(CoreStaticDataManager.instance.m_dicChapters[CoreStaticDataManager.instance.m_dicChapters.Keys.First()]);
+            }
+            ushort next = endBattleId == 0 ? (ushort)0 : CoreStaticDataManager.instance.m_dicBattleScenes[endBattleId].m_nextBattleId;
             // A next id of 0 means there is no following battle. Otherwise the chapter holding
             // that battle is unlocked too, even before it is played, unless it is already in the
             // list.

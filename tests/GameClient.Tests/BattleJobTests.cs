@@ -84,6 +84,32 @@ public class BattleJobTests
     }
 
     [Fact]
+    public void TheChapterListCountsTheLastLevelsStarsAndShowsChapterOneWhenOnlyAnActivityLevelIsWon()
+    {
+        using (GameSession game = new GameSession(server =>
+        {
+            foreach (ushort wBattle in new ushort[] { 101, 102, 103 })
+            {
+                server.m_player.m_lstBattleStates.Add(new BattleScheduleForPacket(wBattle, OverBattleType.eOverBattleType_AllStar));
+            }
+        }))
+        {
+            game.SignIn();
+            game.Touch("click onclick_Chapter");
+            game.Touch("click btn_battle");
+            game.WaitFor("Grid/1/obj_StarParent/label_StarNumber  \"9/12\"");
+        }
+        using (GameSession game = new GameSession(server => server.m_player.m_lstBattleStates.Add(new BattleScheduleForPacket(301, OverBattleType.eOverBattleType_AllStar))))
+        {
+            game.SignIn();
+            game.Touch("click onclick_Chapter");
+            game.Touch("click btn_battle");
+            string szScreen = game.WaitFor("Grid/0/obj_StarParent/label_StarNumber  \"0/12\"");
+            Assert.DoesNotContain("Grid/1", szScreen);
+        }
+    }
+
+    [Fact]
     public void ALevelShowsTheHelpersThenTheLineUp()
     {
         using (GameSession game = new GameSession())
