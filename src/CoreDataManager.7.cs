@@ -562,11 +562,15 @@ public partial class CoreDataManager
     {
         ushort _usWord = SocketMessageConverter.MakeWord(86, 1);
         MSG_CG_MAIL_TITLELIST_QUERY_ACK msg = new MSG_CG_MAIL_TITLELIST_QUERY_ACK(_msg.msgBuffer);
-        // A zero count leaves the previous list untouched instead of clearing it. The event is
-        // still raised, so listeners may see mails from an earlier query.
+        // A zero count clears the previous list without turning on the mail marker. The event is
+        // still raised in both cases.
         if (msg.m_byCount != 0)
         {
             InitMailList(msg.m_arrMailTitles);
+        }
+        else
+        {
+            m_lstMails.Clear();
         }
         MessageManager.s_instance.DisposeTimer();
         if (SocketMessageEvent.instance[_usWord] != null)
