@@ -317,17 +317,22 @@ public partial class CoreDataManager
 	/// <param name="id">Identifier.黑市位置</param>
 	private void ChangeBlackBuyCount(ushort id)
 	{
-		// Index i is reused for m_lstPlayerBlackMarketGoods, so this assumes the goods list lines
-		// up slot for slot with m_BlackMarketBuyPack. Only the first slot with the given goods ID
+		// goodsIndex counts only slots with a goods ID, matching how InitBlackMarketData builds
+		// m_lstPlayerBlackMarketGoods. Only the first slot with the given goods ID
 		// is updated.
+		int goodsIndex = 0;
 		for(int i = 0; i < m_BlackMarketBuyPack.Length; i++)
 		{
 			if(m_BlackMarketBuyPack[i].m_wGoodsID == id)
 			{
 				m_BlackMarketBuyPack[i].m_byBuyCount += 1;
 				// The updated slot is assigned back so the goods entry sees the raised count.
-				this.m_lstPlayerBlackMarketGoods[i].m_BuyPack = m_BlackMarketBuyPack[i];
+				this.m_lstPlayerBlackMarketGoods[goodsIndex].m_BuyPack = m_BlackMarketBuyPack[i];
 				break;
+			}
+			if(m_BlackMarketBuyPack[i].m_wGoodsID != 0)
+			{
+				goodsIndex++;
 			}
 		}
 	}
