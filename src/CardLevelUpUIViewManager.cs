@@ -120,8 +120,8 @@ public class CardLevelUpUIViewManager : MainTypeUIViewBase
         m_dwNeedMoney = LuaFormulae.instance.expendMoney(m_pCard.m_cardLv, m_pCard.m_eStarType, 1);
         m_uiManager["label_NeedMoney"] = m_dwNeedMoney.ToString();
         m_uiManager["label_CardLevel"] = m_pCard.m_cardLv.ToString();
-        // Float division; if m_cardNextExp is 0 the slider value is not a finite number.
-        m_uiManager["ExpSlider"] = (float)m_pCard.m_cardNowExp / (float)m_pCard.m_cardNextExp;
+        // At the top level m_cardNextExp is 0 and the bar shows full.
+        m_uiManager["ExpSlider"] = m_pCard.m_cardNextExp == 0 ? 1f : (float)m_pCard.m_cardNowExp / (float)m_pCard.m_cardNextExp;
 
         if (m_pCard.m_cardLv == m_pCard.m_cardMaxLv)
         {

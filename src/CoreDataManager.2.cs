@@ -636,7 +636,7 @@ public partial class CoreDataManager
     {
         // The first-top-up prize needs RMB above zero and its prize ID missing from the claimed
         // list.
-        return RMB > 0 && !instance.m_lstGetedPrizes.Contains(CoreStaticDataManager.instance.m_cShouChongPrizes.m_wPrizeID);
+        return RMB > 0 && CoreStaticDataManager.instance.m_cShouChongPrizes != null && !instance.m_lstGetedPrizes.Contains(CoreStaticDataManager.instance.m_cShouChongPrizes.m_wPrizeID);
     }
     #endregion
     #region 业务逻辑

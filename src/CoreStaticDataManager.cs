@@ -231,7 +231,7 @@ public class CoreStaticDataManager
 		// cardLevel.
 		uint maxExp = m_cardExp[lv].needExp[cardStar];				
 		result[0] = expNow - maxExp;
-		if(lv < m_cardExp[m_cardExp.Length-1].cardLevel){
+		if(lv < m_cardExp[m_cardExp.Length-1].cardLevel && m_cardExp[lv+1].needExp[cardStar] != 0){
 			result[1] = m_cardExp[lv+1].needExp[cardStar] - maxExp;
 		}else{
 			result[1] = 0;
@@ -735,7 +735,7 @@ public class CoreStaticDataManager
 	/// <summary>
 	/// The level comes from the row's position in enumeration, not from m_byLv, so the LvExp rows
 	/// must be listed in level order starting at the position that matches level 1. Exp below row
-	/// 2's threshold gives 1. Exp past every threshold also falls through to 1.
+	/// 2's threshold gives 1. Exp past every threshold gives the level of the last row.
 	/// </summary>
 	public byte GetPlayerLevelByExp( uint exp )
 	{
@@ -744,7 +744,7 @@ public class CoreStaticDataManager
 			if( exp < m_dicPlayerExp.Values.ElementAt(i).m_dwExp )
 				return (byte)(i-1);
 		}
-		return 1;
+		return (byte)(m_dicPlayerExp.Count - 1);
 	}
 	
 	
@@ -808,7 +808,8 @@ public class CoreStaticDataManager
     }
     /// <summary>
     /// Takes the first first-pay prize that fits this server. If none fits, m_cShouChongPrizes
-    /// keeps its earlier value, and the goods step below reads that value.
+    /// keeps its earlier value (null at first, which gives no goods), and the goods step below
+    /// reads that value.
     /// </summary>
     public void InitShouChongPrize()
     {
@@ -829,6 +830,11 @@ public class CoreStaticDataManager
     }
     void InitShouChongPeizeGoods()
     {
+        if (m_cShouChongPrizes == null)
+        {
+            m_arrShouChongItems = new SingleStoreGood[0];
+            return;
+        }
         m_arrShouChongItems=new SingleStoreGood[m_cShouChongPrizes.m_lstGoods.Count];
         for (int i = 0; i < m_cShouChongPrizes.m_lstGoods.Count; i++)
         {

@@ -377,14 +377,14 @@ public class NormalActivityUIViewManager:MainTypeUIViewBase
 
 		// This fills icons only once at build time, since the first-purchase goods come from
 		// static data; it assumes no more than five goods.
-		for(int i = 0; i < CoreStaticDataManager.instance.m_cShouChongPrizes.m_lstGoods.Count; i++)
+		for(int i = 0; i < CoreStaticDataManager.instance.m_arrShouChongItems.Length; i++)
 		{
 			CoreStaticDataManager.instance.m_arrShouChongItems[i].SetIcon(m_arrShouChongIconUIs[i]);
 		}
 
 		// Icons beyond the number of configured first-purchase goods are hidden; the grid is
 		// repositioned afterwards so the visible ones close ranks.
-		for(int i = CoreStaticDataManager.instance.m_cShouChongPrizes.m_lstGoods.Count; i < MAX_SHOUCHONG_PRIZE_INTANCE_ITEM_LINE_NUM; i++)
+		for(int i = CoreStaticDataManager.instance.m_arrShouChongItems.Length; i < MAX_SHOUCHONG_PRIZE_INTANCE_ITEM_LINE_NUM; i++)
 		{
 			m_arrShouChongIconObjs[i].SetActive(false);
 		}
@@ -393,7 +393,8 @@ public class NormalActivityUIViewManager:MainTypeUIViewBase
 
 	void InitShouChong()
 	{
-		m_arrWindowUIs[SHOUCHONGLIBAO]["label_Description"] = Localization.Get(CoreStaticDataManager.instance.m_cShouChongPrizes.m_szContent);
+		if(CoreStaticDataManager.instance.m_cShouChongPrizes != null)
+			m_arrWindowUIs[SHOUCHONGLIBAO]["label_Description"] = Localization.Get(CoreStaticDataManager.instance.m_cShouChongPrizes.m_szContent);
 		if(CoreDataManager.instance.CheckCanGetShouChongPrize())
 		{
 			m_bCanGetShouChong = true;
