@@ -30,7 +30,11 @@ public class DirectivityMoving : AttackTypeSkill
 
     protected override IEnumerator ShotObjects()
     {
-        if (m_sStaticInfo.m_dwSkillEffect == 0) yield break;
+        if (m_sStaticInfo.m_dwSkillEffect == 0)
+        {
+            m_bShotOver = true;
+            yield break;
+        }
         GameObject prefab = CoreStaticDataManager.instance.GetResourcesGameObjectById(m_sStaticInfo.m_dwSkillEffect);
         m_arrPolys = prefab.GetComponent<SkillPolygonBase>().GetPolygons();
 
