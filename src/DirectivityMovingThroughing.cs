@@ -34,6 +34,7 @@ public class DirectivityMovingThroughing : AttackTypeSkill {
     protected override IEnumerator ShotObjects() {
         // With no effect id nothing is fired and no polygons are loaded.
         if (m_sStaticInfo.m_dwSkillEffect == 0) {
+            m_bShotOver = true;
             yield break;
         }
         // 获取预置体包含的检测多边形，用于移动的碰撞检测
