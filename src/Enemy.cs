@@ -441,7 +441,7 @@ public class Enemy : BallBase
 		base.RoundChange();
 
 		// Counters reaching 0 stop there.
-		for(int i = 0; i < m_activedSkills.Count; i++)
+		for(int i = 0; i < m_lstSkillCds.Count; i++)
 		{
 			if(m_lstSkillCds[i].now > 0)
 				m_lstSkillCds[i].now--;
