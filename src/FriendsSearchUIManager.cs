@@ -113,8 +113,8 @@ public class FriendsSearchUIManager : PopUpTypeUIViewBase
 
     private bool CheckSearchFriendsName(string str)
     {
-        // Exactly eight ASCII or Unicode decimal digits, nothing else; leading zeros are kept.
-        string pattern1 = @"^\d{8}$";
+        // Exactly eight ASCII decimal digits, nothing else; leading zeros are kept.
+        string pattern1 = @"^[0-9]{8}$";
 
         return System.Text.RegularExpressions.Regex.IsMatch(str, pattern1);
     }

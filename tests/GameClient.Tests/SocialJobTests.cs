@@ -93,6 +93,12 @@ public class SocialJobTests
             game.WaitFor("label_Content  \"No such player.\"");
             game.Touch("click Btn1");
             Assert.True(Gone(game, "\"No such player.\""));
+            // Eight full-width digits, as an input method may give them, are no ID either.
+            game.Touch("click btn_FriendsSearch");
+            game.Touch("type obj_IDInput １２３４５６７８");
+            game.Touch("click btn_Ok");
+            game.WaitFor("label_Content  \"No such player.\"");
+            game.Touch("click Btn1");
             // Eight digits pass the view's own check: the server knows no such number and refuses.
             game.Touch("click btn_FriendsSearch");
             game.Touch("type obj_IDInput 12345678");
