@@ -34,7 +34,7 @@ public class GetGonggao
     {
         MessageManager.s_instance.ShowFenghuolun();
         GameObject go = new GameObject("GetGonggao");
-        var comp = go.AddComponent<MonoBehaviour>();
+        var comp = go.AddComponent<CoroutineRunner>();
         comp.StartCoroutine(DoCheckUpdate(go, callBack));
     }
 
