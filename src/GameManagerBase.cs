@@ -513,6 +513,7 @@ public abstract class GameManagerBase
                             yield return new WaitForEndOfFrame();
                         }
                         while (tf < 1.1f);
+                        NowPlayer.Life = (uint)Mathf.RoundToInt(finalHP);
                         m_uiManager["PlayerHpBackAmount"] = NowPlayer.LifePercent;
                     }
                     // Area skills do not carry over into the next sub-scene.

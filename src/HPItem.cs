@@ -89,11 +89,12 @@ public class HPItem : GameItem
         do
         {
             GameManagerBase.s_instance.NowPlayer.Life = (uint)Mathf.RoundToInt(Mathf.Lerp(tStart, finalHp, tf));
-            // tf reaches 1 after half a second; looping until 1.1 gives one more pass at tf >= 1,
-            // so Lerp clamps and Life lands exactly on finalHp.
+            // tf reaches 1 after half a second; after the loop Life is set exactly to finalHp,
+            // even if a slow frame skips the pass at tf >= 1.
             tf = (Time.time - tStartTime) * 2f;
             yield return new WaitForEndOfFrame();
         } while (tf < 1.1f);
+        GameManagerBase.s_instance.NowPlayer.Life = (uint)Mathf.RoundToInt(finalHp);
         GameObject.Destroy(info);
 
         GameManagerBase.s_instance.m_uiManager["PlayerHpBackAmount"] = GameManagerBase.s_instance.NowPlayer.LifePercent;
