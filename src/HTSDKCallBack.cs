@@ -17,7 +17,7 @@ public class HTSDKCallBack : MonoBehaviour
     void Update()
     {
 #if UNITY_ANDROID
-        if(Input.GetKey(KeyCode.Escape))
+        if(Input.GetKeyDown(KeyCode.Escape))
         {
             HTSDK.instance.SDKExitGame();
         }

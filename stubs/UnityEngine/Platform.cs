@@ -40,13 +40,14 @@ namespace UnityEngine
     {
         static Vector3 s_v3Mouse, s_v3NextMouse;
         static bool s_bHeld, s_bNextHeld, s_bDown, s_bUp;
-        static readonly HashSet<KeyCode> s_setKeys = new HashSet<KeyCode>();
+        static readonly HashSet<KeyCode> s_setKeys = new HashSet<KeyCode>(), s_setKeysHeld = new HashSet<KeyCode>(), s_setKeysDown = new HashSet<KeyCode>();
 
         public static Vector3 mousePosition { get { return s_v3Mouse; } }
         public static bool GetMouseButton(int button) { return button == 0 && s_bHeld; }
         public static bool GetMouseButtonDown(int button) { return button == 0 && s_bDown; }
         public static bool GetMouseButtonUp(int button) { return button == 0 && s_bUp; }
         public static bool GetKey(KeyCode key) { return s_setKeys.Contains(key); }
+        public static bool GetKeyDown(KeyCode key) { return s_setKeysDown.Contains(key); }
 
         // The left button and pointer as they are from the next frame on (one change per frame).
         public static void SetMouse(Vector3 position, bool pressed)
@@ -65,12 +66,15 @@ namespace UnityEngine
             s_bDown = s_bNextHeld && !s_bHeld;
             s_bUp = !s_bNextHeld && s_bHeld;
             s_bHeld = s_bNextHeld;
+            // A key is down on the first frame it is seen held.
+            s_setKeysDown.Clear(); s_setKeysDown.UnionWith(s_setKeys); s_setKeysDown.ExceptWith(s_setKeysHeld);
+            s_setKeysHeld.Clear(); s_setKeysHeld.UnionWith(s_setKeys);
         }
         internal static void Clear()
         {
             s_v3Mouse = s_v3NextMouse = Vector3.zero;
             s_bHeld = s_bNextHeld = s_bDown = s_bUp = false;
-            s_setKeys.Clear();
+            s_setKeys.Clear(); s_setKeysHeld.Clear(); s_setKeysDown.Clear();
         }
     }
 
