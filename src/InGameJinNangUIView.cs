@@ -110,7 +110,7 @@ public class InGameJinNangUIView : UIViewBase
         #region 掉落物
         for (int i = 0; i < MAX_INTANCE_ITEM_LINE_NUM; ++i)
         {
-            CoreDataManager.instance.m_lstPlayerTasks[realIndex].m_lstRewards[i].SetIcon(m_bagSV.m_arrRewardItemUIs[arrIndex, i]);
+            m_lstJinNang[realIndex].SetIcon(m_bagSV.m_arrRewardItemUIs[arrIndex, i]);
         }
         #endregion
         #region 道具
