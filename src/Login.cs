@@ -62,31 +62,43 @@ public class MSG_CA_SRP_LOGIN_ACK : MSG_BASE
     }
 
     /// <summary>
-    /// Only B is written as a full 32-byte slot; g, N and s are written without their padding, so
-    /// this output is shorter than what Init reads.
+    /// Each value is written with its length byte and zero-padded to its full slot, matching what
+    /// Init reads.
     /// </summary>
     public override byte[] GetBytes()
     {
 		List<byte> bytes=new List<byte>();
 		bytes.Add(B_len);
-		// Indexes B up to 31, so B must hold at least 32 bytes here.
-		for(int i=0;i<32;i++){
+		// Writes the B_len bytes of B, then zero-pads the rest of the 32-byte slot.
+		for(int i=0;i<B_len;i++){
 			bytes.Add(B[i]);
+		}
+		for(int i=B_len;i<32;i++){
+			bytes.Add(0);
 		}
 		
 		bytes.Add(g_len);
 		for(int i=0;i<g_len;i++){
 			bytes.Add(g[i]);
 		}
+		for(int i=g_len;i<1;i++){
+			bytes.Add(0);
+		}
 		
 		bytes.Add(N_len);
 		for(int i=0;i<N_len;i++){
 			bytes.Add(N[i]);
 		}
+		for(int i=N_len;i<32;i++){
+			bytes.Add(0);
+		}
 		
 		bytes.Add(s_len);
 		for(int i=0;i<s_len;i++){
 			bytes.Add(s[i]);
+		}
+		for(int i=s_len;i<32;i++){
+			bytes.Add(0);
 		}
 		
 		return bytes.ToArray();
@@ -156,9 +168,9 @@ public class MSG_CA_LOGIN_PROOF_ACK : CG_RESULT_MSG_BASE
 
         bytes.AddRange(base.GetBytes());
 
-        // Replaces the key with a fresh all-zero array before writing, so the stored key is never
-        // the one serialized.
-        m_sSessionKeyNumber = new byte[20];
+        // Uses a fresh all-zero key only when none is stored; otherwise the stored key is serialized.
+        if (m_sSessionKeyNumber == null)
+            m_sSessionKeyNumber = new byte[20];
 
         for (int i = 0; i < 20; i++)
             bytes.Add(m_sSessionKeyNumber[i]);
@@ -280,16 +292,20 @@ public class MSG_CA_LOGIN_RECONNECTION_ACK : MSG_BASE
     }
 
     /// <summary>
-    /// B is written as a full 32 bytes while g, N and s are written unpadded, so the sizes differ
-    /// from Init.
+    /// B, g, N and s are each written zero-padded to their full slots, so the sizes match
+    /// Init.
     /// </summary>
     public override byte[] GetBytes()
     {
         List<byte> bytes = new List<byte>();
         bytes.Add(B_len);
-        for (int i = 0; i < 32; i++)
+        for (int i = 0; i < B_len; i++)
         {
             bytes.Add(B[i]);
+        }
+        for (int i = B_len; i < 32; i++)
+        {
+            bytes.Add(0);
         }
 
         bytes.Add(g_len);
@@ -297,17 +313,29 @@ public class MSG_CA_LOGIN_RECONNECTION_ACK : MSG_BASE
         {
             bytes.Add(g[i]);
         }
+        for (int i = g_len; i < 1; i++)
+        {
+            bytes.Add(0);
+        }
 
         bytes.Add(N_len);
         for (int i = 0; i < N_len; i++)
         {
             bytes.Add(N[i]);
         }
+        for (int i = N_len; i < 32; i++)
+        {
+            bytes.Add(0);
+        }
 
         bytes.Add(s_len);
         for (int i = 0; i < s_len; i++)
         {
             bytes.Add(s[i]);
+        }
+        for (int i = s_len; i < 32; i++)
+        {
+            bytes.Add(0);
         }
 
         return bytes.ToArray();

@@ -211,8 +211,8 @@ namespace GameServer
                     }
                 case (10 << 8) | 8:
                     {
-                        // MSG_CA_LOGIN_PROOF_ACK.GetBytes writes a zero key, so the reply is built
-                        // here in its layout: i32 result, u8[20] key.
+                        // The reply is built here in MSG_CA_LOGIN_PROOF_ACK's layout: i32 result,
+                        // u8[20] key.
                         MSG_CA_LOGIN_PROOF_SYN msg = new MSG_CA_LOGIN_PROOF_SYN(lstBody);
                         if (!CheckProof(msg.A, msg.M1))
                         {
