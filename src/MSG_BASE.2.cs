@@ -81,7 +81,7 @@ public abstract class MSG_BASE
         string stuff = System.Text.Encoding.UTF8.GetString(value);
         _lst.RemoveRange(0, _len);
 
-        return stuff.Trim();
+        return stuff.TrimEnd('\0').Trim();
     }
     protected byte[] GetBytes(string s, int _len)
     {

@@ -87,7 +87,7 @@ namespace GameServer
             return (T)Activator.CreateInstance(typeof(T), new List<byte>(new byte[1024]));
         }
 
-        /// <summary>Pads a string slot with spaces: the client trims spaces but not NULs.</summary>
+        /// <summary>Pads a string slot with spaces.</summary>
         public static string Pad(string sz, int iLen)
         {
             return sz + new string(' ', iLen - Encoding.UTF8.GetByteCount(sz));
