@@ -20,6 +20,6 @@ public class MSG_CG_ITEM_ARMSSYMBOLCOMPOSITE_SYN : MSG_BASE {
         return v_list.ToArray();
     }
     protected override void Init(System.Collections.Generic.List<byte> _bytes) {
-        m_wTargetPos = this.GetUInt16(_bytes);
+        m_wTargetPos = this.GetUInt32(_bytes);
     }
 }
