@@ -21,7 +21,7 @@ public class MSG_CG_ITEM_USE_SYN : MSG_BASE {
         return v_list.ToArray();
     }
     protected override void Init(System.Collections.Generic.List<byte> _bytes) {
-        m_dwItemCode = this.GetUInt16(_bytes);
+        m_dwItemCode = this.GetUInt32(_bytes);
         m_wNum = this.GetUInt16(_bytes);
     }
 }
