@@ -37,7 +37,7 @@ public class MadAttack : AttackTypeSkill {
         while (tIdx < m_dwRound) {
             // At most 10 hits land per 0.15 s wait.
             for (int i = 0; i < 10; i++) {
-                if (++tIdx >= m_dwRound) {
+                if (tIdx++ >= m_dwRound) {
                     break;
                 }
                 //若目标存在
