@@ -208,8 +208,8 @@ public class MenuSceneButtomUIViewManager : UIViewBase
             {
                 double CanAddP = (_tsAddEnergyTime.TotalSeconds) / 180.0d;
                 // Derives current stamina from time left to full, at one point per 180 seconds:
-                // 400 seconds left gives 2.22, truncated to 2, so 20 max shows 18.
-                CoreDataManager.instance.CurrEnergy = (ushort)(CoreDataManager.instance.MaxEnergy - (ushort)(CanAddP));
+                // 400 seconds left gives 2.22, rounded up to 3, so 20 max shows 17.
+                CoreDataManager.instance.CurrEnergy = (ushort)(CoreDataManager.instance.MaxEnergy - (ushort)(Math.Ceiling(CanAddP)));
 
                 int te = (int)_tsAddEnergyTime.TotalSeconds;
 

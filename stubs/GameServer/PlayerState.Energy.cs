@@ -26,9 +26,9 @@ namespace GameServer
         }
 
         /// <summary>
-        /// The seconds to full as the client reads them: it shows max - seconds / 180 and counts the
-        /// rest down to the next point, so the points missing × 180 and the seconds left to the next
-        /// point (under 180); 0 when full.
+        /// The seconds to full as the client reads them: it shows max - seconds / 180 rounded up and
+        /// counts the rest down to the next point, so the points missing × 180 less the time the next
+        /// point has been coming back; 0 when full.
         /// </summary>
         public long EnergySeconds()
         {
@@ -36,8 +36,7 @@ namespace GameServer
             {
                 return 0;
             }
-            int iElapsed = (int)(DateTime.Now - m_tEnergyPointSince).TotalSeconds;
-            return (m_wMaxEnergy - m_wCurrEnergy) * c_iEnergyPointSeconds + c_iEnergyPointSeconds - 1 - iElapsed;
+            return (long)((m_wMaxEnergy - m_wCurrEnergy) * c_iEnergyPointSeconds - (DateTime.Now - m_tEnergyPointSince).TotalSeconds);
         }
     }
 }
