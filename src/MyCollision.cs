@@ -114,10 +114,10 @@ public class MyCollision
         // it.
         if (vn == 0)
             return true;
-        // A near-zero but nonzero projected speed would give a huge time, so the axis is rejected
-        // instead.
+        // A near-zero but nonzero projected speed would give a huge time, so the axis is ignored
+        // in the same way.
         if (Mathf.Abs(vn) < c_fIgnore)
-            return false;
+            return true;
         float t0 = -d1 / vn;
         float t1 = d2 / vn;
         // After the swap t0 is the larger root. A positive t0 is used; otherwise the smaller t1 is
