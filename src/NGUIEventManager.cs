@@ -84,10 +84,10 @@ public class NGUIEventManager
 
                 if (m_onGuideCallBack != null)
                 {
-                    // Cleared after the call; if the callback sets the next click step, that new
-                    // callback is then lost.
-                    m_onGuideCallBack();
+                    // Cleared before the call, so the callback may set the next click step.
+                    Action callBack = m_onGuideCallBack;
                     m_onGuideCallBack = null;
+                    callBack();
                 }
                 UICamera.Notify(go, "OnClick", null);
             }
