@@ -12,9 +12,11 @@ public class CoilScatter : NormalScatter
 
     protected override IEnumerator ShotObjects()
     {
-        // Zero means no effect is configured, so nothing is loaded or fired.
+        // Zero means no effect is configured, so nothing is loaded or fired and shooting is over
+        // at once.
         if (m_sStaticInfo.m_dwSkillEffect == 0)
         {
+            m_bShotOver = true;
             yield break;
         }
 

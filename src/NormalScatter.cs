@@ -35,11 +35,12 @@ public class NormalScatter : AttackTypeSkill {
     }
 
     /// <summary>
-    /// With no effect id, this only logs and returns.
+    /// With no effect id, this logs, marks shooting over and returns.
     /// </summary>
     protected override IEnumerator ShotObjects() {
         if (m_sStaticInfo.m_dwSkillEffect == 0) {
             MyDebugger.Log("Cant find effect!");
+            m_bShotOver = true;
             yield break;
         }
         // 获取预置体包含的检测多边形，用于移动的碰撞检测
