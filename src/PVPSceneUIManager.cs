@@ -463,17 +463,22 @@ public class PVPSceneUIManager : MainTypeUIViewBase
     }
 
     /// <summary>
-    /// Launches every unit's attack at the same time and waits a fixed 0.5 s, not for the
-    /// animations. Only the unit whose turn fired the gauge gets the attack item buff.
+    /// Launches every unit's attack at the same time and waits at least 0.5 s and until every
+    /// attack has finished. Only the unit whose turn fired the gauge gets the attack item buff.
     /// </summary>
     IEnumerator PlayerAllAttack(int index, bool isBuff)
     {
+        List<Coroutine> attacks = new List<Coroutine>();
         for (int i = 0; i < RecordPVPManager.instance.m_lstPVPPlayers.Count; ++i)
         {
-            ui.StartCoroutine(PlayerAttack(i, index == i ? isBuff : false));
+            attacks.Add(ui.StartCoroutine(PlayerAttack(i, index == i ? isBuff : false)));
         }
 
         yield return new WaitForSeconds(0.5f);
+        foreach (Coroutine c in attacks)
+        {
+            yield return c;
+        }
 
         if (CheckChangePos())
         {
@@ -513,12 +518,17 @@ public class PVPSceneUIManager : MainTypeUIViewBase
 
     IEnumerator EnemyAllAttack(int index, bool isBuff)
     {
+        List<Coroutine> attacks = new List<Coroutine>();
         for (int i = 0; i < RecordPVPManager.instance.m_lstPVPEnemys.Count; ++i)
         {
-            ui.StartCoroutine(EnemyAttack(i, index == i ? isBuff : false));
+            attacks.Add(ui.StartCoroutine(EnemyAttack(i, index == i ? isBuff : false)));
         }
 
         yield return new WaitForSeconds(0.5f);
+        foreach (Coroutine c in attacks)
+        {
+            yield return c;
+        }
 
         if (CheckChangePos())
         {
@@ -1105,6 +1115,7 @@ public class PVPSceneUIManager : MainTypeUIViewBase
         }
         else
         {
+            go.SetActive(true);
             if (isUp)
             {
                 go.transform.localPosition = new Vector3(-75, -23);
