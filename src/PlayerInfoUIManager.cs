@@ -49,8 +49,12 @@ public class PlayerInfoUIManager : PopUpTypeUIViewBase
         // example, with level 5 at 1000, level 6 at 1500 and Exp 1200, the label shows 200/500.
         uint _currLevelExp = CoreDataManager.instance.Exp - CoreStaticDataManager.instance.m_dicPlayerExp[CoreDataManager.instance.Level].m_dwExp;
 
-        // Needs a table entry for Level + 1. The byte cast wraps to 0 at level 255.
-        uint _thisLevelUpExp = CoreStaticDataManager.instance.m_dicPlayerExp[(byte)(CoreDataManager.instance.Level + 1)].m_dwExp - CoreStaticDataManager.instance.m_dicPlayerExp[CoreDataManager.instance.Level].m_dwExp;
+        // Uses the table entry for Level + 1 when one exists; at the last level it stays 0.
+        uint _thisLevelUpExp = 0;
+        if (CoreDataManager.instance.Level + 1 <= byte.MaxValue && CoreStaticDataManager.instance.m_dicPlayerExp.ContainsKey((byte)(CoreDataManager.instance.Level + 1)))
+        {
+            _thisLevelUpExp = CoreStaticDataManager.instance.m_dicPlayerExp[(byte)(CoreDataManager.instance.Level + 1)].m_dwExp - CoreStaticDataManager.instance.m_dicPlayerExp[CoreDataManager.instance.Level].m_dwExp;
+        }
 
         Debug.LogWarning("currLevelExp    " + _currLevelExp + "    thisLevelUpExp   " + _thisLevelUpExp);
 

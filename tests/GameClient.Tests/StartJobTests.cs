@@ -40,6 +40,13 @@ public class StartJobTests
             Assert.Contains("label_PlayerLevel  \"10 Lv\"", szScreen);
             Assert.Contains("label_PlayerExp  \"0/1000\"", szScreen);
         }
+        // At the top level there is no next level's experience.
+        using (GameSession game = new GameSession(server => { server.m_player.m_byLevel = 99; server.m_player.m_dwExp = 485100; }))
+        {
+            game.SignIn();
+            game.Touch("click btn_PlayerInfo");
+            game.WaitFor("label_PlayerExp  \"0/0\"");
+        }
     }
 
     [Fact]
