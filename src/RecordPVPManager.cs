@@ -235,6 +235,10 @@ public class RecordPVPManager
                 {
                     for (int i = 0; i < m_lstPVPPlayers.Count; i++)
                     {
+                        if (!m_lstPVPPlayers[i].IsLive)
+                        {
+                            continue;
+                        }
                         // During a full-line attack only the acting unit receives the item 1
                         // damage bonus.
                         PlayerHit(i, addPower && index == i);
@@ -260,6 +264,10 @@ public class RecordPVPManager
                 {
                     for (int i = 0; i < m_lstPVPEnemys.Count; i++)
                     {
+                        if (!m_lstPVPEnemys[i].IsLive)
+                        {
+                            continue;
+                        }
                         EenemyHit(i, addPower && index == i);
                     }
                     m_dwEnemyPower = 0;
