@@ -155,8 +155,8 @@ public class RotateMoving : AttackTypeSkill {
             uint attackValue = m_dwAttack;
             if (attacktarget[i] is Enemy) {
                 Enemy temp = attacktarget[i] as Enemy;
-                for (int j = 0; j < m_arrPolys.Length; j++) {
-                    Vector3 tpoint = temp.CheckAttackWeakness(centerPos, m_arrPolys[j]);
+                for (int j = 0; j < polys.Length; j++) {
+                    Vector3 tpoint = temp.CheckAttackWeakness(centerPos, polys[j]);
                     if (tpoint != Vector3.zero) {
                         attackValue *= 2;
                         break;
