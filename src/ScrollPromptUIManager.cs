@@ -86,8 +86,8 @@ public class ScrollPromptUIManager : UIViewBase
             m_wNowID = notify.m_wNotifyID;
             m_label.text = notify.m_szContent;
             int width = m_label.width;
-            // The label scrolls at 50 units per second, so a 500-wide text takes 10 seconds.
-            float time = width / 50.0f;
+            // The label scrolls at 50 units per second across the 1080-unit span plus its own width.
+            float time = (1080 + width) / 50.0f;
             m_objLabel.transform.localPosition = new Vector3(540, 0);
             // Travels from x 540 until the label's right edge passes -540, fully off the left
             // side.
