@@ -115,6 +115,7 @@ public abstract class ShowDetailRewardScrollView
         else
         {
             m_arrItemObjs[arrIndex].SetActive(true);
+            m_arrIndexRef[arrIndex] = realIndex;
             if (m_deleOnCellChange != null)
             {
                 m_deleOnCellChange(arrIndex, realIndex);

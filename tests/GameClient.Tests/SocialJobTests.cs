@@ -132,6 +132,25 @@ public class SocialJobTests
     }
 
     [Fact]
+    public void TheSecondTaskRowsButtonTakesItsOwnTasksPrize()
+    {
+        using (GameSession game = new GameSession(server =>
+        {
+            server.m_player.m_lstTasks[1].m_byTaskStatus = eTaskStatus.eTaskStatus_Complete;
+            server.m_player.m_lstTasks[1].m_byTaskProgressVal = 1;
+        }))
+        {
+            game.SignIn();
+            game.Touch("click onClick_task");
+            game.WaitFor("label_Name  \"Recruit a general\"");
+            game.Touch("click obj_GetBtn#2");
+            game.WaitFor("RewardPanel(Clone)");
+            Assert.Equal(eTaskStatus.eTaskStatus_Gainprize, game.m_server.m_player.m_lstTasks[1].m_byTaskStatus);
+            Assert.Equal(eTaskStatus.eTaskStatus_Complete, game.m_server.m_player.m_lstTasks[0].m_byTaskStatus);
+        }
+    }
+
+    [Fact]
     public void AchievementPrizeIsGivenOnce()
     {
         using (GameSession game = new GameSession())
