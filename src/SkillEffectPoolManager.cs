@@ -90,7 +90,7 @@ public class SkillEffectPoolManager
             {
                 for (int j = 0; j < m_lstSkillEffects[i].m_lstOnSceneObjs.Count; j++)
                 {
-                    Object.DestroyImmediate(m_lstSkillEffects[i].m_lstOnSceneObjs[j]);
+                    Object.DestroyImmediate(m_lstSkillEffects[i].m_lstOnSceneObjs[j].m_obj);
                 }
                 m_lstSkillEffects.RemoveAt(i);
             }
