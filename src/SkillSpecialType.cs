@@ -269,10 +269,10 @@ public static class SkillSpecialType
 			}
             else
             {
-                // Any other value caps the time left at that value; if the time left is already at
-                // or below it, it drops to zero rather than staying.
+                // Any other value is taken off the time left; if the time left is already at
+                // or below it, it drops to zero rather than going negative.
                 if (player.m_iPlayerMoveTimeLeft>info.m_dwValue)
-               		 player.m_iPlayerMoveTimeLeft = info.m_dwValue;
+               		 player.m_iPlayerMoveTimeLeft -= info.m_dwValue;
 				else
 					player.m_iPlayerMoveTimeLeft=0;
             }
