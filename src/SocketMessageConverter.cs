@@ -7,7 +7,7 @@ public static class SocketMessageConverter
     {
         byte[] temp = new byte[size];
         IntPtr s = Marshal.AllocHGlobal(size);
-        Marshal.StructureToPtr(anyStruct, s, true);
+        Marshal.StructureToPtr(anyStruct, s, false);
         Marshal.Copy(s, temp, 0, size);
         Marshal.FreeHGlobal(s);
         return temp;
@@ -18,7 +18,7 @@ public static class SocketMessageConverter
         int iSize = Marshal.SizeOf(anyStruct);
         byte[] temp = new byte[iSize];
         IntPtr s = Marshal.AllocHGlobal(iSize);
-        Marshal.StructureToPtr(anyStruct, s, true);
+        Marshal.StructureToPtr(anyStruct, s, false);
         Marshal.Copy(s, temp, 0, iSize);
         Marshal.FreeHGlobal(s);
         return temp;
