@@ -209,6 +209,10 @@ public class SocketTookKit
                         byte byTemp = reader.ReadByte();
                         m_onMessageReceive(byTemp);
                     }
+                    else
+                    {
+                        yield return new WaitForFixedUpdate();
+                    }
                 }
                 else
                 {
