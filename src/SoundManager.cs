@@ -25,7 +25,7 @@ public class SoundManager
         // Music is muted rather than stopped when disabled, so the clip keeps its position and
         // resumes on unmute.
         m_asBGMusic.mute = !LocalSaveManager.instance.MusicPlay;
-        m_mono = obj.AddComponent<MonoBehaviour>();
+        m_mono = obj.AddComponent<CoroutineRunner>();
     }
 
     private static SoundManager m_instance = null;
