@@ -245,10 +245,10 @@ public class TimeActivityUIViewManager : MainTypeUIViewBase
         m_DuiHuanSV.m_arrRewardItemUIs[arrIndex, 1]["label_name"] = Localization.Get(CoreDataManager.instance.m_dicNoBattleActivity[XIANSHIDUIHUAN].m_arrGoodInfos[realIndex].m_wGoodsName);
 
         // The exchange button is green and clickable only when the state value is above zero and
-        // the player holds enough of the first cost item.
+        // the player holds enough of the first cost item, or the exchange has no cost item.
         if (CoreDataManager.instance.CheckXianShiDuiHuanState(realIndex) > 0)
         {
-            if (CheckItemNum(realIndex))
+            if (CoreDataManager.instance.m_dicNoBattleActivity[XIANSHIDUIHUAN].m_arrGoodInfos[realIndex].m_cost.m_lstItems.Count == 0 || CheckItemNum(realIndex))
             {
                 m_DuiHuanSV.m_arrBtnSprites[arrIndex].spriteName = "btn_most_green";
                 m_DuiHuanSV.m_arrBtnColliders[arrIndex].enabled = true;
@@ -324,9 +324,9 @@ public class TimeActivityUIViewManager : MainTypeUIViewBase
         Init();
     }
     /// <summary>
-    /// Hides the tab and window of any activity the server did not send, and fills the rest. The
-    /// Init* helpers index m_dicNoBattleActivity directly, so they must only run for keys that
-    /// exist.
+    /// Hides the tab and window of any activity the server did not send, and shows and fills the
+    /// rest. The Init* helpers index m_dicNoBattleActivity directly, so they must only run for keys
+    /// that exist.
     /// </summary>
     private void Init()
     {
@@ -339,6 +339,8 @@ public class TimeActivityUIViewManager : MainTypeUIViewBase
         {
             // The three present activities have their toggles set to true in this order, so the
             // cumulative top-up tab, when present, is always the last one set.
+            m_arrBtnObjs[XIANSHIDUIHUAN].SetActive(true);
+            ((GameObject)m_uiManager["obj_xianshiduihuanWindow"]).SetActive(true);
             InitXianShiDuiHuan();
             m_arrBtnObjs[XIANSHIDUIHUAN].GetComponent<UIToggle>().value = true;
         }
@@ -349,6 +351,8 @@ public class TimeActivityUIViewManager : MainTypeUIViewBase
         }
         else
         {
+            m_arrBtnObjs[XINFULIANDENG].SetActive(true);
+            ((GameObject)m_uiManager["obj_sanridengluWindow"]).SetActive(true);
             InitXinFuLianDeng();
             m_arrBtnObjs[XINFULIANDENG].GetComponent<UIToggle>().value = true;
         }
@@ -359,6 +363,8 @@ public class TimeActivityUIViewManager : MainTypeUIViewBase
         }
         else
         {
+            m_arrBtnObjs[LEIJICHONGZHI].SetActive(true);
+            ((GameObject)m_uiManager["obj_leijichongzhiWindow"]).SetActive(true);
             InitLeiJiChongZhi();
             m_arrBtnObjs[LEIJICHONGZHI].GetComponent<UIToggle>().value = true;
         }
