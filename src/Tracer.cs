@@ -29,9 +29,10 @@ public class Tracer : AttackTypeSkill
     /// </summary>
     protected override IEnumerator ShotObjects() 
 	{
-        // Without an effect id nothing is fired and the shot-over flag is never set.
+        // Without an effect id nothing is fired and shooting is marked as over at once.
         if (m_sStaticInfo.m_dwSkillEffect == 0)
         {
+            m_bShotOver = true;
             yield break;
         }
 
