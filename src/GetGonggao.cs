@@ -7,7 +7,7 @@ using System.Collections;
 /// </summary>
 public class GetGonggao
 {
-    readonly string m_szUpdateURL = System.Environment.GetEnvironmentVariable("GAMECLIENT_NOTICE_URL") ?? "http://notice.example/Official/notice.txt";
+    readonly string m_szGonggaoURL = System.Environment.GetEnvironmentVariable("GAMECLIENT_NOTICE_URL") ?? "http://notice.example/Official/notice.txt";
 
     public GetGonggao() { }
 
@@ -27,7 +27,7 @@ public class GetGonggao
     }
 
     /// <summary>
-    /// The spinner shown here is hidden only at the end of DoCheckUpdate, after the download has
+    /// The spinner shown here is hidden only at the end of DoGetGonggao, after the download has
     /// finished.
     /// </summary>
     public void GetGonggaoContent(GetGonggaoDelegate callBack)
@@ -35,12 +35,12 @@ public class GetGonggao
         MessageManager.s_instance.ShowFenghuolun();
         GameObject go = new GameObject("GetGonggao");
         var comp = go.AddComponent<CoroutineRunner>();
-        comp.StartCoroutine(DoCheckUpdate(go, callBack));
+        comp.StartCoroutine(DoGetGonggao(go, callBack));
     }
 
-    IEnumerator DoCheckUpdate(GameObject go, GetGonggaoDelegate onHandle)
+    IEnumerator DoGetGonggao(GameObject go, GetGonggaoDelegate onHandle)
     {
-        using (WWW www = new WWW (m_szUpdateURL)) 
+        using (WWW www = new WWW (m_szGonggaoURL)) 
         {
             // The callback runs only when error is null or empty. On failure the warning is shown
             // instead and the callback never runs.
