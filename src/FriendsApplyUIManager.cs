@@ -226,8 +226,8 @@ public class FriendsApplyUIManager : MainTypeUIViewBase
 
     private int currIndex;
     /// <summary>
-    /// Removes the entry at currIndex, which this class never assigns, so it is always the first
-    /// request; an empty list here throws.
+    /// Removes the entry at currIndex, the request just refused (set in OnItemClick); (82,15)
+    /// answers only a refusal.
     /// </summary>
     private void DeleteOneApplyInfo(object sender, EventArgs e)
     {
