@@ -3,7 +3,7 @@ using System.IO;
 using Xunit;
 
 /// <summary>
-/// The jobs of the start and the main menu (issue 9), each from the start component through the
+/// The jobs of the start and the main menu, each from the start component through the
 /// game-server stand-in, by typed touches.
 /// </summary>
 public class StartJobTests
