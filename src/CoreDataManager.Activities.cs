@@ -860,8 +860,6 @@ public partial class CoreDataManager
         byte num = GetLevelUpNumber();
         #region 友情点
 
-        UInt32 FRIEND = PlayerGetFriendPoint(response.m_sDropInfoParket.m_dwFriendPoint);
-
         #endregion
         //! 加Card
         if (response.m_sDropInfoParket.m_byCardCount > 0)
