@@ -210,11 +210,11 @@ public abstract class BallBase
                 }
             }
             int result = (int)((float)m_dwSpeed * (1.0f + addratio * 0.0001f) + addvalue);
-            if (result < 0)
+            if (result < CONST_DATA.MIN_SPEED)
             {
                 return 0f;
             }
-            return result > 69999 ? 699.99f : result * 0.01f;
+            return result > CONST_DATA.MAX_SPEED ? 699.99f : result * 0.01f;
         }
     }
     /// <summary>
@@ -235,11 +235,11 @@ public abstract class BallBase
             }
 
             float percent;
-            if (result < 0)
+            if (result < CONST_DATA.MIN_CRITICAL)
             {
                 percent = 0f;
             }
-            else if (result > 10000)
+            else if (result > CONST_DATA.MAX_CRITICAL)
             {
                 percent = 1f;
             }
@@ -271,9 +271,9 @@ public abstract class BallBase
                     result += (int)m_lstBuff[i].m_dwBuffValue;
                 }
             }
-            if (result < 15000)
+            if (result < CONST_DATA.MIN_CRITICAL_VALUE)
                 return 1.5f;
-            if (result > 40000)
+            if (result > CONST_DATA.MAX_CRITICAL_VALUE)
                 return 4f;
             return result * 0.0001f;
         }
@@ -295,11 +295,11 @@ public abstract class BallBase
             }
 
             float percent;
-            if (result < 0)
+            if (result < CONST_DATA.MIN_BLOCK)
             {
                 percent = 0f;
             }
-            else if (result > 10000)
+            else if (result > CONST_DATA.MAX_BLOCK)
             {
                 percent = 1f;
             }
@@ -332,9 +332,9 @@ public abstract class BallBase
                 }
             }
 
-            if (result < 1500)
+            if (result < CONST_DATA.MIN_BLOCKVALUE)
                 return 0.14999999f;
-            if (result > 8000)
+            if (result > CONST_DATA.MAX_BLOCKVALUE)
                 return 0.79999995f;
             return result * 0.0001f;
         }
