@@ -136,11 +136,11 @@ public  class PVPScenePlayer
     {
         float percent = 0;
         int p = m_dwCritical;
-        if (p < 0)
+        if (p < CONST_DATA.MIN_CRITICAL)
         {
             percent = 0;
         }
-        else if (p > 10000)
+        else if (p > CONST_DATA.MAX_CRITICAL)
         {
             percent = 1;
         }
@@ -158,11 +158,11 @@ public  class PVPScenePlayer
     {
         float percent = 0;
         int p = m_dwBlock;
-        if (p < 0)
+        if (p < CONST_DATA.MIN_BLOCK)
         {
             percent = 0;
         }
-        else if (p > 10000)
+        else if (p > CONST_DATA.MAX_BLOCK)
         {
             percent = 1;
         }

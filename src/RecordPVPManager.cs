@@ -388,11 +388,11 @@ public class RecordPVPManager
     {
         // The multiplier is value / 10000 clamped to 1.5..4.0; for example 25000 gives 2.5.
         int temp = m_dwCriticalValue;
-        if (temp < 15000)
+        if (temp < CONST_DATA.MIN_CRITICAL_VALUE)
         {
             return 1.5f;
         }
-        else if (temp > 40000)
+        else if (temp > CONST_DATA.MAX_CRITICAL_VALUE)
         {
             return 4.0f;
         }
@@ -404,11 +404,11 @@ public class RecordPVPManager
     {
         // The reduction is value / 10000 clamped to roughly 0.15..0.8; for example 3000 gives 0.3.
         int temp = m_dwBlockValue;
-        if (temp < 1500)
+        if (temp < CONST_DATA.MIN_BLOCKVALUE)
         {
             return 0.14999999f;
         }
-        else if (temp > 8000)
+        else if (temp > CONST_DATA.MAX_BLOCKVALUE)
         {
             return 0.79999995f;
         }
