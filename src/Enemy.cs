@@ -166,19 +166,19 @@ public class Enemy : BallBase
 			case SingleGridType.LargeBoss:
 			{
 				//大小初始化
-				m_dwBallSize = 240;
+				m_dwBallSize = CONST_DATA.LARGE_ENEMY_SIZE;
 				m_bIsBoss = true;
 			}
 				break;
 			case SingleGridType.NormalEnemy:
 			{
-				m_dwBallSize = 90;
+				m_dwBallSize = CONST_DATA.SMALL_ENEMY_SIZE;
 				m_bIsBoss = false;
 			}
 				break;
 			case SingleGridType.SmallBoss:
 			{
-				m_dwBallSize = 128;
+				m_dwBallSize = CONST_DATA.MID_ENEMY_SIZE;
 				m_bIsBoss = true;
 			}
 				break;
@@ -196,7 +196,7 @@ public class Enemy : BallBase
 		Transform effectParent = (Transform)m_cUIManager[ "StartEffectParent" ];
 		string effectPath;
 		// 240 is the large boss size, so only large bosses get this spawn effect.
-		if(m_dwBallSize == 240)
+		if(m_dwBallSize == CONST_DATA.LARGE_ENEMY_SIZE)
 		{
 			effectPath = "Effect/Skills/eff_act_020";
 		}

@@ -333,7 +333,7 @@ public class Player : BallBase
 		//ball size first infection by star level
 		if(((int)m_playerCard.m_eStarType+1)/2 > 4)
 		{
-			m_dwBallSize = 85;
+			m_dwBallSize = CONST_DATA.LARGE_PLAYER_SIZE;
 			
 			m_objNormalEffect= InstanceEffect("Effect/Skills/eff_act_016", m_trans.position);
 			
@@ -341,7 +341,7 @@ public class Player : BallBase
 		}
 		else
 		{
-			m_dwBallSize = 65;
+			m_dwBallSize = CONST_DATA.SMALL_PLAYER_SIZE;
 
 			m_objNormalEffect = InstanceEffect("Effect/Skills/eff_act_037", m_trans.position);
 			

@@ -547,12 +547,12 @@ public static class SkillSpecialType
 		// empty and the polygon null.
 		Polygon2 poly=null;
         string weisheObjName = string.Empty;
-        if (enemy.m_dwBallSize == 128)
+        if (enemy.m_dwBallSize == CONST_DATA.MID_ENEMY_SIZE)
         {
             weisheObjName = "Effect/Skills/eff_sk_138";
 			poly = new Polygon2(206);
         }
-        else if(enemy.m_dwBallSize == 240)
+        else if(enemy.m_dwBallSize == CONST_DATA.LARGE_ENEMY_SIZE)
         {
             weisheObjName = "Effect/Skills/eff_sk_139";
 			poly = new Polygon2(417);
@@ -803,7 +803,7 @@ public static class SkillSpecialType
 		enemy.m_dwReflectionValue = refAtt;
         string effName ="Effect/Skills/eff_sk_156";
 		// Large bosses (size 240) get the larger effect; every other size uses the default.
-		if(enemy.m_dwBallSize == 240)
+		if(enemy.m_dwBallSize == CONST_DATA.LARGE_ENEMY_SIZE)
 		{
 			 effName = "Effect/Skills/eff_sk_150";
 		}
