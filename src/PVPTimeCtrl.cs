@@ -84,8 +84,8 @@ public class PVPTimeCtrl : MonoBehaviour
 
             // Items fall due every 14 seconds; at 30 seconds this gives 2 and checks
             // isUsedItem[1]. Nothing is offered during the first 14 seconds.
-            int xxx = Mathf.FloorToInt(time / 14.0f);
-            if (xxx != 0 && !PVPSceneUIManager.instance.isUsedItem[xxx - 1])
+            int itemsDue = Mathf.FloorToInt(time / 14.0f);
+            if (itemsDue != 0 && !PVPSceneUIManager.instance.isUsedItem[itemsDue - 1])
             {
                 PVPSceneUIManager.instance.ShowItem();
             }

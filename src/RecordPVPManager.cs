@@ -133,7 +133,7 @@ public class RecordPVPManager
             int index = 0;
             //1玩家   2敌人
             int type = 1;
-            float temp = 200.0f;
+            float nextTime = 200.0f;
             bool addPower = false;
             bool subTime = false;
             bool addHp = false;
@@ -151,9 +151,9 @@ public class RecordPVPManager
                     float time = m_lstPVPPlayers[i].time * j;
                     if (time > curTime)
                     {
-                        float ccTemp = temp;
-                        temp = Mathf.Min(temp, time);
-                        if (temp != ccTemp)
+                        float previousNextTime = nextTime;
+                        nextTime = Mathf.Min(nextTime, time);
+                        if (nextTime != previousNextTime)
                         {
                             index = i;
                             type = 1;
@@ -175,9 +175,9 @@ public class RecordPVPManager
                     float time = m_lstPVPEnemys[i].time * j;
                     if (time > curTime)
                     {
-                        float ccTemp = temp;
-                        temp = Mathf.Min(temp, time);
-                        if (temp != ccTemp)
+                        float previousNextTime = nextTime;
+                        nextTime = Mathf.Min(nextTime, time);
+                        if (nextTime != previousNextTime)
                         {
                             index = i;
                             type = 2;
@@ -187,10 +187,10 @@ public class RecordPVPManager
                 }
             }
 
-            curTime = temp;
+            curTime = nextTime;
 
             // Running past the 99-second limit counts as a loss for the player.
-            if (temp > 99.0f)
+            if (nextTime > 99.0f)
             {
                 isBattle = false;
                 return false;
@@ -200,7 +200,7 @@ public class RecordPVPManager
             // last one consumed takes effect.
             for (int i = itemsIndex; i < 7; i++)
             {
-                if (temp > itemsIndex * 14)
+                if (nextTime > itemsIndex * 14)
                 {
                     itemType = items[itemsIndex];
                     itemsIndex++;

@@ -162,20 +162,20 @@ public static class SkillShotObjects
         // Past 3 units, the control point sits at half the distance. With distance 4, moveDis is
         // 2; otherwise it stays at 1.5.
         float moveDis = distance > 3.0f ? distance * 0.5f : 1.5f;
-        // With distance 2, controll is 0.6. Under 1.5 it stays at 0.45.
-        float controll = distance < 1.5f ? 0.45f : distance * 0.3f;
+        // With distance 2, flightTime is 0.6. Under 1.5 it stays at 0.45.
+        float flightTime = distance < 1.5f ? 0.45f : distance * 0.3f;
 
         GameObject effObj01 = SkillShotObjects.LoadEffectObj(effectID, centerPos, Vector3.zero);
         // Bends one shot 110° to one side of the target line. The second shot mirrors it at +110°,
         // so the pair curves out on both sides and meets at the target.
-        Vector2 temp01 = new Vector2(centerPos.x, centerPos.y) + PrisatiaSystem.CalculateForce((angel - 110.0f) * Mathf.Deg2Rad) * moveDis;
-        Bezier bezier01 = new Bezier(centerPos, temp01, targetPos, controll);
+        Vector2 control01 = new Vector2(centerPos.x, centerPos.y) + PrisatiaSystem.CalculateForce((angel - 110.0f) * Mathf.Deg2Rad) * moveDis;
+        Bezier bezier01 = new Bezier(centerPos, control01, targetPos, flightTime);
         lstObjs.Add(effObj01);
         lstCurves.Add(bezier01);
 
         GameObject effObj02 = SkillShotObjects.LoadEffectObj(effectID, centerPos, Vector3.zero);
-        Vector2 temp02 = new Vector2(centerPos.x, centerPos.y) + PrisatiaSystem.CalculateForce((angel + 110.0f) * Mathf.Deg2Rad) * moveDis;
-        Bezier bezier02 = new Bezier(centerPos, temp02, targetPos, controll);
+        Vector2 control02 = new Vector2(centerPos.x, centerPos.y) + PrisatiaSystem.CalculateForce((angel + 110.0f) * Mathf.Deg2Rad) * moveDis;
+        Bezier bezier02 = new Bezier(centerPos, control02, targetPos, flightTime);
         lstObjs.Add(effObj02);
         lstCurves.Add(bezier02);
     }
