@@ -74,7 +74,7 @@ public partial class CoreDataManager
     /// connecting, so nothing queued for the previous gate is carried over. Listeners are told only
     /// if the new socket connects. Otherwise the user gets a warning and no event is raised.
     /// </summary>
-    void On_MSG_CB_GATE_MINLOAD_SYN(CacheMessage _msg)
+    void On_MSG_CB_GATE_MINLOAD_CMD(CacheMessage _msg)
     {
         ushort _usWord = SocketMessageConverter.MakeWord(30, 0);
         MSG_CB_GATE_MINLOAD_CMD msg = new MSG_CB_GATE_MINLOAD_CMD(_msg.msgBuffer);

@@ -43,7 +43,7 @@ public partial class CoreDataManager
         MessageManager.s_instance.m_onMessageReceived.Add(SocketMessageConverter.MakeWord(10, 23), On_MSG_CA_GAMESERVER_SELECTED_NAK);
         MessageManager.s_instance.m_onMessageReceived.Add(SocketMessageConverter.MakeWord(10, 4), On_MSG_CA_VERIFY_SDK_TOKEN_NAK);
         // This is the only handler in group 30.
-        MessageManager.s_instance.m_onMessageReceived.Add(SocketMessageConverter.MakeWord(30, 0), On_MSG_CB_GATE_MINLOAD_SYN);
+        MessageManager.s_instance.m_onMessageReceived.Add(SocketMessageConverter.MakeWord(30, 0), On_MSG_CB_GATE_MINLOAD_CMD);
         // Each handler in 80 through 88 has the single field change, the full battle array or the
         // full info block that its name gives. The numbers are not in order: 17 (CHANGERMB) is
         // registered before 15 and 16.

@@ -624,24 +624,24 @@ public class CoreStaticDataManager
 	public int[] GetNeedMaterialsForIntensify( int m_dwStar, int m_dwCardID, int m_dwIntensify )
 	{
 			//arg1 星级 arg2 武将id arg3 进阶次数+1 arg4 卡牌id arg5 卡牌数量
-			int[] temp1=new int[3]{-1,-1,-1};
+			int[] arrNeed=new int[3]{-1,-1,-1};
 			// Intensify counts are grouped in tens. For example, count 25 gives 25/10 + 1 = 3,
 			// which is the value matched against arg3.
-			int temp = m_dwIntensify/10 + 1; //如果wake之后强化书条件就不一致，所幸没有，否则直接传intensifyCount
+			int intensifyGroup = m_dwIntensify/10 + 1; //如果wake之后强化书条件就不一致，所幸没有，否则直接传intensifyCount
 			for (int i = 0; i < m_needMats.Length; ++i)
 			{
 				if ( m_needMats[i].m_type == NeedMaterialType.eNeedMaterialType_Intensify )
 				{
-					if( m_needMats[i].m_arg1 == m_dwStar && m_needMats[i].m_arg2 == m_dwCardID && m_needMats[i].m_arg3 == temp )
+					if( m_needMats[i].m_arg1 == m_dwStar && m_needMats[i].m_arg2 == m_dwCardID && m_needMats[i].m_arg3 == intensifyGroup )
 					{
-							temp1[0] = m_needMats[i].m_arg4 ;
-							temp1[1] = m_needMats[i].m_arg5 ;
-							temp1[2] = m_needMats[i].m_arg6 ;
-							return temp1;
+							arrNeed[0] = m_needMats[i].m_arg4 ;
+							arrNeed[1] = m_needMats[i].m_arg5 ;
+							arrNeed[2] = m_needMats[i].m_arg6 ;
+							return arrNeed;
 					}
 				}
 			}
-			return temp1;
+			return arrNeed;
 		}
 	/// <summary>
 	/// Matches arg2 only, across all material rows.

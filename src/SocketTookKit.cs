@@ -117,7 +117,7 @@ public class SocketTookKit
             m_tcpClient.EndConnect(ar);
 			
 			//开启Mono线程
-			m_cReceice = TestReceice();
+			m_cReceice = Receive();
 			mono.StartCoroutine(m_cReceice);
         }
         catch (Exception e)
@@ -183,7 +183,7 @@ public class SocketTookKit
 	/// <summary>
     /// 接受数据的线程函数
     /// </summary>
-    System.Collections.IEnumerator TestReceice()
+    System.Collections.IEnumerator Receive()
     {
 		yield return new WaitForEndOfFrame();
 		

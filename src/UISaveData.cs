@@ -12,7 +12,7 @@ public class LocalCardStateSaveManager
     /// Character id whose file is currently loaded. Every public call compares it with the live id
     /// and reloads the file when it differs.
     /// </summary>
-    uint m_szCachedAccount = 0;
+    uint m_dwCachedCharID = 0;
 
     List<uint> m_lstCards = new List<uint>();
 
@@ -31,7 +31,7 @@ public class LocalCardStateSaveManager
     }
     public LocalCardStateSaveManager()
     {
-        m_szCachedAccount = CoreDataManager.instance.dwCharID;
+        m_dwCachedCharID = CoreDataManager.instance.dwCharID;
         Init();
     }
     #endregion
@@ -44,7 +44,7 @@ public class LocalCardStateSaveManager
     {
         get
         {
-            return string.Format("{0}/CardState_{1}", Application.persistentDataPath, m_szCachedAccount);
+            return string.Format("{0}/CardState_{1}", Application.persistentDataPath, m_dwCachedCharID);
         }
     }
 
@@ -95,9 +95,9 @@ public class LocalCardStateSaveManager
     /// </summary>
     private void CheckAccount()
     {
-        if (m_szCachedAccount != CoreDataManager.instance.dwCharID)
+        if (m_dwCachedCharID != CoreDataManager.instance.dwCharID)
         {
-            m_szCachedAccount = CoreDataManager.instance.dwCharID;
+            m_dwCachedCharID = CoreDataManager.instance.dwCharID;
             m_lstCards.Clear();
             Init();
         }
