@@ -118,7 +118,7 @@ public class PVPBattleVSUIManager : MainTypeUIViewBase
     {
         enemyList.Clear();
         uint dwEnemyAllHp = 0;
-        for (int i = 0; i < 3; i++)
+        for (int i = 0; i < Max_ONEPVPLINEUPPOS_NUM; i++)
         {
             PlayerSingleCard player = CoreDataManager.instance.m_sPlayerPVPBattleArray.m_arrPlayerPVPBattleArray[i];
             enemyList.Add(player);
@@ -167,7 +167,7 @@ public class PVPBattleVSUIManager : MainTypeUIViewBase
     public void Battle()
     {
         bool flag = true;
-        for (int i = 0; i < 3; i++)
+        for (int i = 0; i < Max_ONEPVPLINEUPPOS_NUM; i++)
         {
             if (CoreDataManager.instance.PlayerBattleArray[currPlayerLineUp, i] == 65535)
             {

@@ -46,13 +46,13 @@ public class SelectHelpManager : MainTypeUIViewBase {
 		m_grid = t_objScrollView.GetComponentInChildren<UIGrid> ();
 		GameObject t_grid = m_grid.gameObject;
 		GameObject t_prefab = Resources.Load<GameObject> ("Battle/HelpUIManager");
-		m_arrObjHelps = new GameObject[5];
-		m_arrHelpUIs = new UIItemManager[5];
-		m_arrObjHeadIcons = new GameObject[5];
-		m_arrHeadIconUIs = new UIItemManager[5];
-		m_arrObjAttributes = new GameObject[5];
-		m_arrAttributesUIs = new UIItemManager[5];
-		for (int index = 0; index < 5; index++) {
+		m_arrObjHelps = new GameObject[MAX_HELPPLAYER_NUM];
+		m_arrHelpUIs = new UIItemManager[MAX_HELPPLAYER_NUM];
+		m_arrObjHeadIcons = new GameObject[MAX_HELPPLAYER_NUM];
+		m_arrHeadIconUIs = new UIItemManager[MAX_HELPPLAYER_NUM];
+		m_arrObjAttributes = new GameObject[MAX_HELPPLAYER_NUM];
+		m_arrAttributesUIs = new UIItemManager[MAX_HELPPLAYER_NUM];
+		for (int index = 0; index < MAX_HELPPLAYER_NUM; index++) {
 			m_arrObjHelps [index] = NGUITools.AddChild (t_grid, t_prefab);
 			m_arrHelpUIs [index] = m_arrObjHelps [index].GetComponent<UIItemManager> ();
 			// Each cell gets its own head icon and attribute child, kept in arrays under the same

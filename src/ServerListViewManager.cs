@@ -43,11 +43,9 @@ public class ServerListViewManager : PopUpTypeUIViewBase
         m_uiManager = m_objSelf.GetComponent<UIItemManager>();
 
 
-        // These arrays use the literal 6 and must match MAX_SERVER_UI_NUM, or the loop below
-        // overruns them.
-        m_arrChildObjs = new GameObject[6];
-        m_arrChildlabel = new UILabel[6];
-        m_arrRealIndexRef = new int[6];
+        m_arrChildObjs = new GameObject[MAX_SERVER_UI_NUM];
+        m_arrChildlabel = new UILabel[MAX_SERVER_UI_NUM];
+        m_arrRealIndexRef = new int[MAX_SERVER_UI_NUM];
 
         GameObject _grid = (GameObject)m_uiManager["obj_Grid"];
         m_scrollView = _grid.transform.parent.GetComponent<InfinityScroolView>();
