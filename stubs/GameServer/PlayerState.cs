@@ -142,7 +142,6 @@ namespace GameServer
         /// <summary>The (80,0) fields of the item, recruit and shop jobs (PlayerState.Items.cs).</summary>
         partial void FillItemsInfo(PLAYERINFO_FOR_PACKET info);
 
-        /// <summary>(80,2) CARDINFO.</summary>
         /// <summary>
         /// The daily activities (87,4): every activity of the client's Activity script that has no
         /// chapter, on its first day, its goods not yet taken.
@@ -171,6 +170,7 @@ namespace GameServer
             return cmd.GetBytes();
         }
 
+        /// <summary>(80,2) CARDINFO.</summary>
         public byte[] CardInfo()
         {
             MSG_CG_CHARINFO_CARDINFO_CMD msg = Blank<MSG_CG_CHARINFO_CARDINFO_CMD>();

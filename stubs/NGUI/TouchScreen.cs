@@ -74,10 +74,6 @@ public static class TouchScreen
         return "commands: screen, click NAME, type NAME TEXT, drag X1 Y1 X2 Y2, quit";
     }
 
-    /// <summary>
-    /// The mouse goes down at from, moves there in DRAG_STEPS frames and is released, a frame for
-    /// each change (the engine's Input takes one change a frame).
-    /// </summary>
     private static GameObject Nth(string name)
     {
         int iHash = name.LastIndexOf('#');
@@ -99,6 +95,10 @@ public static class TouchScreen
         return null;
     }
 
+    /// <summary>
+    /// The mouse goes down at from, moves there in DRAG_STEPS frames and is released, a frame for
+    /// each change (the engine's Input takes one change a frame).
+    /// </summary>
     private static void Drag(Vector3 from, Vector3 to)
     {
         Input.SetMouse(from, true);
