@@ -249,7 +249,7 @@ namespace GameServer
                 info.m_dwRanking = wRank;
                 if (wRobot == 0)
                 {
-                    info.m_szName = PlayerState.Pad(player.m_szNickName, 19);
+                    info.m_szName = PlayerState.Pad(player.m_szNickName, CONST_DATA.MAX_NICKNAME);
                     info.m_dwIcon = player.m_lstCards[0].m_Stream.ItemPart.dwCode;
                     info.m_dwAttack = player.PVPAttack();
                     info.m_dwCharID = player.m_dwCharID;
@@ -257,7 +257,7 @@ namespace GameServer
                 else
                 {
                     StaticRobot robot = CoreStaticDataManager.instance.m_dicRobots[wRobot];
-                    info.m_szName = PlayerState.Pad(robot.m_desRobotName, 19);
+                    info.m_szName = PlayerState.Pad(robot.m_desRobotName, CONST_DATA.MAX_NICKNAME);
                     info.m_dwIcon = robot.m_dwCard1ID;
                     info.m_dwAttack = new PVPPlayerInfo(robot).m_dwAttack;
                 }
@@ -286,7 +286,7 @@ namespace GameServer
                 if (wRobot == 0)
                 {
                     info.m_dwCharID = player.m_dwCharID;
-                    info.m_szNickName = PlayerState.Pad(player.m_szNickName, 19);
+                    info.m_szNickName = PlayerState.Pad(player.m_szNickName, CONST_DATA.MAX_NICKNAME);
                     info.m_byLevel = player.m_byLevel;
                     info.m_CardStream = player.m_lstCards[0].m_Stream;
                     info.m_dwFighting = player.PVPAttack();
@@ -294,7 +294,7 @@ namespace GameServer
                 else
                 {
                     StaticRobot robot = CoreStaticDataManager.instance.m_dicRobots[wRobot];
-                    info.m_szNickName = PlayerState.Pad(robot.m_desRobotName, 19);
+                    info.m_szNickName = PlayerState.Pad(robot.m_desRobotName, CONST_DATA.MAX_NICKNAME);
                     info.m_byLevel = robot.m_byRobotLevel;
                     info.m_CardStream = PlayerState.RobotCards(robot)[0];
                     info.m_dwFighting = new PVPRankingInfo(robot).m_dwFighting;
@@ -322,7 +322,7 @@ namespace GameServer
             {
                 StaticRobot robot = CoreStaticDataManager.instance.m_dicRobots[player.m_lstGGZJHelpers[i]];
                 WeiWangReinforcement one = PlayerState.Blank<WeiWangReinforcement>();
-                one.m_szNickName = PlayerState.Pad(robot.m_desRobotName, 19);
+                one.m_szNickName = PlayerState.Pad(robot.m_desRobotName, CONST_DATA.MAX_NICKNAME);
                 one.m_CardStream = PlayerState.RobotCards(robot)[0];
                 ack.m_arrWeiWangReinforcements[i] = one;
             }
@@ -338,7 +338,7 @@ namespace GameServer
             {
                 StaticRobot robot = CoreStaticDataManager.instance.m_dicRobots[wRobot];
                 RANKINGLIST one = PlayerState.Blank<RANKINGLIST>();
-                one.m_szName = PlayerState.Pad(robot.m_desRobotName, 19);
+                one.m_szName = PlayerState.Pad(robot.m_desRobotName, CONST_DATA.MAX_NICKNAME);
                 one.m_stream = PlayerState.RobotCards(robot)[0];
                 one.m_byLayer = (byte)(11 - wRobot);
                 one.m_wRound = (ushort)(10 * (11 - wRobot));
@@ -347,7 +347,7 @@ namespace GameServer
             if (player.m_byAllGuoGuanZhanJiangLayer > 0)
             {
                 RANKINGLIST me = PlayerState.Blank<RANKINGLIST>();
-                me.m_szName = PlayerState.Pad(player.m_szNickName, 19);
+                me.m_szName = PlayerState.Pad(player.m_szNickName, CONST_DATA.MAX_NICKNAME);
                 me.m_stream = player.m_lstCards[0].m_Stream;
                 me.m_byLayer = player.m_byAllGuoGuanZhanJiangLayer;
                 me.m_wRound = player.m_wGuoGuanZhanJiangRound;

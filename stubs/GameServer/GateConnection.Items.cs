@@ -227,7 +227,7 @@ namespace GameServer
             if (bFree)
             {
                 player.m_dtDiamondFree = DateTime.Now.AddDays(1);
-                ack.m_tDiamondTime = 86400;
+                ack.m_tDiamondTime = CONST_DATA.TIME_DIAMONDRECRUIT_INTERVAL;
             }
             uint[] arrCodes = CoreStaticDataManager.instance.m_dicCards.Keys.ToArray();
             ack.m_Recruit = new sGiveItemPacket_Recruit();

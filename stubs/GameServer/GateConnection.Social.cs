@@ -76,7 +76,7 @@ namespace GameServer
                         {
                             eResult = eFRIEND_RESULTCODE.RC_FRIEND_ADD_CONFIRM_APPLY_NOEXIST;
                         }
-                        else if (player.m_lstFriends.Count >= 40)
+                        else if (player.m_lstFriends.Count >= CONST_DATA.MAX_FRIEND_COUNT)
                         {
                             eResult = eFRIEND_RESULTCODE.RC_FRIEND_ADD_CONFIRM_FRIENDS_TOOMATCH;
                         }

@@ -276,7 +276,7 @@ namespace GameServer
                             ack.m_arrServers[i] = PlayerState.Blank<GameServerInfo>();
                             ack.m_arrServers[i].m_wGameServerID = (ushort)(i + 1);
                             ack.m_arrServers[i].m_dwCurrLoad = (uint)m_server.m_lstConnections.Count;
-                            ack.m_arrServers[i].m_szServerName = PlayerState.Pad(m_server.m_arrServerNames[i], 64);
+                            ack.m_arrServers[i].m_szServerName = PlayerState.Pad(m_server.m_arrServerNames[i], CONST_DATA.MAX_SERVERNAME);
                         }
                         ack.m_wServerCount = (ushort)ack.m_arrServers.Length;
                         Send(10, 18, ack.GetBytes());
@@ -307,7 +307,7 @@ namespace GameServer
                         Send(89, 14, PlayerState.Blank<MSG_CG_OTHER_PLAYERINITOVER_CMD>().GetBytes());
                         // The system notice scrolls three times, at least 10 seconds apart.
                         MSG_CG_OTHER_SSYSNOTIFY_CMD notify = PlayerState.Blank<MSG_CG_OTHER_SSYSNOTIFY_CMD>();
-                        notify.m_sNotify = new ClientNotify(1, 3, (byte)eSysSubActionType.eSYS_ACTION_NOTIFY, (byte)eSysNotifyShowType.eSNS_TYPE_RUN, 10, PlayerState.Pad(m_server.m_szSysNotify, 200));
+                        notify.m_sNotify = new ClientNotify(1, 3, (byte)eSysSubActionType.eSYS_ACTION_NOTIFY, (byte)eSysNotifyShowType.eSNS_TYPE_RUN, 10, PlayerState.Pad(m_server.m_szSysNotify, CONST_DATA.MAX_NOTIFY_LENGTH));
                         Send(89, 7, notify.GetBytes());
                         break;
                     }
@@ -354,7 +354,7 @@ namespace GameServer
                             diamond.m_dwDiamond = PlayerState.c_dwNickNamePrice;
                             Send(80, 9, diamond.GetBytes());
                             MSG_CW_CONNECTION_CHANGE_NICK_NAME_CMD cmd = PlayerState.Blank<MSG_CW_CONNECTION_CHANGE_NICK_NAME_CMD>();
-                            cmd.m_szNickName = PlayerState.Pad(szName, 19);
+                            cmd.m_szNickName = PlayerState.Pad(szName, CONST_DATA.MAX_NICKNAME);
                             Send(100, 4, cmd.GetBytes());
                         }
                         Send(100, 3, ack.GetBytes());

@@ -180,7 +180,7 @@ namespace GameServer
                 Reinforcement one = new Reinforcement();
                 one.m_dwCharID = (uint)m_lstHelpers[i][0];
                 one.m_dwReinforcementNumber = (uint)(i + 1);
-                one.m_szNickName = Pad((string)m_lstHelpers[i][1], 19);
+                one.m_szNickName = Pad((string)m_lstHelpers[i][1], CONST_DATA.MAX_NICKNAME);
                 one.m_CardStream = new CARDSTREAMEX();
                 one.m_CardStream.ItemPart.ui64Serial = 900000 + i;
                 one.m_CardStream.ItemPart.dwCode = (uint)m_lstHelpers[i][2];

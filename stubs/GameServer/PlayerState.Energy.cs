@@ -8,7 +8,7 @@ namespace GameServer
     public partial class PlayerState
     {
         /// <summary>Seconds a spent energy point takes to come back.</summary>
-        public const int c_iEnergyPointSeconds = 180;
+        public const int c_iEnergyPointSeconds = CONST_DATA.TIME_ENARGY_INTERVAL;
         /// <summary>Since when the next point has been coming back (while below the max).</summary>
         private DateTime m_tEnergyPointSince = DateTime.Now;
 

@@ -44,7 +44,7 @@ namespace GameServer
         {
             info.m_byBlackMarketCurrentCount = m_byBlackMarketCount;
             info.m_byBlackMarketMaxCount = CoreStaticDataManager.instance.m_playerVip[m_byVIP].m_byBlackMarketCount;
-            info.m_tAutoRefreshBlackMarketTime = 7200;
+            info.m_tAutoRefreshBlackMarketTime = CONST_DATA.TIME_REFRESHBLACKMARKET_INTERVAL;
             info.m_tDiamondFree = (long)Math.Max(0, (m_dtDiamondFree - DateTime.Now).TotalSeconds);
             for (int i = 0; i < m_lstBlackMarket.Count; i++)
             {

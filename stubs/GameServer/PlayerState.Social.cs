@@ -43,7 +43,7 @@ namespace GameServer
             FriendInfo info = Blank<FriendInfo>();
             info.m_dwFriendUserNumber = (uint)s_arrOtherPlayers[i, 0];
             info.m_dwFriendCharID = (uint)s_arrOtherPlayers[i, 1];
-            info.m_szFriendNickName = Pad((string)s_arrOtherPlayers[i, 2], 19);
+            info.m_szFriendNickName = Pad((string)s_arrOtherPlayers[i, 2], CONST_DATA.MAX_NICKNAME);
             info.m_byLv = (byte)s_arrOtherPlayers[i, 3];
             info.m_byVIP = (byte)s_arrOtherPlayers[i, 4];
             info.m_GeneralStream = new CARDSTREAMEX();
@@ -72,8 +72,8 @@ namespace GameServer
         {
             MSG_CG_MAIL_OPENONEMAIL_ACK mail = Blank<MSG_CG_MAIL_OPENONEMAIL_ACK>();
             mail.m_sMailDetailInfo.m_dwMailID = dwID;
-            mail.m_sMailDetailInfo.m_szTitle = Pad(szTitle, 27);
-            mail.m_sMailDetailInfo.m_szContent = Pad(szContent, 129);
+            mail.m_sMailDetailInfo.m_szTitle = Pad(szTitle, CONST_DATA.MAX_MAIL_TITLE_LEN);
+            mail.m_sMailDetailInfo.m_szContent = Pad(szContent, CONST_DATA.MAX_MAIL_CONTENT_LEN);
             mail.m_sMailDetailInfo.m_bGetPrize = dwDiamond + dwMoney + dwSoulPoint + arrCards.Length + arrItems.Length == 0;
             mail.m_dwDiamond = dwDiamond;
             mail.m_dwMoney = dwMoney;

@@ -100,7 +100,7 @@ namespace GameServer
             info.m_dwCharID = m_dwCharID;
             info.m_wServerID = m_wServerID;
             info.m_dwUserNumber = m_dwUserNumber;
-            info.m_szNickName = Pad(m_szNickName, 19);
+            info.m_szNickName = Pad(m_szNickName, CONST_DATA.MAX_NICKNAME);
             info.m_byLevel = m_byLevel;
             info.m_dwExp = m_dwExp;
             info.m_wMaxStrategy = m_wMaxStrategy;
