@@ -105,7 +105,7 @@ public partial class CoreDataManager
 		// sets 12:00. A manual refresh instead uses up one of today's refreshes.
 		if( kRecvFunctionMsg.m_bRefreshTime )
 		{
-			this.AutoRefreshBlackMarketTime = DateTime.Now.AddSeconds(7200);
+			this.AutoRefreshBlackMarketTime = DateTime.Now.AddSeconds(CONST_DATA.TIME_REFRESHBLACKMARKET_INTERVAL);
 		}
 		else
 		{

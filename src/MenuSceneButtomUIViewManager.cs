@@ -206,7 +206,7 @@ public class MenuSceneButtomUIViewManager : UIViewBase
             TimeSpan _tsAddEnergyTime = CoreDataManager.instance.EndEnergyTime - (DateTime.Now);
             if (_tsAddEnergyTime.TotalSeconds > 0)
             {
-                double CanAddP = (_tsAddEnergyTime.TotalSeconds) / 180.0d;
+                double CanAddP = (_tsAddEnergyTime.TotalSeconds) / CONST_DATA.TIME_ENARGY_INTERVAL;
                 // Derives current stamina from time left to full, at one point per 180 seconds:
                 // 400 seconds left gives 2.22, rounded up to 3, so 20 max shows 17.
                 CoreDataManager.instance.CurrEnergy = (ushort)(CoreDataManager.instance.MaxEnergy - (ushort)(Math.Ceiling(CanAddP)));
@@ -215,9 +215,9 @@ public class MenuSceneButtomUIViewManager : UIViewBase
 
                 // Reduces the remaining time to the countdown for the next single point, in the
                 // range 1 to 180: 400 seconds becomes 40, shown as 00:40.
-                while (te > 180)
+                while (te > CONST_DATA.TIME_ENARGY_INTERVAL)
                 {
-                    te -= 180;
+                    te -= CONST_DATA.TIME_ENARGY_INTERVAL;
                 }
                     
                 _tsAddEnergyTime = new TimeSpan(0, 0, te);
