@@ -71,7 +71,7 @@ public class PLAYERINFO_FOR_PACKET : MSG_BASE
         pMsgBytes.AddRange(GetBytes(m_wServerID));
         pMsgBytes.AddRange(GetBytes(m_dwUserNumber));
         // The nickname takes a fixed 19-byte slot whatever its length.
-        pMsgBytes.AddRange(GetBytes(m_szNickName, 19));
+        pMsgBytes.AddRange(GetBytes(m_szNickName, CONST_DATA.MAX_NICKNAME));
         pMsgBytes.Add(m_byLevel);
         pMsgBytes.AddRange(GetBytes(m_dwExp));
         pMsgBytes.AddRange(GetBytes(m_wMaxStrategy));
@@ -152,7 +152,7 @@ public class PLAYERINFO_FOR_PACKET : MSG_BASE
         this.m_dwCharID = GetUInt32(_bytes);
         this.m_wServerID = GetUInt16(_bytes);
         this.m_dwUserNumber = GetUInt32(_bytes);
-        this.m_szNickName = GetString(_bytes, 19);
+        this.m_szNickName = GetString(_bytes, CONST_DATA.MAX_NICKNAME);
         this.m_byLevel = GetByte(_bytes);
         this.m_dwExp = GetUInt32(_bytes);
         this.m_wMaxStrategy = GetUInt16(_bytes);

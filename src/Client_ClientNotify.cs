@@ -38,7 +38,7 @@ public class ClientNotify : MSG_BASE
         _bytes.Add(m_byShowType);
         _bytes.AddRange(GetBytes(m_wOccurTime));
         // The content always takes 200 bytes, whatever its length.
-        _bytes.AddRange(GetBytes(m_szContent, 200));
+        _bytes.AddRange(GetBytes(m_szContent, CONST_DATA.MAX_NOTIFY_LENGTH));
         return _bytes.ToArray();
     }
 
@@ -49,7 +49,7 @@ public class ClientNotify : MSG_BASE
         m_byNotifyType = GetByte(_bytes);
         m_byShowType = GetByte(_bytes);
         m_wOccurTime = GetUInt16(_bytes);
-        m_szContent = GetString(_bytes, 200);
+        m_szContent = GetString(_bytes, CONST_DATA.MAX_NOTIFY_LENGTH);
     }
 }
 

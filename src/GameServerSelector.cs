@@ -52,14 +52,14 @@ public class MSG_CW_CONNECTION_CHANGE_NICK_NAME_SYN : MSG_BASE
     protected override void Init(List<byte> _bytes)
     {
         // Always consumes 19 bytes whatever the name length, keeping later reads aligned.
-        m_szNickName = GetString(_bytes, 19);
+        m_szNickName = GetString(_bytes, CONST_DATA.MAX_NICKNAME);
     }
 
     public override byte[] GetBytes()
     {
         List<byte> bytes = new List<byte>();
 
-        bytes.AddRange(GetBytes(m_szNickName, 19));
+        bytes.AddRange(GetBytes(m_szNickName, CONST_DATA.MAX_NICKNAME));
 
         return bytes.ToArray();
     }
@@ -72,14 +72,14 @@ public class MSG_CW_CONNECTION_CHANGE_NICK_NAME_CMD : MSG_BASE
 
     protected override void Init(List<byte> _bytes)
     {
-        m_szNickName = GetString(_bytes, 19);
+        m_szNickName = GetString(_bytes, CONST_DATA.MAX_NICKNAME);
     }
 
     public override byte[] GetBytes()
     {
         List<byte> bytes = new List<byte>();
 
-        bytes.AddRange(GetBytes(m_szNickName, 19));
+        bytes.AddRange(GetBytes(m_szNickName, CONST_DATA.MAX_NICKNAME));
 
         return bytes.ToArray();
     }
@@ -120,7 +120,7 @@ public class GameServerInfo : MSG_BASE
     {
         m_wGameServerID = GetUInt16(_bytes);
         m_dwCurrLoad = GetUInt32(_bytes);
-        m_szServerName = GetString(_bytes, 64);
+        m_szServerName = GetString(_bytes, CONST_DATA.MAX_SERVERNAME);
     }
 
     public override byte[] GetBytes()
@@ -129,7 +129,7 @@ public class GameServerInfo : MSG_BASE
 
         bytes.AddRange(GetBytes(m_wGameServerID));
         bytes.AddRange(GetBytes(m_dwCurrLoad));
-        bytes.AddRange(GetBytes(m_szServerName,64));
+        bytes.AddRange(GetBytes(m_szServerName,CONST_DATA.MAX_SERVERNAME));
 
         return bytes.ToArray();
     }

@@ -96,7 +96,7 @@ public class MSG_CA_VERIFY_SDK_TOKEN_SYN : MSG_BASE
     protected override void Init(List<byte> _bytes)
     {
         this.m_byToken_Channel = GetByte(_bytes);
-        this.m_szToken = GetString(_bytes, 256);
+        this.m_szToken = GetString(_bytes, CONST_DATA.MAX_SDK_TOKEN);
         this.m_szGuid = GetString(_bytes, 40);
         this.m_szAccount = GetString(_bytes, 40);
     }
@@ -105,7 +105,7 @@ public class MSG_CA_VERIFY_SDK_TOKEN_SYN : MSG_BASE
     {
         List<byte> pMsgBytes = new List<byte>();
         pMsgBytes.Add(m_byToken_Channel);
-        pMsgBytes.AddRange(GetBytes(this.m_szToken, 256));
+        pMsgBytes.AddRange(GetBytes(this.m_szToken, CONST_DATA.MAX_SDK_TOKEN));
         pMsgBytes.AddRange(GetBytes(this.m_szGuid, 40));
         pMsgBytes.AddRange(GetBytes(this.m_szAccount, 40));
         return pMsgBytes.ToArray();
@@ -124,13 +124,13 @@ public class MSG_CA_VERIFY_SDK_TOKEN_ACK : MSG_BASE
 
     protected override void Init(List<byte> _bytes)
     {
-        this.m_szSessionKey = GetString(_bytes, 40);
+        this.m_szSessionKey = GetString(_bytes, CONST_DATA.MAX_SESSIONKEY);
     }
 
     public override byte[] GetBytes()
     {
         List<byte> pMsgBytes = new List<byte>();
-        pMsgBytes.AddRange(GetBytes(this.m_szSessionKey, 40));
+        pMsgBytes.AddRange(GetBytes(this.m_szSessionKey, CONST_DATA.MAX_SESSIONKEY));
         return pMsgBytes.ToArray();
     }
 }
@@ -162,14 +162,14 @@ public class MSG_CA_LOGIN_SYN : MSG_BASE
     {
         List<byte> pMsgBytes = new List<byte>();
         pMsgBytes.Add(m_byToken_Channel);
-        pMsgBytes.AddRange(GetBytes(this.m_szSessionKey, 40));
+        pMsgBytes.AddRange(GetBytes(this.m_szSessionKey, CONST_DATA.MAX_SESSIONKEY));
         return pMsgBytes.ToArray();
     }
 
     protected override void Init(List<byte> _bytes)
     {
         this.m_byToken_Channel = GetByte(_bytes);
-        this.m_szSessionKey = GetString(_bytes, 40);
+        this.m_szSessionKey = GetString(_bytes, CONST_DATA.MAX_SESSIONKEY);
     }
 }
 
@@ -199,13 +199,13 @@ public class MSG_CA_SRP_LOGIN_SYN : MSG_BASE
     {
         List<byte> pMsgBytes = new List<byte>();
         pMsgBytes.Add(m_byChannel);
-        pMsgBytes.AddRange(GetBytes(m_szSessionKey, 40));
+        pMsgBytes.AddRange(GetBytes(m_szSessionKey, CONST_DATA.MAX_SESSIONKEY));
         return pMsgBytes.ToArray();
     }
 
     protected override void Init(List<byte> _bytes)
     {
         this.m_byChannel = GetByte(_bytes);
-        this.m_szSessionKey = GetString(_bytes, 40);
+        this.m_szSessionKey = GetString(_bytes, CONST_DATA.MAX_SESSIONKEY);
     }
 }

@@ -23,7 +23,7 @@ public class MSG_CA_ROLE_CREATE_SYN : MSG_BASE
     protected override void Init(List<byte> _bytes)
     {
         m_wServerID = GetUInt16(_bytes);
-        m_szNickName = GetString(_bytes, 19);
+        m_szNickName = GetString(_bytes, CONST_DATA.MAX_NICKNAME);
         m_bAI = GetBool(_bytes);
     }
 
@@ -32,7 +32,7 @@ public class MSG_CA_ROLE_CREATE_SYN : MSG_BASE
         List<byte> bytes = new List<byte>();
 
         bytes.AddRange(GetBytes(m_wServerID));
-        bytes.AddRange(GetBytes(m_szNickName, 19));
+        bytes.AddRange(GetBytes(m_szNickName, CONST_DATA.MAX_NICKNAME));
         bytes.AddRange(GetBytes(m_bAI));
 
         return bytes.ToArray();

@@ -23,7 +23,7 @@ public class MSG_CB_GATE_MINLOAD_CMD : MSG_BASE
         // in all.
         List<byte> _bytes = new List<byte>();
         _bytes.AddRange(GetBytes(m_iResultCode));
-        _bytes.AddRange(GetBytes(m_szIP, 32));
+        _bytes.AddRange(GetBytes(m_szIP, CONST_DATA.MAX_IP_LEN));
         _bytes.AddRange(GetBytes(m_szProt));
         return _bytes.ToArray();
     }
@@ -31,7 +31,7 @@ public class MSG_CB_GATE_MINLOAD_CMD : MSG_BASE
     protected override void Init(List<byte> _bytes)
     {
         m_iResultCode = GetInt32(_bytes);
-        m_szIP = GetString(_bytes, 32);
+        m_szIP = GetString(_bytes, CONST_DATA.MAX_IP_LEN);
         m_szProt = GetInt32(_bytes);
     }
 }

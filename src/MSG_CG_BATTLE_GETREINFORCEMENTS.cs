@@ -34,7 +34,7 @@ public class Reinforcement:MSG_BASE
         List<byte> _bytes=new List<byte>();
         _bytes.AddRange(GetBytes(m_dwCharID));
         _bytes.AddRange(GetBytes(m_dwReinforcementNumber));
-        _bytes.AddRange(GetBytes(m_szNickName, 19));
+        _bytes.AddRange(GetBytes(m_szNickName, CONST_DATA.MAX_NICKNAME));
         // m_CardStream must be set before encoding; an unset stream throws here.
         _bytes.AddRange(m_CardStream.GetBytes());
         _bytes.AddRange(GetBytes(m_dwFriendPoint));
@@ -46,7 +46,7 @@ public class Reinforcement:MSG_BASE
     {
         m_dwCharID=GetUInt32(_bytes);
         m_dwReinforcementNumber = GetUInt32(_bytes);
-        m_szNickName=GetString(_bytes, 19);
+        m_szNickName=GetString(_bytes, CONST_DATA.MAX_NICKNAME);
         m_CardStream=new CARDSTREAMEX(_bytes);
         m_dwFriendPoint=GetUInt32(_bytes);
         m_byVIP=GetByte(_bytes);

@@ -27,7 +27,7 @@ public class WeiWangReinforcement:MSG_BASE
     {
         List<byte> _bytes = new List<byte>();
         _bytes.AddRange(GetBytes(m_dwWeiWangReinforcementCharID));
-        _bytes.AddRange(GetBytes(m_szNickName, 19));
+        _bytes.AddRange(GetBytes(m_szNickName, CONST_DATA.MAX_NICKNAME));
         _bytes.AddRange(m_CardStream.GetBytes());
         _bytes.Add(m_byVIP);
         return _bytes.ToArray();
@@ -36,7 +36,7 @@ public class WeiWangReinforcement:MSG_BASE
     protected override void Init(List<byte> _bytes)
     {
         m_dwWeiWangReinforcementCharID = GetUInt32(_bytes);
-        m_szNickName = GetString(_bytes, 19);
+        m_szNickName = GetString(_bytes, CONST_DATA.MAX_NICKNAME);
         m_CardStream = new CARDSTREAMEX(_bytes);
         m_byVIP = GetByte(_bytes);
     }

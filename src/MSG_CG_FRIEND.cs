@@ -25,7 +25,7 @@ public class ApplyFriendInfo : MSG_BASE
         msgbuffer.AddRange(GetBytes(m_dwTargetCharID));
         // The nickname takes a fixed 19 bytes on the wire, so fields after it sit at fixed
         // offsets.
-        msgbuffer.AddRange(GetBytes(m_szApplyNickName, 19));
+        msgbuffer.AddRange(GetBytes(m_szApplyNickName, CONST_DATA.MAX_NICKNAME));
         msgbuffer.AddRange(m_GeneralStream.GetBytes());
         msgbuffer.Add(m_byLv);
         msgbuffer.Add(m_byVIP);
@@ -42,7 +42,7 @@ public class ApplyFriendInfo : MSG_BASE
         m_dwApplyID = GetUInt32(_bytes);
         m_dwApplyCharID = GetUInt32(_bytes);
         m_dwTargetCharID = GetUInt32(_bytes);
-        m_szApplyNickName = GetString(_bytes, 19);
+        m_szApplyNickName = GetString(_bytes, CONST_DATA.MAX_NICKNAME);
         m_GeneralStream = new CARDSTREAMEX(_bytes);
         m_byLv = GetByte(_bytes);
         m_byVIP = GetByte(_bytes);
@@ -68,7 +68,7 @@ public class FriendInfo : MSG_BASE
     {
         List<byte> msgbuffer = new List<byte>();
         msgbuffer.AddRange(GetBytes(m_dwFriendCharID));
-        msgbuffer.AddRange(GetBytes(m_szFriendNickName, 19));
+        msgbuffer.AddRange(GetBytes(m_szFriendNickName, CONST_DATA.MAX_NICKNAME));
         msgbuffer.AddRange(m_GeneralStream.GetBytes());
         msgbuffer.Add(m_byLv);
         // The end time is an eight-byte signed value placed between level and VIP, so the two
@@ -87,7 +87,7 @@ public class FriendInfo : MSG_BASE
     protected override void Init(List<byte> _bytes)
     {
         m_dwFriendCharID =  GetUInt32(_bytes);
-        m_szFriendNickName =  GetString(_bytes, 19);
+        m_szFriendNickName =  GetString(_bytes, CONST_DATA.MAX_NICKNAME);
         m_GeneralStream = new CARDSTREAMEX(_bytes);
         m_byLv = GetByte(_bytes);
         m_tEndTime = GetInt64(_bytes);

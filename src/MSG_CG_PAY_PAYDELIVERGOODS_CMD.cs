@@ -17,7 +17,7 @@ public class MSG_CG_PAY_PAYDELIVERGOODS_CMD : MSG_BASE
 		
 		// The order serial always takes 64 bytes on the wire, so the prize packet that follows
 		// starts at a fixed offset; Init must read the same 64 before parsing it.
-		bytes.AddRange(GetBytes(this.m_szPayOrderSerial, 64));
+		bytes.AddRange(GetBytes(this.m_szPayOrderSerial, CONST_DATA.PAY_ORDER_SERIAL_MAX));
 		bytes.AddRange(this.m_sGiveItemPacket_Immediately.GetBytes());
 		
 		return	bytes.ToArray();
@@ -25,7 +25,7 @@ public class MSG_CG_PAY_PAYDELIVERGOODS_CMD : MSG_BASE
 	
 	protected override void Init(List<byte> _bytes)
 	{
-		this.m_szPayOrderSerial = GetString(_bytes, 64);
+		this.m_szPayOrderSerial = GetString(_bytes, CONST_DATA.PAY_ORDER_SERIAL_MAX);
 		this.m_sGiveItemPacket_Immediately = new sGiveItemPacket_Immediately(_bytes);
 	}
 }

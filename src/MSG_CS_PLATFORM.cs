@@ -49,12 +49,12 @@ public class MSG_CW_CONNECTION_GETORDERSERIAL_ACK : MSG_BASE
         // The serial always takes 64 bytes, whatever its length.
         List<byte> _bytes = new List<byte>();
 
-        _bytes.AddRange(GetBytes(m_szOrderSerial, 64));
+        _bytes.AddRange(GetBytes(m_szOrderSerial, CONST_DATA.PAY_ORDER_SERIAL_MAX));
 
         return _bytes.ToArray();
     }
     protected override void Init(List<byte> _bytes)
     {
-        m_szOrderSerial = GetString(_bytes, 64);
+        m_szOrderSerial = GetString(_bytes, CONST_DATA.PAY_ORDER_SERIAL_MAX);
     }
 }

@@ -26,8 +26,8 @@ public class MailDetailInfo : MSG_BASE
 		List<byte> list = new List<byte>();
 		list.AddRange(GetBytes(m_dwMailID));
 		// Fixed widths keep later offsets stable: the content starts after 4 + 27 = 31 bytes.
-		list.AddRange(GetBytes(m_szTitle, 27));
-		list.AddRange(GetBytes(m_szContent, 129));
+		list.AddRange(GetBytes(m_szTitle, CONST_DATA.MAX_MAIL_TITLE_LEN));
+		list.AddRange(GetBytes(m_szContent, CONST_DATA.MAX_MAIL_CONTENT_LEN));
 		list.AddRange(GetBytes(m_bReadFlag));
 		list.AddRange(GetBytes(m_bGetPrize));
 		return list.ToArray();
@@ -37,8 +37,8 @@ public class MailDetailInfo : MSG_BASE
 	{
 		// No base fields are read here; reads mirror GetBytes with the same fixed widths.
 		m_dwMailID = GetUInt32(_bytes);
-		m_szTitle = GetString(_bytes, 27);
-		m_szContent = GetString(_bytes, 129);
+		m_szTitle = GetString(_bytes, CONST_DATA.MAX_MAIL_TITLE_LEN);
+		m_szContent = GetString(_bytes, CONST_DATA.MAX_MAIL_CONTENT_LEN);
 		m_bReadFlag = GetBool(_bytes);
 		m_bGetPrize = GetBool(_bytes);
 	}

@@ -99,7 +99,7 @@ public class MailTitle : MSG_BASE
         packet.AddRange(GetBytes(m_dwMailID));
         // The title always takes a fixed 27-byte slot, so every MailTitle has the same width in a
         // list; a title longer than the slot cannot be sent whole.
-        packet.AddRange(GetBytes(m_szMailTitle, 27));
+        packet.AddRange(GetBytes(m_szMailTitle, CONST_DATA.MAX_MAIL_TITLE_LEN));
         packet.AddRange(GetBytes(m_bReadFlag));
         return packet.ToArray();
     }
@@ -107,7 +107,7 @@ public class MailTitle : MSG_BASE
     protected override void Init(List<byte> _bytes)
     {
         m_dwMailID = GetUInt32(_bytes);
-        m_szMailTitle = GetString(_bytes, 27);
+        m_szMailTitle = GetString(_bytes, CONST_DATA.MAX_MAIL_TITLE_LEN);
         m_bReadFlag = GetBool(_bytes);
     }
 }

@@ -16,7 +16,7 @@ public class RANKINGLIST : MSG_BASE
     public override byte[] GetBytes()
     {
         List<byte> _bytes = new List<byte>();
-        _bytes.AddRange(GetBytes(m_szName, 19));
+        _bytes.AddRange(GetBytes(m_szName, CONST_DATA.MAX_NICKNAME));
         _bytes.AddRange(m_stream.GetBytes());
         _bytes.Add(m_byLayer);
         _bytes.AddRange(GetBytes(m_wRound));
@@ -26,7 +26,7 @@ public class RANKINGLIST : MSG_BASE
 
     protected override void Init(List<byte> _bytes)
     {
-        m_szName = GetString(_bytes, 19);
+        m_szName = GetString(_bytes, CONST_DATA.MAX_NICKNAME);
         m_stream = new CARDSTREAMEX(_bytes);
         m_byLayer = GetByte(_bytes);
         m_wRound = GetUInt16(_bytes);

@@ -333,7 +333,7 @@ public class sPVPPlayerInfo : MSG_BASE {
 		var bytes = new List<byte>();
 		// 将各字段内容添加到bytes[]中
 
-		bytes.AddRange(GetBytes(m_szName,19));
+		bytes.AddRange(GetBytes(m_szName,CONST_DATA.MAX_NICKNAME));
 		bytes.AddRange(GetBytes(m_dwRanking));
 		bytes.AddRange(GetBytes(m_dwIcon));
 		bytes.AddRange(GetBytes(m_dwAttack));
@@ -344,7 +344,7 @@ public class sPVPPlayerInfo : MSG_BASE {
 	protected override void Init(List<byte> _bytes) {
 		// 用提供的byte[]初始化自身
 
-		m_szName             = GetString(_bytes,19);
+		m_szName             = GetString(_bytes,CONST_DATA.MAX_NICKNAME);
 		m_dwRanking          = GetUInt16(_bytes);
 		m_dwIcon             = GetUInt32(_bytes);
 		m_dwAttack           = GetUInt32(_bytes);
@@ -407,7 +407,7 @@ public class sPVPRankingInfo : MSG_BASE {
 		// 将各字段内容添加到bytes[]中
 
 		bytes.AddRange(GetBytes(m_dwCharID));
-		bytes.AddRange(GetBytes(m_szNickName,19));
+		bytes.AddRange(GetBytes(m_szNickName,CONST_DATA.MAX_NICKNAME));
 		bytes.Add(m_byLevel);
 		// The card stream sits in the middle, so its encoded size fixes where the fighting value
 		// starts.
@@ -421,7 +421,7 @@ public class sPVPRankingInfo : MSG_BASE {
 		// 用提供的byte[]初始化自身
 
 		m_dwCharID           = GetUInt32(_bytes);
-		m_szNickName         = GetString(_bytes,19);
+		m_szNickName         = GetString(_bytes,CONST_DATA.MAX_NICKNAME);
 		m_byLevel            = GetByte(_bytes);
 		m_CardStream        = new CARDSTREAMEX(_bytes);
 		m_dwFighting         = GetUInt32(_bytes);
