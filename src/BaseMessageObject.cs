@@ -102,7 +102,7 @@ public class PLAYERINFO_FOR_PACKET : MSG_BASE
         }
 
         // Exactly 3 PVP lineup entries are written, each in CARDSTREAMEX's own layout.
-        for (int i = 0; i < 3; ++i)
+        for (int i = 0; i < CONST_DATA.MAX_PLAYERBATTLEARRAY_SLOT_PVP_COUNT; ++i)
         {
             pMsgBytes.AddRange(m_sPlayerPVPBattleArray[i].GetBytes());
         }
@@ -131,15 +131,15 @@ public class PLAYERINFO_FOR_PACKET : MSG_BASE
  
         // Each of the three purchase lists is a fixed 15 records long, matching the 15 read back
         // in Init.
-        for (int i = 0; i < 15; ++i)
+        for (int i = 0; i < CONST_DATA.MAX_GUOGUANZHANJIANG; ++i)
         {
             pMsgBytes.AddRange(m_arrGuoGuanZhanJiangBuyPacks[i].GetBytes());
         }
-        for (int i = 0; i < 15; ++i)
+        for (int i = 0; i < CONST_DATA.MAX_BUYSTORE_COUNT; ++i)
         {
             pMsgBytes.AddRange(m_arrStoreBuyPacks[i].GetBytes());
         }
-        for (int i = 0; i < 15; ++i)
+        for (int i = 0; i < CONST_DATA.MAX_BUYBLACKMARKET_COUNT; ++i)
         {
             pMsgBytes.AddRange(m_arrBlackMarketBuyPacks[i].GetBytes());
         }
@@ -186,8 +186,8 @@ public class PLAYERINFO_FOR_PACKET : MSG_BASE
             this.m_sPlayerBattleArray[i] = GetUInt16(_bytes);
         }
 
-        this.m_sPlayerPVPBattleArray = new CARDSTREAMEX[3];
-        for (int i = 0; i < 3; ++i)
+        this.m_sPlayerPVPBattleArray = new CARDSTREAMEX[CONST_DATA.MAX_PLAYERBATTLEARRAY_SLOT_PVP_COUNT];
+        for (int i = 0; i < CONST_DATA.MAX_PLAYERBATTLEARRAY_SLOT_PVP_COUNT; ++i)
         {
             // Each entry reads its own bytes from the shared buffer, so the entry order decides
             // how the bytes are split up.
@@ -216,20 +216,20 @@ public class PLAYERINFO_FOR_PACKET : MSG_BASE
 
         this.m_byGuoGuanZhanJiang = GetByte(_bytes);
 
-        this.m_arrGuoGuanZhanJiangBuyPacks = new sGoodsBuyPack[15];
-        for (int i = 0; i < 15; ++i)
+        this.m_arrGuoGuanZhanJiangBuyPacks = new sGoodsBuyPack[CONST_DATA.MAX_GUOGUANZHANJIANG];
+        for (int i = 0; i < CONST_DATA.MAX_GUOGUANZHANJIANG; ++i)
         {
             this.m_arrGuoGuanZhanJiangBuyPacks[i] = new sGoodsBuyPack(_bytes);
         }
 
-        this.m_arrStoreBuyPacks = new sGoodsBuyPack[15];
-        for (int i = 0; i < 15; ++i)
+        this.m_arrStoreBuyPacks = new sGoodsBuyPack[CONST_DATA.MAX_BUYSTORE_COUNT];
+        for (int i = 0; i < CONST_DATA.MAX_BUYSTORE_COUNT; ++i)
         {
             this.m_arrStoreBuyPacks[i] = new sGoodsBuyPack(_bytes);
         }
 
-        this.m_arrBlackMarketBuyPacks = new sGoodsBuyPack[15];
-        for (int i = 0; i < 15; ++i)
+        this.m_arrBlackMarketBuyPacks = new sGoodsBuyPack[CONST_DATA.MAX_BUYBLACKMARKET_COUNT];
+        for (int i = 0; i < CONST_DATA.MAX_BUYBLACKMARKET_COUNT; ++i)
         {
             this.m_arrBlackMarketBuyPacks[i] = new sGoodsBuyPack(_bytes);
         }

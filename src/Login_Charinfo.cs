@@ -453,7 +453,7 @@ public class CARDSTREAMEX : MSG_BASE
     {
         ItemPart = new ITEMPART();
         OptionPart = new CARDOPTIONPART();
-        EquipStream = new EQUIPSTREAMEX[3];
+        EquipStream = new EQUIPSTREAMEX[CONST_DATA.MAX_EQUIPMENT_SLOT_NUM];
         for (int i = 0; i < EquipStream.Length; i++)
             EquipStream[i] = new EQUIPSTREAMEX();
     }
@@ -469,7 +469,7 @@ public class CARDSTREAMEX : MSG_BASE
         bytes.AddRange(ItemPart.GetBytes());
         bytes.AddRange(OptionPart.GetBytes());
         // Writes exactly three entries, so EquipStream must hold at least three.
-        for (int i = 0; i < 3; i++)
+        for (int i = 0; i < CONST_DATA.MAX_EQUIPMENT_SLOT_NUM; i++)
             bytes.AddRange(EquipStream[i].GetBytes());
         return bytes.ToArray();
     }
@@ -479,7 +479,7 @@ public class CARDSTREAMEX : MSG_BASE
     /// </summary>
     protected override void Init(List<byte> _bytes)
     {
-        EquipStream = new EQUIPSTREAMEX[3];
+        EquipStream = new EQUIPSTREAMEX[CONST_DATA.MAX_EQUIPMENT_SLOT_NUM];
 
         ItemPart = new ITEMPART(_bytes);
         OptionPart = new CARDOPTIONPART(_bytes);

@@ -19,7 +19,7 @@ public abstract class MSG_CG_ACTIVITY_ACK_BASE : MSG_BASE
 		bytes.AddRange(GetBytes(this.m_wActivityID));
 		// Always exactly 31 packs with no count on the wire, so m_arrPacks must hold 31 entries
 		// and the server must send 31.
-		for (int i = 0; i < 31; i++)
+		for (int i = 0; i < CONST_DATA.MAX_ACTIVITYGOODS_COUNT; i++)
 			bytes.AddRange(m_arrPacks[i].GetBytes());
 		bytes.AddRange(m_giveItemPacket.GetBytes());
 		return	bytes.ToArray();
@@ -28,8 +28,8 @@ public abstract class MSG_CG_ACTIVITY_ACK_BASE : MSG_BASE
 	protected override void Init(List<byte> _bytes)
 	{
 		this.m_wActivityID = GetUInt16(_bytes);
-		this.m_arrPacks = new sGoodsBuyPack[31];
-		for (int i = 0; i < 31; i++)
+		this.m_arrPacks = new sGoodsBuyPack[CONST_DATA.MAX_ACTIVITYGOODS_COUNT];
+		for (int i = 0; i < CONST_DATA.MAX_ACTIVITYGOODS_COUNT; i++)
 			m_arrPacks[i] = new sGoodsBuyPack(_bytes);
 		// The prize packet is read last, after the fixed 31 packs.
 		this.m_giveItemPacket = new GiveItemPacket_ActivityPrize(_bytes);

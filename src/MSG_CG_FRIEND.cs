@@ -548,8 +548,8 @@ public class sGiveItemPacket_Recruit : sGiveItemPacket
 
     public sGiveItemPacket_Recruit()
     {
-        m_arrCards = new CARDSLOTEX[10];
-        m_arrItems = new ITEMSLOTEX[10];
+        m_arrCards = new CARDSLOTEX[CONST_DATA.MAX_RECRUITCARD_COUNT];
+        m_arrItems = new ITEMSLOTEX[CONST_DATA.MAX_RECRUITITEM_COUNT];
     }
     public sGiveItemPacket_Recruit(List<byte> _bytes) : base(_bytes){}
 
@@ -601,8 +601,8 @@ public class sGiveItemPacket_Drop : sGiveItemPacket
     /// </summary>
     public sGiveItemPacket_Drop()
     {
-        m_arrCards = new CARDSLOTEX[1];
-        m_arrItems = new ITEMSLOTEX[10];
+        m_arrCards = new CARDSLOTEX[CONST_DATA.MAX_DROPCARD_COUNT];
+        m_arrItems = new ITEMSLOTEX[CONST_DATA.MAX_DROPITEM_COUNT];
     }
     public sGiveItemPacket_Drop(List<byte> _bytes) : base(_bytes){}
 

@@ -19,7 +19,7 @@ public class MSG_CG_PVP_QUERYLIST_ACK : MSG_BASE {
         System.Collections.Generic.List<byte> v_list = new System.Collections.Generic.List<byte>();
         v_list.AddRange(GetBytes(m_dwYourRanking));
         // Exactly 20 rankings with no length prefix; the array needs 20 entries.
-        for (int i = 0; i < 20; ++i) {
+        for (int i = 0; i < CONST_DATA.MAX_PVP_PLAYER_LIST; ++i) {
             v_list.AddRange(GetBytes(m_wTwentyRanking[i]));
         }
         v_list.Add(m_byCount);
@@ -34,8 +34,8 @@ public class MSG_CG_PVP_QUERYLIST_ACK : MSG_BASE {
     protected override void Init(System.Collections.Generic.List<byte> _bytes) {
         m_dwYourRanking = this.GetUInt16(_bytes);
         // Always allocates 20 entries, independent of the data.
-        m_wTwentyRanking = new ushort[20];
-        for (int i = 0; i < 20; ++i) {
+        m_wTwentyRanking = new ushort[CONST_DATA.MAX_PVP_PLAYER_LIST];
+        for (int i = 0; i < CONST_DATA.MAX_PVP_PLAYER_LIST; ++i) {
             m_wTwentyRanking[i] = this.GetUInt16(_bytes);
         }
         m_byCount = this.GetByte(_bytes);

@@ -17,7 +17,7 @@ public class MSG_CG_STORE_BUYSTORE_ACK : MSG_BASE {
         System.Collections.Generic.List<byte> v_list = new System.Collections.Generic.List<byte>();
         // Always exactly 15 entries with no count prefix; the array must hold at least 15 or
         // indexing throws.
-        for (int i = 0; i < 15; ++i) {
+        for (int i = 0; i < CONST_DATA.MAX_BUYSTORE_COUNT; ++i) {
             v_list.AddRange((System.Collections.Generic.IEnumerable<byte>)m_arrGoodsBuyPack[i].GetBytes());
         }
         v_list.AddRange(GetBytes(m_wGoods));
@@ -28,8 +28,8 @@ public class MSG_CG_STORE_BUYSTORE_ACK : MSG_BASE {
     //流数据解析成数据包
     protected override void Init(System.Collections.Generic.List<byte> _bytes) {
         // Allocates 15 entries to match the fixed count written by GetBytes.
-        m_arrGoodsBuyPack = new sGoodsBuyPack[15];
-        for (int i = 0; i < 15; ++i) {
+        m_arrGoodsBuyPack = new sGoodsBuyPack[CONST_DATA.MAX_BUYSTORE_COUNT];
+        for (int i = 0; i < CONST_DATA.MAX_BUYSTORE_COUNT; ++i) {
             m_arrGoodsBuyPack[i] = new sGoodsBuyPack(_bytes);
         }
         m_wGoods = this.GetUInt16(_bytes);

@@ -368,7 +368,7 @@ public class sPlayerPVPBattleArray : MSG_BASE {
 		var bytes = new List<byte>();
 		// The hard-coded 3 must match the reader; an array holding fewer than three entries throws
 		// here.
-		for(int i =0;i<3;i++) {
+		for(int i =0;i<CONST_DATA.MAX_PLAYERBATTLEARRAY_SLOT_PVP_COUNT;i++) {
 			bytes.AddRange(m_arrPlayerPVPBattleArray[i].GetBytes());
 		}
 		// 将各字段内容添加到bytes[]中
@@ -377,8 +377,8 @@ public class sPlayerPVPBattleArray : MSG_BASE {
 	//----------------------------------------------------
 	protected override void Init(List<byte> _bytes) {
 		// 用提供的byte[]初始化自身
-		m_arrPlayerPVPBattleArray = new CARDSTREAMEX[3];
-		for(int i =0;i<3;i++) {
+		m_arrPlayerPVPBattleArray = new CARDSTREAMEX[CONST_DATA.MAX_PLAYERBATTLEARRAY_SLOT_PVP_COUNT];
+		for(int i =0;i<CONST_DATA.MAX_PLAYERBATTLEARRAY_SLOT_PVP_COUNT;i++) {
 			m_arrPlayerPVPBattleArray[i] = new CARDSTREAMEX(_bytes);
 		}
 	} 

@@ -19,7 +19,7 @@ public class sActivityNoBattle_ForClient : sBaseActivity
 		bytes.AddRange(base.GetBytes());
 		bytes.AddRange(GetBytes(this.m_iParam));
 		// Always 31 reward packs with no count on the wire, so the array must hold 31.
-		for (int i = 0; i < 31; i++)
+		for (int i = 0; i < CONST_DATA.MAX_ACTIVITYGOODS_COUNT; i++)
 			bytes.AddRange(m_arrActivityRewards[i].GetBytes());
 		
 		return	bytes.ToArray();
@@ -31,8 +31,8 @@ public class sActivityNoBattle_ForClient : sBaseActivity
 		// The base must read the ID first to stay aligned with GetBytes.
 		base.Init(_bytes);
 		m_iParam = GetInt32(_bytes);
-		m_arrActivityRewards = new sGoodsBuyPack[31];
-		for (int i = 0; i < 31; i++)
+		m_arrActivityRewards = new sGoodsBuyPack[CONST_DATA.MAX_ACTIVITYGOODS_COUNT];
+		for (int i = 0; i < CONST_DATA.MAX_ACTIVITYGOODS_COUNT; i++)
 			m_arrActivityRewards[i] = new sGoodsBuyPack(_bytes);
 	}
 }
