@@ -31,7 +31,7 @@ public class MSG_CA_SRP_LOGIN_ACK : MSG_BASE
 		}
 		// Skips the unused tail of the 32-byte slot so the next length byte lines up; with B_len
 		// 30, two padding bytes are dropped.
-		for(int i=B_len;i<32;i++){
+		for(int i=B_len;i<CONST_DATA.SPR6_B_LEN;i++){
 			GetByte(_bytes);
 		}
 		
@@ -40,14 +40,14 @@ public class MSG_CA_SRP_LOGIN_ACK : MSG_BASE
 		for (int i=0;i<g_len;i++)
             g[i] = GetByte(_bytes);
 		// The g slot is one byte wide, so this skips a byte only when g_len is 0.
-		for (int i=g_len;i<1;i++)
+		for (int i=g_len;i<CONST_DATA.SPR6_g_Len;i++)
 			GetByte(_bytes);
 		
         N_len = GetByte(_bytes);
         N = new byte[N_len];
 		for (int i=0;i<N_len;i++)
             N[i] = GetByte(_bytes);
-		for(int i=N_len;i<32;i++){
+		for(int i=N_len;i<CONST_DATA.SPR6_N_Len;i++){
 			GetByte(_bytes);
 		}
 		
@@ -56,7 +56,7 @@ public class MSG_CA_SRP_LOGIN_ACK : MSG_BASE
 		for (int i=0;i<s_len;i++){
 			s[i]=GetByte(_bytes);
 		}
-		for(int i=s_len;i<32;i++){
+		for(int i=s_len;i<CONST_DATA.SPR6_s_Len;i++){
 			GetByte(_bytes);
 		}
     }
@@ -73,7 +73,7 @@ public class MSG_CA_SRP_LOGIN_ACK : MSG_BASE
 		for(int i=0;i<B_len;i++){
 			bytes.Add(B[i]);
 		}
-		for(int i=B_len;i<32;i++){
+		for(int i=B_len;i<CONST_DATA.SPR6_B_LEN;i++){
 			bytes.Add(0);
 		}
 		
@@ -81,7 +81,7 @@ public class MSG_CA_SRP_LOGIN_ACK : MSG_BASE
 		for(int i=0;i<g_len;i++){
 			bytes.Add(g[i]);
 		}
-		for(int i=g_len;i<1;i++){
+		for(int i=g_len;i<CONST_DATA.SPR6_g_Len;i++){
 			bytes.Add(0);
 		}
 		
@@ -89,7 +89,7 @@ public class MSG_CA_SRP_LOGIN_ACK : MSG_BASE
 		for(int i=0;i<N_len;i++){
 			bytes.Add(N[i]);
 		}
-		for(int i=N_len;i<32;i++){
+		for(int i=N_len;i<CONST_DATA.SPR6_N_Len;i++){
 			bytes.Add(0);
 		}
 		
@@ -97,7 +97,7 @@ public class MSG_CA_SRP_LOGIN_ACK : MSG_BASE
 		for(int i=0;i<s_len;i++){
 			bytes.Add(s[i]);
 		}
-		for(int i=s_len;i<32;i++){
+		for(int i=s_len;i<CONST_DATA.SPR6_s_Len;i++){
 			bytes.Add(0);
 		}
 		
@@ -131,9 +131,9 @@ public class MSG_CA_LOGIN_PROOF_SYN : MSG_BASE
         List<byte> bytes = new List<byte>();
         for (int i = 0; i < A.Length; i++) bytes.Add(A[i]);
         // Pads A to 32 bytes; if A is longer than 32, all of it is written and the layout grows.
-        for (int i = A.Length; i < 32; i++) bytes.Add(0);
+        for (int i = A.Length; i < CONST_DATA.SPR6_A_Len; i++) bytes.Add(0);
         for (int i = 0; i < M1.Length; i++) bytes.Add(M1[i]);
-        for (int i = M1.Length; i < 20; i++) bytes.Add(0);
+        for (int i = M1.Length; i < CONST_DATA.SPR6_M_Len; i++) bytes.Add(0);
 
         return bytes.ToArray();
     }
@@ -143,10 +143,10 @@ public class MSG_CA_LOGIN_PROOF_SYN : MSG_BASE
     /// </summary>
     protected override void Init(List<byte> _bytes)
     {
-        A = new byte[32];
-        for (int i = 0; i < 32; i++) A[i] = GetByte(_bytes);
-        M1 = new byte[20];
-        for (int i = 0; i < 20; i++) M1[i] = GetByte(_bytes);
+        A = new byte[CONST_DATA.SPR6_A_Len];
+        for (int i = 0; i < CONST_DATA.SPR6_A_Len; i++) A[i] = GetByte(_bytes);
+        M1 = new byte[CONST_DATA.SPR6_M_Len];
+        for (int i = 0; i < CONST_DATA.SPR6_M_Len; i++) M1[i] = GetByte(_bytes);
     }
 
 
@@ -170,9 +170,9 @@ public class MSG_CA_LOGIN_PROOF_ACK : CG_RESULT_MSG_BASE
 
         // Uses a fresh all-zero key only when none is stored; otherwise the stored key is serialized.
         if (m_sSessionKeyNumber == null)
-            m_sSessionKeyNumber = new byte[20];
+            m_sSessionKeyNumber = new byte[CONST_DATA.SPR6_sessionkey_Len];
 
-        for (int i = 0; i < 20; i++)
+        for (int i = 0; i < CONST_DATA.SPR6_sessionkey_Len; i++)
             bytes.Add(m_sSessionKeyNumber[i]);
 
         return bytes.ToArray();
@@ -186,9 +186,9 @@ public class MSG_CA_LOGIN_PROOF_ACK : CG_RESULT_MSG_BASE
     {
         base.Init(_bytes);
 
-        m_sSessionKeyNumber = new byte[20];
+        m_sSessionKeyNumber = new byte[CONST_DATA.SPR6_sessionkey_Len];
 
-        for (int i = 0; i < 20; i++)
+        for (int i = 0; i < CONST_DATA.SPR6_sessionkey_Len; i++)
             m_sSessionKeyNumber[i] = GetByte(_bytes);
 
     }
@@ -213,9 +213,9 @@ public class MSG_CA_LOGIN_RECONNECTION_SYN : MSG_BASE
     protected override void Init(List<byte> _bytes)
     {
 
-        m_sSessionKeyNumber = new byte[20];
+        m_sSessionKeyNumber = new byte[CONST_DATA.SPR6_sessionkey_Len];
 
-        for (int i = 0; i < 20; i++)
+        for (int i = 0; i < CONST_DATA.SPR6_sessionkey_Len; i++)
             m_sSessionKeyNumber[i] = GetByte(_bytes);
     }
 
@@ -223,7 +223,7 @@ public class MSG_CA_LOGIN_RECONNECTION_SYN : MSG_BASE
     {
         List<byte> bytes = new List<byte>();
 
-        for (int i = 0; i < 20; i++)
+        for (int i = 0; i < CONST_DATA.SPR6_sessionkey_Len; i++)
             bytes.Add(m_sSessionKeyNumber[i]);
 
         return bytes.ToArray();
@@ -257,7 +257,7 @@ public class MSG_CA_LOGIN_RECONNECTION_ACK : MSG_BASE
         {
             B[i] = GetByte(_bytes);
         }
-        for (int i = B_len; i < 32; i++)
+        for (int i = B_len; i < CONST_DATA.SPR6_B_LEN; i++)
         {
             GetByte(_bytes);
         }
@@ -267,14 +267,14 @@ public class MSG_CA_LOGIN_RECONNECTION_ACK : MSG_BASE
         for (int i = 0; i < g_len; i++)
             g[i] = GetByte(_bytes);
         // Skips the single g slot byte only when g_len is 0.
-        for (int i = g_len; i < 1; i++)
+        for (int i = g_len; i < CONST_DATA.SPR6_g_Len; i++)
             GetByte(_bytes);
 
         N_len = GetByte(_bytes);
         N = new byte[N_len];
         for (int i = 0; i < N_len; i++)
             N[i] = GetByte(_bytes);
-        for (int i = N_len; i < 32; i++)
+        for (int i = N_len; i < CONST_DATA.SPR6_N_Len; i++)
         {
             GetByte(_bytes);
         }
@@ -285,7 +285,7 @@ public class MSG_CA_LOGIN_RECONNECTION_ACK : MSG_BASE
         {
             s[i] = GetByte(_bytes);
         }
-        for (int i = s_len; i < 32; i++)
+        for (int i = s_len; i < CONST_DATA.SPR6_s_Len; i++)
         {
             GetByte(_bytes);
         }
@@ -303,7 +303,7 @@ public class MSG_CA_LOGIN_RECONNECTION_ACK : MSG_BASE
         {
             bytes.Add(B[i]);
         }
-        for (int i = B_len; i < 32; i++)
+        for (int i = B_len; i < CONST_DATA.SPR6_B_LEN; i++)
         {
             bytes.Add(0);
         }
@@ -313,7 +313,7 @@ public class MSG_CA_LOGIN_RECONNECTION_ACK : MSG_BASE
         {
             bytes.Add(g[i]);
         }
-        for (int i = g_len; i < 1; i++)
+        for (int i = g_len; i < CONST_DATA.SPR6_g_Len; i++)
         {
             bytes.Add(0);
         }
@@ -323,7 +323,7 @@ public class MSG_CA_LOGIN_RECONNECTION_ACK : MSG_BASE
         {
             bytes.Add(N[i]);
         }
-        for (int i = N_len; i < 32; i++)
+        for (int i = N_len; i < CONST_DATA.SPR6_N_Len; i++)
         {
             bytes.Add(0);
         }
@@ -333,7 +333,7 @@ public class MSG_CA_LOGIN_RECONNECTION_ACK : MSG_BASE
         {
             bytes.Add(s[i]);
         }
-        for (int i = s_len; i < 32; i++)
+        for (int i = s_len; i < CONST_DATA.SPR6_s_Len; i++)
         {
             bytes.Add(0);
         }
@@ -367,19 +367,19 @@ public class MSG_CA_LOGIN_RECONNECTION2_SYN : MSG_BASE
     {
         List<byte> bytes = new List<byte>();
         for (int i = 0; i < A.Length; i++) bytes.Add(A[i]);
-        for (int i = A.Length; i < 32; i++) bytes.Add(0);
+        for (int i = A.Length; i < CONST_DATA.SPR6_A_Len; i++) bytes.Add(0);
         for (int i = 0; i < M1.Length; i++) bytes.Add(M1[i]);
-        for (int i = M1.Length; i < 20; i++) bytes.Add(0);
+        for (int i = M1.Length; i < CONST_DATA.SPR6_M_Len; i++) bytes.Add(0);
 
         return bytes.ToArray();
     }
 
     protected override void Init(List<byte> _bytes)
     {
-        A = new byte[32];
-        for (int i = 0; i < 32; i++) A[i] = GetByte(_bytes);
-        M1 = new byte[20];
-        for (int i = 0; i < 20; i++) M1[i] = GetByte(_bytes);
+        A = new byte[CONST_DATA.SPR6_A_Len];
+        for (int i = 0; i < CONST_DATA.SPR6_A_Len; i++) A[i] = GetByte(_bytes);
+        M1 = new byte[CONST_DATA.SPR6_M_Len];
+        for (int i = 0; i < CONST_DATA.SPR6_M_Len; i++) M1[i] = GetByte(_bytes);
     }
 
 
@@ -410,7 +410,7 @@ public class MSG_CA_LOGIN_RECONNECTION2_ACK : CG_ACK_RESULT_MSG_BASE
     {
         base.Init(_bytes);
 
-        m_sSessionKeyNumber = new byte[20];
+        m_sSessionKeyNumber = new byte[CONST_DATA.SPR6_sessionkey_Len];
 
         for (int i = 0; i < m_sSessionKeyNumber.Length; i++)
             m_sSessionKeyNumber[i] = GetByte(_bytes);

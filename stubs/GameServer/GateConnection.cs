@@ -216,7 +216,7 @@ namespace GameServer
                         MSG_CA_LOGIN_PROOF_SYN msg = new MSG_CA_LOGIN_PROOF_SYN(lstBody);
                         if (!CheckProof(msg.A, msg.M1))
                         {
-                            Send(10, 9, Result((int)eSRP6_RESULTCODE.RC_GATE_SRP6VERIFY_FAILED, new byte[20]));
+                            Send(10, 9, Result((int)eSRP6_RESULTCODE.RC_GATE_SRP6VERIFY_FAILED, new byte[CONST_DATA.SPR6_sessionkey_Len]));
                             break;
                         }
                         m_bLoggedIn = true;
@@ -378,14 +378,14 @@ namespace GameServer
             {
                 m_s = BigInteger.Random(256);
             }
-            while (m_s.getBytes().Length != 32);
+            while (m_s.getBytes().Length != CONST_DATA.SPR6_s_Len);
             BigInteger x = Srp6.Getx(m_s, Srp6.GetLogonHash(m_szSessionKey, szPassword));
             m_v = s_g.ModPow(x, s_N);
             m_b = BigInteger.Random(256);
             m_B = (3 * m_v + s_g.ModPow(m_b, s_N)) % s_N;
             byte[] arrB = m_B.getBytes();
             B_len = (byte)arrB.Length;
-            B = new byte[32];
+            B = new byte[CONST_DATA.SPR6_B_LEN];
             Array.Copy(arrB, B, arrB.Length);
             g = s_g.getBytes();
             g_len = (byte)g.Length;
@@ -431,13 +431,13 @@ namespace GameServer
             BigInteger K = new BigInteger(Srp6.ShaInterleave(S));
             byte[] arrExpected = new Srp6(s_N, s_g).GetM(m_szSessionKey, m_s, A, m_B, K).getBytes();
             m_B = null;
-            return arrExpected.Concat(new byte[20 - arrExpected.Length]).SequenceEqual(arrM1);
+            return arrExpected.Concat(new byte[CONST_DATA.SPR6_M_Len - arrExpected.Length]).SequenceEqual(arrM1);
         }
 
         /// <summary>A new 20-byte RC4 key for this connection, remembered for reconnects.</summary>
         private byte[] NewKey()
         {
-            m_arrKey = RandomNumberGenerator.GetBytes(20);
+            m_arrKey = RandomNumberGenerator.GetBytes(CONST_DATA.SPR6_sessionkey_Len);
             m_server.m_dicSessions[Convert.ToHexString(m_arrKey)] = new string[] { m_szSessionKey, m_szToken, m_player.m_szAccount };
             return m_arrKey;
         }
