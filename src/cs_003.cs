@@ -366,8 +366,7 @@ public class sPlayerPVPBattleArray : MSG_BASE {
 	//----------------------------------------------------
 	public override byte[] GetBytes() {
 		var bytes = new List<byte>();
-		// The hard-coded 3 must match the reader; an array holding fewer than three entries throws
-		// here.
+		// The count must match the reader; an array holding fewer than three entries throws here.
 		for(int i =0;i<CONST_DATA.MAX_PLAYERBATTLEARRAY_SLOT_PVP_COUNT;i++) {
 			bytes.AddRange(m_arrPlayerPVPBattleArray[i].GetBytes());
 		}
