@@ -88,9 +88,9 @@ public partial class CoreDataManager
     public List<StaticChapter> GetChapters()
     {
         List<StaticChapter> chapterList = new List<StaticChapter>();
-        // With no battle records, the player gets only the chapter whose key comes first in
-        // m_dicChapters' enumeration order.
-        if (m_arrBattleSceneList.Count == 0)
+        // With no battle records other than activity battles, the player gets only the chapter
+        // whose key comes first in m_dicChapters' enumeration order.
+        if (!m_arrBattleSceneList.Exists(obj => CoreStaticDataManager.instance.m_dicBattleScenes[obj.m_wBattleID].m_battleType != BattleSceneType.ActivityBattle))
         {
             chapterList.Add(CoreStaticDataManager.instance.m_dicChapters[CoreStaticDataManager.instance.m_dicChapters.Keys.First()]);
         }
@@ -111,11 +111,7 @@ public partial class CoreDataManager
                     chapterList.Add(CoreStaticDataManager.instance.m_dicChapters[(ushort)CoreStaticDataManager.instance.m_dicBattleScenes[m_arrBattleSceneList[i].m_wBattleID].m_chapterId]);
                 }
             }
-            if (endBattleId == 0)
-            {
-                chapterList.Add(CoreStaticDataManager.instance.m_dicChapters[CoreStaticDataManager.instance.m_dicChapters.Keys.First()]);
-            }
-            ushort next = endBattleId == 0 ? (ushort)0 : CoreStaticDataManager.instance.m_dicBattleScenes[endBattleId].m_nextBattleId;
+            ushort next = CoreStaticDataManager.instance.m_dicBattleScenes[endBattleId].m_nextBattleId;
             // A next id of 0 means there is no following battle. Otherwise the chapter holding
             // that battle is unlocked too, even before it is played, unless it is already in the
             // list.
