@@ -110,7 +110,7 @@ public class PVPRankingUIManager : MainTypeUIViewBase
         //Name
         m_arrRankingUIs[arrIndex][@"label_Name"] = rankInfo.m_bAI ? Localization.Get(rankInfo.m_szNickName) : rankInfo.m_szNickName;
         //Attack
-        m_arrRankingUIs[arrIndex][@"label_Attack"] = player.m_AllCombat;
+        m_arrRankingUIs[arrIndex][@"label_Attack"] = rankInfo.m_dwFighting;
         //HeadICon
         player.SetIcon(m_arrHeadIconUIs[arrIndex]);
     }

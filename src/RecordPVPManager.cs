@@ -124,8 +124,8 @@ public class RecordPVPManager
     /// <returns></returns>
     public bool SkipAlgorithm()
     {
-        // Event-driven simulation: each loop finds the earliest attack time after curTime across
-        // all living units, resolves it, then advances curTime to that time.
+        // Event-driven simulation: each loop finds the earliest next attack time across all living
+        // units, resolves it, then advances curTime to that time.
         float curTime = 0.0f;
         bool isBattle = true;
         while (isBattle)
@@ -143,13 +143,13 @@ public class RecordPVPManager
                 {
                     continue;
                 }
-                // Attack times are multiples of the unit's time up to 200; the first one strictly
-                // past curTime is that unit's next action. Two units due at the same moment cannot
-                // both act in one step, and the one found first keeps the turn.
+                // Attack times are multiples of the unit's time up to 200; the one after its
+                // attackIndex attacks so far is that unit's next action. Of units due at the same
+                // moment the one found first acts in this step, the others in the next ones.
                 for (int j = 0; j < Mathf.FloorToInt(200.0f / m_lstPVPPlayers[i].time); j++)
                 {
                     float time = m_lstPVPPlayers[i].time * j;
-                    if (time > curTime)
+                    if (j > m_lstPVPPlayers[i].attackIndex)
                     {
                         float previousNextTime = nextTime;
                         nextTime = Mathf.Min(nextTime, time);
@@ -173,7 +173,7 @@ public class RecordPVPManager
                 for (int j = 0; j < Mathf.FloorToInt(200.0f / m_lstPVPEnemys[i].time); j++)
                 {
                     float time = m_lstPVPEnemys[i].time * j;
-                    if (time > curTime)
+                    if (j > m_lstPVPEnemys[i].attackIndex)
                     {
                         float previousNextTime = nextTime;
                         nextTime = Mathf.Min(nextTime, time);
@@ -226,6 +226,7 @@ public class RecordPVPManager
                 // A doubled gain applies under item 2; the meter is clamped to 0..100, and
                 // reaching exactly 100 triggers a full-line attack.
                 m_dwPlayerPower = Mathf.Clamp(m_dwPlayerPower + m_lstPVPPlayers[index].GetPower() * (subTime ? 2 : 1), 0, 100);
+                m_lstPVPPlayers[index].attackIndex++;
                 if (addHp)
                 {
                     m_lstPVPPlayers[index].AddHp();
@@ -254,6 +255,7 @@ public class RecordPVPManager
             else
             {
                 m_dwEnemyPower = Mathf.Clamp(m_dwEnemyPower + m_lstPVPEnemys[index].GetPower() * (subTime ? 2 : 1), 0, 100);
+                m_lstPVPEnemys[index].attackIndex++;
 
                 if (addHp)
                 {

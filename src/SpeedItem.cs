@@ -9,7 +9,7 @@ public class SpeedItem : GameItem
 {
     public SpeedItem()
     {
-        m_eItemType = GameItemType.Attack;
+        m_eItemType = GameItemType.Speed;
         ShowItem("ItemIcons/img_ma");
     }
 

@@ -50,8 +50,8 @@ public class TipSkill
 				break;
 			case SkillType.QuanjunTuji:
 				yield return GameManagerBase.s_instance.m_uiManager.StartCoroutine(QuanjunTuji(subSkill));
-				// Every branch except FiveLighting resets the player move state after the effect;
-				// FiveLighting decides that itself because it may end the round instead.
+				// Every branch except FiveLighting and YiyiDaiLao resets the player move state after
+				// the effect; those two decide it themselves because they may end the round instead.
 				GameManagerBase.s_instance.ReSetPlayerMoveState();
 				break;
 			case SkillType.ShendongJixi:
@@ -80,7 +80,6 @@ public class TipSkill
 				break;
 			case SkillType.YiyiDaiLao:
 				yield return GameManagerBase.s_instance.m_uiManager.StartCoroutine(YiyiDaiLao(subSkill));
-				GameManagerBase.s_instance.ReSetPlayerMoveState();
 				break;
 			case SkillType.BeishuiYizhan:
 				yield return GameManagerBase.s_instance.m_uiManager.StartCoroutine(BeishuiYizhan(subSkill));

@@ -78,6 +78,8 @@ public class ArenaJobTests
 
             Assert.Contains("label_Ranking  \"1\"", szScreen);
             Assert.Contains("label_Name  \"Robot 1\"", szScreen);
+            // The attack shown is the entry's fighting power, all three robot cards together.
+            Assert.Matches("\"Robot 1\"\n[^\n]*label_Attack  \"6553\"", szScreen);
         }
     }
 
@@ -339,12 +341,12 @@ public class RecordPVPRuleTests
     }
 
     [Fact]
-    public void OfUnitsDueAtTheSameMomentOnlyTheFirstActs()
+    public void UnitsDueAtTheSameMomentAllAct()
     {
-        // Three equally quick units (speed 350): only the first keeps the turn, the others never
-        // hit, so the two enemies facing them outlast the 99 s.
-        Assert.False(Fight(new[] { Unit(1001, 5000, 60000, 60000), Unit(1002, 7000, 60000, 60000), Unit(1003, 9000, 60000, 60000) },
-                           new[] { Unit(1001, 0, 0), Unit(1002, 0, 0), Unit(1003, 0, 0) }));
-        Assert.Equal(3, RecordPVPManager.instance.m_lstPVPEnemys.Count);
+        // Three equally quick units (speed 350): each acts in turn at the same moment, so all
+        // three enemies facing them fall within the 99 s.
+        Assert.True(Fight(new[] { Unit(1001, 5000, 60000, 60000), Unit(1002, 7000, 60000, 60000), Unit(1003, 9000, 60000, 60000) },
+                          new[] { Unit(1001, 0, 0), Unit(1002, 0, 0), Unit(1003, 0, 0) }));
+        Assert.Empty(RecordPVPManager.instance.m_lstPVPEnemys);
     }
 }
