@@ -125,8 +125,7 @@ public class RecordPVPManager
     public bool SkipAlgorithm()
     {
         // Event-driven simulation: each loop finds the earliest next attack time across all living
-        // units, resolves it, then advances curTime to that time.
-        float curTime = 0.0f;
+        // units and resolves it.
         bool isBattle = true;
         while (isBattle)
         {
@@ -186,8 +185,6 @@ public class RecordPVPManager
                     }
                 }
             }
-
-            curTime = nextTime;
 
             // Running past the 99-second limit counts as a loss for the player.
             if (nextTime > 99.0f)
